@@ -1,0 +1,8 @@
+namespace UNetPkg
+{
+    public interface INetMessageResultProcessor
+    {
+        void SaveServerData(byte[] data);
+        void ProcessResult();
+    }
+}

@@ -1,0 +1,74 @@
+using System;
+
+namespace Spine
+{
+    public enum AttachmentType
+    {
+        Region = 0,
+        Boundingbox = 1,
+        Mesh = 2,
+        Linkedmesh = 3,
+        Path = 4,
+    }
+
+    public enum BlendMode
+    {
+        normal = 0,
+        additive = 1,
+        multiply = 2,
+        screen = 3,
+    }
+
+    public interface IUpdatable
+    {
+        void Update();
+    }
+
+    public interface IConstraint : IUpdatable
+    {
+        int Order { get; }
+    }
+
+    public enum PositionMode
+    {
+        Fixed = 0,
+        Percent = 1,
+    }
+
+    public enum RotateMode
+    {
+        Tangent = 0,
+        Chain = 1,
+        ChainScale = 2,
+    }
+
+    public enum SpacingMode
+    {
+        Length = 0,
+        Fixed = 1,
+        Percent = 2,
+    }
+
+    public interface TextureLoader
+    {
+        void Load(AtlasPage page, string path);
+        void Unload(object texture);
+    }
+
+    public enum TextureWrap
+    {
+        MirroredRepeat = 0,
+        ClampToEdge = 1,
+        Repeat = 2,
+    }
+
+    [Flags]
+    public enum TransformMode
+    {
+        Normal = 0,
+        OnlyTranslation = 7,
+        NoRotationOrReflection = 1,
+        NoScale = 2,
+        NoScaleOrReflection = 6,
+    }
+}

@@ -1,0 +1,7 @@
+class EnemyCategoryData
+{
+
+    int CategoryId;
+    int MonsterId;
+
+}

@@ -1,0 +1,54 @@
+using System;
+using UNetPkg;
+using UnityEngine;
+
+public class LotteryDataProxy : FrontTemplateProxy<LotteryTemplate>
+{
+    /// <summary>
+    /// Initializes a new instance of the <see cref="LotteryDataProxy"/> class.
+    /// </summary>
+    public LotteryDataProxy() : base("LotteryTemplate")
+    {
+    }
+
+    /// <summary>
+    /// Gets the template by id.
+    /// </summary>
+    /// <param name="id">Identifier.</param>
+    public LotteryTemplate GetTemplateById(int id)
+    {
+        for (int i = 0; i < this.mData.Count; ++i)
+        {
+            if (this.mData[i].ID == id)
+            {
+                return this.mData[i];
+            }
+        }
+
+        return null;
+    }
+
+
+    /// <summary>
+    /// Gets the data count.
+    /// </summary>
+    public int GetDataCount()
+    {
+        return this.mData.Count;
+    }
+
+
+    /// <summary>
+    /// Gets the index of the template by.
+    /// </summary>
+    /// <param name="index">Identifier.</param>
+    public LotteryTemplate GetTemplateByIndex(int index)
+    {
+        if (index < this.mData.Count)
+        {
+            return this.mData[index];
+        }
+
+        return null;
+    }
+}

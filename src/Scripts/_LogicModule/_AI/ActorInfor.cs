@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ActorInfor
+{
+    public int mHp;
+    public int OriginalHp;
+    public float mAttack;
+    public float mDefence;
+
+}

@@ -1,0 +1,129 @@
+using UnityEngine;
+using System.Text;
+
+public class UIShareInfo : UIDialogBase
+{
+    public const string UIName = "UIShareInfo";
+
+    public UISprite SpriteName;
+    public UISprite SpriteNameChinese;
+    public StringBuilder TextStr;
+    public UILabel labelText;
+    
+    public UISprite DifficultPanel;
+    public GameObject LevelCottagePanel;
+
+    public UISprite SpriteInfiniteIcon;
+    public UISprite SpriteFestival;
+    public UISprite spr_QrCode;
+
+    static UIShareInfo _instance;
+
+    public override string GetUIName()
+    {
+        return UIName;
+    }
+
+    void OnEnable() {
+        ShowLevelCottageId();
+        if (LanguageManager.GetSingleton().GetLanguageIndex() == 0)
+        {
+            SpriteName.gameObject.SetActive(false);
+            SpriteNameChinese.gameObject.SetActive(true);
+        }
+        else
+        {
+            SpriteName.gameObject.SetActive(true);
+            SpriteNameChinese.gameObject.SetActive(false);
+        }
+
+        if (Application.platform == RuntimePlatform.IPhonePlayer)
+            spr_QrCode.spriteName = "code";
+        else
+            spr_QrCode.spriteName = "qrcode_android";
+    }
+
+    public static UIShareInfo GetSingleton() {
+        return _instance;
+    }
+
+    public static bool IsInitialized()
+    {
+        return _instance != null;
+    }
+
+    public void GetLevelString(int cottageId) {
+        TextStr.Remove(0, TextStr.Length);
+        SpriteFestival.gameObject.SetActive(false);
+
+        if (cottageId == 9998)
+        {
+            labelText.gameObject.SetActive(true);
+            TextStr.Append("START");
+            return;
+        }
+        else if (cottageId == 99992 || cottageId == 99991 || cottageId == 99993)
+        {
+            labelText.gameObject.SetActive(false);
+            SpriteInfiniteIcon.gameObject.SetActive(false);
+            SpriteFestival.gameObject.SetActive(true);
+            return;
+        }
+
+        int firstLevel = cottageId / 1000;
+        int secondLevel = cottageId % 1000;
+        TextStr.Append(firstLevel).Append("-");
+
+        if (cottageId == 9999)
+        {
+            SpriteInfiniteIcon.gameObject.SetActive(true);
+        }
+        else
+        {
+            labelText.gameObject.SetActive(true);
+        }
+
+        if (secondLevel == 6)
+        {
+            TextStr.Append('?');
+        }
+        else
+        {
+            TextStr.Append(secondLevel);
+        }
+    }
+
+    public void SetText(int cottageId)
+    {
+        if (BattleManager.DifficultyMode == DIFFICULT_LEVEL.EASY)
+        {
+            DifficultPanel.spriteName = "clapperboard_easy";
+        }
+        else
+        {
+            DifficultPanel.spriteName = "clapperboard_hard";
+        }
+        GetLevelString(cottageId);
+        labelText.text = TextStr.ToString();
+    }
+
+    void Awake()
+    {
+        _instance = this;
+        TextStr = new StringBuilder();
+        SpriteInfiniteIcon.gameObject.SetActive(false);
+        labelText.gameObject.SetActive(false);
+    }
+
+    public void ShowLevelCottageId()
+    {
+        SetText(ProxyManager.cottageGameDataProxy.CottageID);
+    }
+
+	void Start () {
+	}
+	
+	void OnDestroy () {
+        _instance = null;
+	}
+}

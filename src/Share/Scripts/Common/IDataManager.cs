@@ -1,0 +1,4 @@
+public interface ISerializeFactory
+{
+    DataSerialize CreateSerialize();
+}
