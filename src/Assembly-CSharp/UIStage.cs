@@ -130,7 +130,7 @@ public class UIStage : MonoBehaviour
     {
         UIMap.GetSingleton().SetCenter(transform);
 
-        if (BattleManager.GetSingleton().GetBattleMode() == BATTLE_MODE.BATTLE_MODE_PVE)
+        if (BattleManager.GetSingleton().GetBattleMode() == (BattleMode)BATTLE_MODE.BATTLE_MODE_PVE)
         {
             if (!MIsSelected)
             {
@@ -150,7 +150,7 @@ public class UIStage : MonoBehaviour
 
         UIMap.GetSingleton().SetCenter(transform);
 
-        if (BattleManager.GetSingleton().GetBattleMode() == BATTLE_MODE.BATTLE_MODE_PVE)
+        if (BattleManager.GetSingleton().GetBattleMode() == (BattleMode)BATTLE_MODE.BATTLE_MODE_PVE)
         {
             if (!MIsSelected)
             {

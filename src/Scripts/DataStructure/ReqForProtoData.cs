@@ -238,6 +238,11 @@ namespace UNetPkg
 				set{ _Id = value; }
 			}
 
+			public int TaskId
+			{
+				get{ return _Id; }
+			}
+
 			public int Type
 			{
 				get{ return _Type; }

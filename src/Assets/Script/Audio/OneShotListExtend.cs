@@ -51,7 +51,7 @@ public class OneShotListExtend
         }
     }
 
-    public void StopAll(STOP_MODE stopMode)
+    public void StopAll(STOP_MODE stopMode = STOP_MODE.IMMEDIATE)
     {
         foreach (KeyValuePair<string, EventInstance> kp in EventInstancePool)
         {
@@ -61,7 +61,7 @@ public class OneShotListExtend
         EventInstancePool.Clear();
     }
 
-    public void Stop(string key,STOP_MODE stopMode)
+    public void Stop(string key,STOP_MODE stopMode = STOP_MODE.IMMEDIATE)
     {
         if(EventInstancePool.ContainsKey(key))
         {

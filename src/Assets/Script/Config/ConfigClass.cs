@@ -1162,5 +1162,10 @@ public class TEXT_DEFINES
 	    GUI_text_338 = 1157,
 	    GUI_text_339 = 1158,
 	    GUI_text_340 = 1159,
+	    FB_CONNECT_fail_msg = 1160,
+	    FB_CONNECT_fail_anonymous = 1161,
+	    UI_text_245 = 1162,
+	    IDC_mail_req_refuse = 1163,
+	    IDC_mail_power_refuse = 1164,
     };
 }

@@ -266,7 +266,7 @@ public class BattleManager : MonoBehaviour
 			return;
 		}
         Hero nHero = OperateManager.GetSingleton().GetHero();
-        nHero.mAnimation.SetDefaultAnimation(nHero.mAnimation.DefaultLayerAnim[EnumActorState.Idle],true);
+        nHero.mAnimation.SetDefaultAnimation(nHero.mAnimation.DefaultLayerAnim[(int)EnumActorState.Idle],true);
 
         GetSingleton().SetBattleState(BattleState.End);
         ScenseManager.GetSingleton().StartDistanceCount(false);
@@ -486,7 +486,7 @@ public class BattleManager : MonoBehaviour
         {
             ProcessCottageItem();
 
-            if (ProxyManager.playerDataProxy.VIPType != VIPTYPE.NONE)
+            if (ProxyManager.playerDataProxy.VIPType != (int)VIP_TYPE.NO_VIP)
             {
                 float addRate = ProxyManager.playerDataProxy.GetVIPGoldAdded() / 100.0f;
                 GoldCountInGame += (int)(GoldCountInGame * addRate);

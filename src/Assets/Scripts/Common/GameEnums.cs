@@ -12,6 +12,8 @@ public enum DIFFICULTY_MODE
 {
     EASY = 0,
     HARD = 1,
+    Normal = 0,
+    NORMAL = 0,
 }
 
 public enum DIRECTION
@@ -97,6 +99,7 @@ public enum EXPEND_TYPE
 {
     POWER = 0,
     GOLD = 1,
+    PLY = 2,
 }
 
 [Flags]
@@ -147,6 +150,8 @@ public enum EnumActorState
     BossDefine = 42,
     BossDefine1 = 43,
     BossDefine2 = 44,
+    TD_TYPE_HAPPY = 45,
+    TD_TYPE_SAD = 46,
 }
 
 public enum EnumActorSubState
@@ -178,6 +183,7 @@ public enum FuncTipType
     FuncTips_None = -1,
     FuncTips_NewCottage = 0,
     FuncTips_Max = 1,
+    Max = 1,
 }
 
 public enum GAMESTATE
@@ -201,6 +207,7 @@ public enum GUIDE_STATE
 public enum GameAccountType
 {
     None = 0,
+    NONE = 0,
     Facebook = 1,
     Google = 2,
 }
@@ -239,6 +246,7 @@ public enum HERO_SALE_STATE
 {
     NEW = 0,
     PURCHASED = 1,
+    SALE_CAN_BUY = 2,
 }
 
 [Flags]
@@ -392,6 +400,10 @@ public enum PAYMENT_TYPE
     CURRENCY = 1,
     RESTORE = 2,
     FREE = 3,
+    CHECKITEM_FAIL = 4,
+    CANCEL = 5,
+    MONEY = 6,
+    NONE = -1,
 }
 
 public enum ParentType
@@ -586,9 +598,14 @@ public enum ShopitemType
     Hero = 1,
     Item = 2,
     Coin = 3,
+    SubItem = 3,
+    GoldCareCard = 4,
     AdFreeItem = 99,
+    ADItem = 99,
     AdFreeCoin = 100,
+    ADCoin = 100,
     NoAds = 101,
+    NoAd = 101,
     Gift = 200,
 }
 
@@ -655,6 +672,7 @@ public enum TaskStatus
     OPEN = 1,
     ACHIEVE = 2,
     GOT = 3,
+    REWARDED = 3,
 }
 
 public enum TaskType
@@ -685,6 +703,7 @@ public enum Task_SubType
     FacebookInvite = 14,
     FacebookLike = 15,
     FacebookShare = 16,
+    Check_In = 17,
 }
 
 public enum TextureMoverState
@@ -757,6 +776,7 @@ public enum UNLOCKER_TYPE
 {
     UNLOCK_TYPE_INFINITE = 0,
     UNLOCK_TYPE_MUSIC_COTTAGE = 1,
+    NORMAL = 2,
 }
 
 public enum UnlockCondition
@@ -782,6 +802,10 @@ public enum VIP_TYPE
     NO_AD = 3,
     REWARD_ITEMS = 4,
     DISCOUNT = 5,
+    NO_VIP = 0,
+    GOLDEN_VIP = 1,
+    DIAMOND_VIP = 2,
+    BOTH = 3,
 }
 
 [Flags]
@@ -801,6 +825,7 @@ public enum WAY_OF_WATCH
     DoubleDailyReward = 11,
     HeroTrail = 12,
     None = 13,
+    FreeCoin = 14,
 }
 
 [Flags]

@@ -4,8 +4,3 @@ public interface IMsgReponseCallBack
 {
     void ReponseCallBack(IAsyncResult result);
 }
-
-public interface ISerializeFactory
-{
-    DataSerialize CreateSerialize();
-}

@@ -1,12 +1,6 @@
 using UnityEngine;
 using PBMessage;
 
-public enum GameAccountType
-{
-	NONE,
-	Facebook,
-    GooglePlay
-}
 public class AccountManager : SingletonMonoBehaviour<AccountManager> {
 
 	private string mAccountId;

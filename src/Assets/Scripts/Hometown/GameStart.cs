@@ -4,9 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 
-namespace GameDefine
-{ }
-
 
 /// <summary>
 /// 主场景类，继承自UIPanelBase

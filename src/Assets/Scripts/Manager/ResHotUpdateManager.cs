@@ -80,8 +80,8 @@ public class ResHotUpdateManager : MonoBehaviour
 
 
         SD_ROOT = Application.persistentDataPath + ASSETBUNDLE_PATH();
-        CDN_URL = CDN_URL_PRODUCTION + ENVIRONMENT() + ASSETBUNDLE_PATH();
-        PROJECT_PROPERTIES_URL = CDN_URL_PRODUCTION + ENVIRONMENT() + "/" + PLATFORM();
+        CDN_URL = HttpNetManager.ServerURL(CDN_URL_PRODUCTION) + ENVIRONMENT() + ASSETBUNDLE_PATH();
+        PROJECT_PROPERTIES_URL = HttpNetManager.ServerURL(CDN_URL_PRODUCTION) + ENVIRONMENT() + "/" + PLATFORM();
 
         STREAMING_ASSETS_PATH = Application.streamingAssetsPath + ASSETBUNDLE_PATH();
 

@@ -82,7 +82,7 @@ public class UIAndroidVIPSubscription : UIPanelBase
 
     public void OnClickBuy()
     {
-        if (ProxyManager.playerDataProxy.VIPType != VIP_TYPE.NO_VIP)
+        if (ProxyManager.playerDataProxy.VIPType != (int)VIP_TYPE.NO_VIP)
         {
             Utility.ShowPopMessage(TEXT_DEFINES.ID.GUI_text_259);
             return;
@@ -116,7 +116,7 @@ public class UIAndroidVIPSubscription : UIPanelBase
 
     public void UpdateState(bool setSprite = false)
     {
-        if (ProxyManager.playerDataProxy.VIPType == VIP_TYPE.NO_VIP)
+        if (ProxyManager.playerDataProxy.VIPType == (int)VIP_TYPE.NO_VIP)
         {
             if (setSprite)
             {
@@ -125,7 +125,7 @@ public class UIAndroidVIPSubscription : UIPanelBase
             }
             UpdateVIPrice(setSprite);
         }
-        else if (ProxyManager.playerDataProxy.VIPType == VIP_TYPE.GOLDEN_VIP)
+        else if (ProxyManager.playerDataProxy.VIPType == (int)VIP_TYPE.GOLDEN_VIP)
         {
             if (ToggleGolden.value)
             {
@@ -141,7 +141,7 @@ public class UIAndroidVIPSubscription : UIPanelBase
                 UpdateVIPrice(setSprite);
             }
         }
-        else if (ProxyManager.playerDataProxy.VIPType == VIP_TYPE.DIAMOND_VIP)
+        else if (ProxyManager.playerDataProxy.VIPType == (int)VIP_TYPE.DIAMOND_VIP)
         {
             if (TOggleDiamond.value)
             {
@@ -157,7 +157,7 @@ public class UIAndroidVIPSubscription : UIPanelBase
                 UpdateVIPrice(setSprite);
             }
         }
-        else if (ProxyManager.playerDataProxy.VIPType == VIP_TYPE.BOTH)
+        else if (ProxyManager.playerDataProxy.VIPType == (int)VIP_TYPE.BOTH)
         {
             if (ToggleGolden.value)
             {

@@ -4,18 +4,6 @@ using Translation;
 using UnityEngine;
 using UNetPkg;
 
-public enum ShopitemType
-{
-    Hero = 0,
-    Item = 1,
-    Coin = 2,
-    Gift = 3,
-    Jems = 4,
-
-    ADItem = 99,
-    ADCoin = 100,
-    NoAd  = 101
-}
 public class UIShopItem : MonoBehaviour
 {
     public ShopitemType mtype;

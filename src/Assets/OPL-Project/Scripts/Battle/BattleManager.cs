@@ -1,9 +1,12 @@
+global using Logic;
 using System;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using PblConfig;
 using PblTable;
+
+namespace Logic;
 
 [Serializable]
 public class BattleData
@@ -47,7 +50,7 @@ public class BattleData
         lootItems.Clear();
     }
 
-    public void InsertBagItem(int itemid, int count)
+    public void InsertBagItem(int itemid, int count = 1)
     {
         for (int i = 0; i < lootItems.Count; i++)
         {

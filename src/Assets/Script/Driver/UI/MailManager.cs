@@ -74,6 +74,7 @@ public class MailManager : SingletonMonoBehaviour<MailManager> {
     //从服务器拉去数据
     public void LoadMailDataFromServer()
     {
+        HttpNetManager.Instance.GetHttpMessage<MailGetMsg>(MsgType.MailGet).SendMessage(false);
     }
 
     public void SendMail(string _toAccount, Dictionary<int, int> items)

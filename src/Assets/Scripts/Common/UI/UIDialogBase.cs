@@ -23,6 +23,16 @@ public abstract class UIDialogBase : UIPanelBase
         }
     }
 
+    public static void AwakeUIDialogBase(UIDialogBase dialog)
+    {
+        dialog.Awake();
+    }
+
+    protected void DefaultOnButtonClick(GameObject go)
+    {
+        FMODAudioPlayer.SharedInstance().PlaySoundEffect("event:/SFX/UI/UI_Click");
+    }
+
     public override void OnFocusStateChange(bool gotFocus, UIPanelBase ui)
     {
         base.OnFocusStateChange(gotFocus, ui);

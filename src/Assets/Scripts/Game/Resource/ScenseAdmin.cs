@@ -2,45 +2,10 @@ using UnityEngine;
 using System.Collections.Generic;
 
 
-public enum TalentType
-{
-    /// <summary>
-    /// GOLD_ADD
-    /// </summary>
-    GOLD_ADD,
-    /// <summary>
-    /// SCORE_ADD
-    /// </summary>
-    SCORE_ADD,
-
-    LIFE_ADD,
-
-    GENIUS,
-
-    SLOW,
-
-    /// <summary>
-    /// 挑战以及物品掉落率的概率增加
-    /// </summary>
-    DropRateUp,
-
-    /// <summary>
-    /// 增加buff
-    /// </summary>
-    BUFF,
-
-   ATK_DROP,
-
-    /// <summary>
-    /// 把good无条件必杀 （一次）
-    /// </summary>
-    Good2Perfect,
-
-
-}
-
 public class TalentInfor
 {
+    public int talentId;
+
     public TalentType talentType;
 
     public int ratio;
@@ -122,7 +87,7 @@ public class ScenseAdmin : MonoBehaviour
             case TalentType.LIFE_ADD:
                 return 0;
             case TalentType.BUFF:
-                mAICommponent.AddBuffer(tInfor.buff, false, tInfor.talentEffect);
+                mAICommponent.AddBuffer((int)tInfor.buff, false, tInfor.talentEffect);
 
                 break;
 

@@ -67,7 +67,7 @@ public class PopCenter : MonoBehaviour
         mPopPool.Clear();
     }
 
-    public void PopText(PopType type, string text, Actor act, float offset, int size = 0, int val = 0)
+    public void PopText(PopType type, string text, Actor act, float offset = 0, int size = 0, int val = 0)
     {
         PopItem item = null;
         for (int i = 0; i < mPopPool.Count; ++i)

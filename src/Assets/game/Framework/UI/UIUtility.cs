@@ -473,7 +473,7 @@ public class UIUtility
             }
         }
     }
-    public static void PopupConfirm(string desc, System.Action confirmCallback, bool fullScreen, float scaleVal = 1, System.Action cancelCallBack = null)
+    public static void PopupConfirm(string desc, System.Action confirmCallback = null, bool fullScreen = false, float scaleVal = 1, System.Action cancelCallBack = null, bool isLongLink = false)
     {
         PopupConfirm("HINT", desc, confirmCallback, fullScreen, scaleVal, cancelCallBack);
     }

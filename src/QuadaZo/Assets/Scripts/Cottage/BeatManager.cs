@@ -598,7 +598,7 @@ public class BeatManager:MonoBehaviour
 	
 	public COMMANDER_ACTION GetCommanderActionByMonsterId(int monsterId)
 	{
-		MonsterBeatGameData gameData = EnemyManager.GetSingleton().GetMonsterBeatType(monsterId);
+		MonsterBeatGameData gameData = (MonsterBeatGameData)EnemyManager.GetSingleton().GetMonsterBeatType(monsterId);
 		
 		switch(gameData)
 		{

@@ -124,7 +124,7 @@ public class AnimationController : MonoBehaviour {
     }
 
     // 设置某个动作
-    public void SetAnimation(string anim, bool loop, bool clear = false) {
+    public void SetAnimation(string anim, bool loop = false, bool clear = false) {
         if (string.IsNullOrEmpty(anim))
         {
             return;

@@ -2,18 +2,17 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum ENTER_TYPE
-{
-	INFINITE,
-	EVENT_LATEST_ACTIVITY,
-	EVENT_TV_ACITIVITIES
-}
-
 public enum BACK_TYPE
 {
 	INFINITE,
 	EVENT_ACTIVITY,
-	EVENT_TV_ACTIVITIES
+	EVENT_TV_ACTIVITIES,
+	TOWN,
+	MAP_COTTAGE,
+	MAP_COTTAGE_RESTART,
+	MAP_COTTAGE_NEXT,
+	NEXT_COTTAGE_GUIDE,
+	INFINITE_EXIT
 }
 
 public class PlayerDataProxy
@@ -200,7 +199,7 @@ public class PlayerDataProxy
 		}
 	}
 
-	public bool HasEnoughGold(int cost, bool pop)
+	public bool HasEnoughGold(int cost, bool pop = true)
 	{
 		bool flag = mPlayer.gold >= cost;
 		if (!flag && pop)
@@ -381,7 +380,7 @@ public class PlayerDataProxy
 		return ProxyManager.playerDataProxy.mPlayer.power >= 5;
 	}
 
-	public bool HasEnoughMoney(int cost, bool pop)
+	public bool HasEnoughMoney(int cost, bool pop = true)
 	{
 		bool flag = mPlayer.money >= cost;
 		if (!flag && pop)
@@ -554,7 +553,7 @@ public class PlayerDataProxy
 
 	private void SetReward(int day)
 	{
-		List<int> loginReward = PlayerDataPrefs.GetSingleton().GetPlayerData().loginReward;
+		IList<int> loginReward = PlayerDataPrefs.GetSingleton().GetPlayerData().loginReward;
 		for (int i = 0; i < loginReward.Count; i++)
 		{
 			if (i <= day)

@@ -53,4 +53,14 @@ public class AchivementDataProxy : FrontTemplateProxy<TaskTemplate>
 
         return null;
     }
+
+    public int GetAchivementTemplateCount()
+    {
+        return GetDataCount();
+    }
+
+    public TaskTemplate GetTemplateObj(int index)
+    {
+        return GetTemplateByIndex(index);
+    }
 }

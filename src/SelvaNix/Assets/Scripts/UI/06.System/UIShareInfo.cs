@@ -95,7 +95,7 @@ public class UIShareInfo : UIDialogBase
 
     public void SetText(int cottageId)
     {
-        if (BattleManager.DifficultyMode == DIFFICULT_LEVEL.EASY)
+        if (BattleManager.DifficultyMode == DIFFICULTY_MODE.EASY)
         {
             DifficultPanel.spriteName = "clapperboard_easy";
         }

@@ -5,9 +5,9 @@ using UNetPkg;
 using Fyber;
 
 public class ShopGameDataProxy {
-	List<ShopItemDats> shopItems;
+	List<ShopItemData> shopItems;
 	public ShopGameDataProxy() {
-		shopItems = new List<ShopItemDats>();
+		shopItems = new List<ShopItemData>();
 	}
 
 	public bool Buy(UNetPkg.ShopTemplate template, int count ,  PAYMENT_TYPE type) {

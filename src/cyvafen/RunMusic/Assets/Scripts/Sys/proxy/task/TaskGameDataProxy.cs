@@ -505,6 +505,13 @@ public class TaskGameDataProxy {
 	}
 
 
+	//achievement progress by task id; errorCode 1 when the player has no such achievement
+	public TaskData GetTaskData(int taskId, out int errorCode) {
+		TaskData data = achivements.Find((x) => { return x.taskId == taskId; });
+		errorCode = data == null ? 1 : 0;
+		return data;
+	}
+
 	public void GetReward(TaskData data) {
 		UNetPkg.TaskTemplate temp = ProxyManager.achivementProxy.GetTemplateById(data.taskId);
 		ProxyManager.playerDataProxy.GetReward(temp.Award);

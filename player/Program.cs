@@ -1,0 +1,103 @@
+// The start: plays the Unity player's part - loads the first scene, steps frames, turns typed commands into NGUI input.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+static class Program
+{
+    static TextWriter Out;
+
+    static int Main()
+    {
+        if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER_URL")))
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:8090/");
+        Out = Console.Out;
+        Console.SetOut(Console.Error); // the game's Debug.Log goes to stderr, answers to stdout
+        EngineHost.LoadFirstScene();
+        EngineHost.Step();
+        Out.WriteLine("commands: click <name|path>, press <name|path>, wait <seconds>, pause, resume, ui, quit");
+        string line;
+        while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
+        {
+            line = line.Trim();
+            int sp = line.IndexOf(' ');
+            string cmd = sp < 0 ? line : line.Substring(0, sp), arg = sp < 0 ? "" : line.Substring(sp + 1).Trim();
+            switch (cmd)
+            {
+                case "": case "#": break;
+                case "click": Touch(arg, go => go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver)); break;
+                case "press":
+                    Touch(arg, go => go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver));
+                    EngineHost.Step();
+                    Touch(arg, go => go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver));
+                    break;
+                case "wait": Wait(float.Parse(arg, CultureInfo.InvariantCulture)); break;
+                case "pause": EngineHost.SendApplicationFocus(false); EngineHost.SendApplicationPause(true); break;
+                case "resume": EngineHost.SendApplicationPause(false); EngineHost.SendApplicationFocus(true); break;
+                case "ui": PrintUi(); break;
+                case "quit": Application.Quit(); break;
+                default: if (!line.StartsWith("#")) Out.WriteLine("unknown command: " + line); break;
+            }
+            EngineHost.Step();
+        }
+        return 0;
+    }
+
+    /// <summary>Game time: frames until Time.time has advanced by the seconds (unscaled time while the game is paused).</summary>
+    static void Wait(float seconds)
+    {
+        if (Time.timeScale <= 0) { EngineHost.RunSeconds(seconds); return; }
+        float end = Time.time + seconds;
+        while (Time.time < end - 1e-4f && !EngineHost.QuitRequested) EngineHost.Step();
+    }
+
+    static Type NguiType(string name) => AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name)).FirstOrDefault(t => t != null);
+
+    /// <summary>Delivers an NGUI event to the named active object, with UICamera.currentTouch set while it runs.</summary>
+    static void Touch(string name, Action<GameObject> send)
+    {
+        GameObject go = GameObject.Find(name);
+        if (go == null) { Out.WriteLine("no active object: " + name); return; }
+        Type uiCamera = NguiType("UICamera");
+        MemberInfo current = uiCamera?.GetMember("currentTouch", BindingFlags.Public | BindingFlags.Static).FirstOrDefault();
+        Type touchType = (current as FieldInfo)?.FieldType ?? (current as PropertyInfo)?.PropertyType;
+        if (touchType != null && touchType.GetConstructor(Type.EmptyTypes) != null)
+        {
+            object touch = Activator.CreateInstance(touchType);
+            foreach (string f in new[] { "current", "pressed", "last" }) touchType.GetField(f)?.SetValue(touch, go);
+            SetStatic(uiCamera, current, touch);
+            send(go);
+            SetStatic(uiCamera, current, null);
+        }
+        else send(go);
+        Out.WriteLine("ok: " + PathOf(go));
+    }
+    static void SetStatic(Type t, MemberInfo m, object v)
+    {
+        if (m is FieldInfo f) f.SetValue(null, v);
+        else if (m is PropertyInfo p && p.CanWrite) p.SetValue(null, v);
+    }
+    static string PathOf(GameObject go) => go.transform.parent == null ? go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name;
+
+    /// <summary>Prints the active objects under each UIRoot (every root object if there is none), with their UILabel texts.</summary>
+    static void PrintUi()
+    {
+        Type root = NguiType("UIRoot"), label = NguiType("UILabel");
+        var roots = root != null ? UnityEngine.Object.FindObjectsOfType(root).Cast<Component>().Select(c => c.transform).ToList() : new System.Collections.Generic.List<Transform>();
+        if (roots.Count == 0)
+            roots = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).ToList();
+        foreach (Transform t in roots) Print(t, 0, label);
+    }
+    static void Print(Transform t, int depth, Type label)
+    {
+        if (!t.gameObject.activeInHierarchy) return;
+        string text = "";
+        Component l = label != null ? t.GetComponent(label) : null;
+        if (l != null) text = "  \"" + ((label.GetProperty("text")?.GetValue(l) ?? label.GetField("text")?.GetValue(l)) as string ?? "").Replace("\n", "\\n") + "\"";
+        Out.WriteLine(new string(' ', depth * 2) + t.name + text);
+        foreach (Transform c in t) Print(c, depth + 1, label);
+    }
+}

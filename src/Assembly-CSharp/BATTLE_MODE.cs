@@ -1,0 +1,4 @@
+public enum BATTLE_MODE
+{
+    BATTLE_MODE_PVE = 0,
+}

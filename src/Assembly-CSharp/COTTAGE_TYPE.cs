@@ -1,0 +1,5 @@
+public enum COTTAGE_TYPE
+{
+    Infinite = 0,
+    Festival = 1,
+}

@@ -1,0 +1,3 @@
+// Namespaces the battle data file imports; none of their types is used
+namespace PblConfig { }
+namespace PblTable { }

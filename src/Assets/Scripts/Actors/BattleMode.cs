@@ -1,0 +1,6 @@
+public enum BattleMode
+{
+    Common = 0,
+    UnLimited = 1,
+    Activity = 2,
+}

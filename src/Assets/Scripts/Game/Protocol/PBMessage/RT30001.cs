@@ -1,0 +1,9 @@
+using ProtoBuf;
+
+namespace PBMessage
+{
+    [ProtoContract]
+    public class RT30001 : PBMessageBase
+    {
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Itemsid of special shop rows
+/// </summary>
+public enum ShopItemSubType
+{
+    ADS_SUB = 101,
+}

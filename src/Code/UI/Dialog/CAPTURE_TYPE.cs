@@ -1,0 +1,6 @@
+public enum CAPTURE_TYPE
+{
+    Pause,
+    Settlement,
+    InGame,
+}

@@ -1,0 +1,6 @@
+public enum BeatState
+{
+    Appear = 0,
+    Warnning = 1,
+    PreMiss = 2,
+}

@@ -1,0 +1,5 @@
+public enum EnumConnectingState
+{
+    Connecting,
+    Finish,
+}

@@ -1,0 +1,23 @@
+/// <summary>
+/// 生效中的buff
+/// </summary>
+public class BuffInfor
+{
+    public int mBuffId;
+    public Buffer_Type mBuffType;
+    public float mBuffValue;
+    public float mBuffTime;         // 剩余时间
+
+    public BuffInfor(UNetPkg.BuffTemplate template, float buffeffect)
+    {
+        Reset(template, buffeffect);
+    }
+
+    public void Reset(UNetPkg.BuffTemplate template, float buffeffect)
+    {
+        mBuffId = template.Id;
+        mBuffType = (Buffer_Type)template.Type;
+        mBuffValue = buffeffect;
+        mBuffTime = template.Time;
+    }
+}

@@ -1,0 +1,71 @@
+using UnityEngine;
+
+/// <summary>
+/// 塔防关卡中的角色: 留声机(守护目标)与剧情角色
+/// </summary>
+public class TDActor : Actor
+{
+    public Vector3 Offset;                  // 镜头固定位置
+
+    public void Init(UNetPkg.TowerDefenceTemplate template)
+    {
+        mActorInfor.OriginalHp = template.hp;
+        mActorInfor.mHp = template.hp;
+        ParseEventAfx(template.EventAfx);
+        string[] vals = template.offset.Split(',');
+        Offset = new Vector3(float.Parse(vals[0]), float.Parse(vals[1]), 0);
+    }
+
+    public void UpdateTimeLine()
+    {
+        SetTimeScale(BattleManager.GetSingleton().GetTimeScaleRatio());
+    }
+
+    public override bool SetState(EnumActorState _state, EnumActorSubState _subState = EnumActorSubState.None, bool forceSet = false, params object[] param)
+    {
+        if (_state == EnumActorState.Injure && (NoDamageStatus || mActorInfor.mHp <= 0))
+        {
+            return false;
+        }
+        mStatePrev.State = mState.State;
+        mStatePrev.SubState = mState.SubState;
+        mState.State = _state;
+        mState.SubState = _subState;
+
+        switch (_state)
+        {
+            case EnumActorState.Idle:
+                mAnimation.SetDefaultAnimation(mAnimation.DefaultIdle);
+                break;
+            case EnumActorState.TD_TYPE_FLY:
+                mAnimation.SetAnimation("fly", false);
+                break;
+            case EnumActorState.TD_TYPE_LAND:
+                mAnimation.SetAnimation("land", false);
+                break;
+            case EnumActorState.TD_TYPE_ANGRY:
+                mAnimation.SetAnimation("angry", false);
+                break;
+            case EnumActorState.TD_TYPE_HAPPY:
+                mAnimation.SetAnimation("happy", false);
+                break;
+            case EnumActorState.TD_TYPE_SAD:
+                mAnimation.SetAnimation("sad", false);
+                break;
+            case EnumActorState.Injure:
+                mActorInfor.mHp -= BattleManager.GetSingleton().HurtHpNeed();
+                UIBattleMain.GetSingleton().RefreshHp(mActorInfor.mHp);
+                mAnimation.SetAnimation("hurt", false);
+                if (mActorInfor.mHp <= 0)
+                {
+                    BattleManager.GetSingleton().OnRevive();
+                }
+                else
+                {
+                    SetNoDamageStatus(true, true, 15);
+                }
+                break;
+        }
+        return true;
+    }
+}

@@ -1,0 +1,53 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// 塔防关卡开场剧情: 指挥官出场, 英雄入场, 结束后才允许操作
+/// </summary>
+public class TDActorStory : MonoBehaviour
+{
+    public TD_STORY_STATE State;
+    private Dictionary<string, TDActor> mActors = new Dictionary<string, TDActor>();
+
+    public void AddActor(string name, TDActor actor)
+    {
+        mActors[name] = actor;
+    }
+
+    void Update()
+    {
+        if (State == TD_STORY_STATE.START)
+        {
+            State = TD_STORY_STATE.RUNNING;
+            StartCoroutine(PlayStory());
+        }
+    }
+
+    IEnumerator PlayStory()
+    {
+        mActors[GameDefine.TD_ACTOR_COMMANDER].SetState(EnumActorState.TD_TYPE_FLY);
+        yield return StartCoroutine(HeroMove());
+        SkipTDActor();
+    }
+
+    public IEnumerator HeroMove()
+    {
+        OperateManager.GetSingleton().GetHero().MoveInScreen(GameDefine.DURATION_NORMAL_HERO);
+        yield return new WaitForSeconds(GameDefine.DURATION_NORMAL_HERO);
+    }
+
+    public bool IsActorStoryComplete()
+    {
+        return State == TD_STORY_STATE.END;
+    }
+
+    public void SkipTDActor()
+    {
+        StopAllCoroutines();
+        Hero hero = OperateManager.GetSingleton().GetHero();
+        iTween.Stop(hero.gameObject);
+        hero.SetPosition(GameDefine.HERO_NORMAL_LEVEL_DEFAULT_POSITION_X, hero.GetPositionY(), hero.transform.position.z);
+        State = TD_STORY_STATE.END;
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class TweenOnRenderImage : MonoBehaviour
+{
+    public Color startColor = Color.white;
+    public Color finalColor = Color.white;
+}

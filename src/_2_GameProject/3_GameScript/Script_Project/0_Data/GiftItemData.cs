@@ -1,0 +1,6 @@
+//one gift bag entry: item id and count
+public class GiftItemData
+{
+    public int id;
+    public int count;
+}
