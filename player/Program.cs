@@ -23,23 +23,26 @@ static class Program
         while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
         {
             line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#")) continue;
             int sp = line.IndexOf(' ');
             string cmd = sp < 0 ? line : line.Substring(0, sp), arg = sp < 0 ? "" : line.Substring(sp + 1).Trim();
             switch (cmd)
             {
-                case "": case "#": break;
                 case "click": Touch(arg, go => go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver)); break;
                 case "press":
                     Touch(arg, go => go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver));
                     EngineHost.Step();
                     Touch(arg, go => go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver));
                     break;
-                case "wait": Wait(float.Parse(arg, CultureInfo.InvariantCulture)); break;
+                case "wait":
+                    if (float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)) Wait(seconds);
+                    else Out.WriteLine("wait <seconds>");
+                    break;
                 case "pause": EngineHost.SendApplicationFocus(false); EngineHost.SendApplicationPause(true); break;
                 case "resume": EngineHost.SendApplicationPause(false); EngineHost.SendApplicationFocus(true); break;
                 case "ui": PrintUi(); break;
                 case "quit": Application.Quit(); break;
-                default: if (!line.StartsWith("#")) Out.WriteLine("unknown command: " + line); break;
+                default: Out.WriteLine("unknown command: " + line); break;
             }
             EngineHost.Step();
         }
@@ -51,7 +54,7 @@ static class Program
     {
         if (Time.timeScale <= 0) { EngineHost.RunSeconds(seconds); return; }
         float end = Time.time + seconds;
-        while (Time.time < end - 1e-4f && !EngineHost.QuitRequested) EngineHost.Step();
+        while (Time.time < end - 1e-4f && Time.timeScale > 0 && !EngineHost.QuitRequested) EngineHost.Step();
     }
 
     static Type NguiType(string name) => AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name)).FirstOrDefault(t => t != null);

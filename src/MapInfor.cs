@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// 战斗地图信息 (场景中 tag 为 TileMap 的物体)
+/// Battle map info (the scene object tagged TileMap)
 /// </summary>
 public class MapInfor : MonoBehaviour
 {
@@ -10,10 +10,10 @@ public class MapInfor : MonoBehaviour
     public List<TileMapSegment> mMiddleground;
     public List<TileMapSegment> mFarground;
 
-    public Transform m_HeroStartPoint;      // 英雄位置
-    public Transform m_AirPoint;            // 飞行怪高度
-    public Transform m_UndergroundPoint;    // 水中怪高度
-    public string m_Mask;                   // 遮罩图片
+    public Transform m_HeroStartPoint;      // hero position
+    public Transform m_AirPoint;            // flying monsters' height
+    public Transform m_UndergroundPoint;    // river monsters' height
+    public string m_Mask;                   // mask sprite
     public Material m_SkyBox;
 
     public MeshRenderer MapElementRender;

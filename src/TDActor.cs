@@ -1,11 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// 塔防关卡中的角色: 留声机(守护目标)与剧情角色
+/// An actor of a tower defence level: the gramophone (to guard) and the story actors
 /// </summary>
 public class TDActor : Actor
 {
-    public Vector3 Offset;                  // 镜头固定位置
+    public Vector3 Offset;                  // fixed camera position
 
     public void Init(UNetPkg.TowerDefenceTemplate template)
     {

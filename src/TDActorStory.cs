@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// 塔防关卡开场剧情: 指挥官出场, 英雄入场, 结束后才允许操作
+/// Opening story of a tower defence level: the commander appears, the hero walks in; taps work once it is over
 /// </summary>
 public class TDActorStory : MonoBehaviour
 {

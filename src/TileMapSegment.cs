@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// 地图的一段: 边界, 跳跃的台阶点, 卷动速度
+/// A map segment: borders, jump step points, scroll speed
 /// </summary>
 public class TileMapSegment : MonoBehaviour
 {

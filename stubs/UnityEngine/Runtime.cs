@@ -49,7 +49,12 @@ namespace UnityEngine
         /// <summary>Touches seen during the next frame only.</summary>
         public static void SetTouches(params Touch[] touches) => Input.s_Touches = touches ?? new Touch[0];
 
-        internal static void RaiseFrameUpdate() => FrameUpdate?.Invoke();
+        internal static void RaiseFrameUpdate()
+        {
+            if (FrameUpdate == null) return;
+            foreach (Action a in FrameUpdate.GetInvocationList())
+                try { a(); } catch (Exception e) { Debug.LogException(e); }
+        }
 
         static string FindAssets()
         {
@@ -68,22 +73,14 @@ namespace UnityEngine
     {
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float smoothDeltaTime => deltaTime;
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad => time - s_LevelLoadTime;
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float fixedTime => time;
-        public static float maximumDeltaTime { get; set; } = 0.333f;
-        public static int captureFramerate { get; set; }
-        internal static float s_LevelLoadTime;
 
         internal static void Reset()
         {
-            time = unscaledTime = realtimeSinceStartup = s_LevelLoadTime = 0;
+            time = realtimeSinceStartup = 0;
             frameCount = 0;
             timeScale = 1;
             unscaledDeltaTime = EngineHost.FrameTime;
@@ -94,7 +91,6 @@ namespace UnityEngine
             unscaledDeltaTime = EngineHost.FrameTime;
             deltaTime = unscaledDeltaTime * timeScale;
             time += deltaTime;
-            unscaledTime += unscaledDeltaTime;
             realtimeSinceStartup += unscaledDeltaTime;
             frameCount++;
         }
@@ -108,7 +104,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -117,32 +112,12 @@ namespace UnityEngine
         public bool MoveNext() => keepWaiting;
         public virtual void Reset() { }
     }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        float m_Until;
-        public WaitForSecondsRealtime(float time) { m_Until = Time.realtimeSinceStartup + time; }
-        public override bool keepWaiting => Time.realtimeSinceStartup < m_Until;
-    }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting => !m_Predicate();
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting => m_Predicate();
-    }
 
     public class AsyncOperation : YieldInstruction
     {
         internal bool m_Done;
         public bool isDone => m_Done;
         public float progress => m_Done ? 1f : 0.9f;
-        public int priority { get; set; }
-        public bool allowSceneActivation { get; set; } = true;
         public event Action<AsyncOperation> completed;
         internal void Complete() { m_Done = true; completed?.Invoke(this); }
     }
@@ -293,12 +268,6 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + name + " has no receiver!");
             return any;
         }
-        internal static void SendTransformMessage(Transform t, string name)
-        {
-            if (!Live(t.m_GameObject)) return;
-            foreach (GameObject g in Tree(t.m_GameObject).ToList())
-                SendMessage(g, name, null, false, SendMessageOptions.DontRequireReceiver);
-        }
         internal static void Broadcast(string name, object arg)
         {
             foreach (MonoBehaviour b in s_Behaviours.ToList())
@@ -310,8 +279,7 @@ namespace UnityEngine
         {
             if (type == typeof(Transform)) return go.m_Transform;
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type t in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    if (t != null && go.GetComponent(t) == null) AddComponent(go, t, awake);
+                if (go.GetComponent(rc.m_Type0) == null) AddComponent(go, rc.m_Type0, awake);
             var c = (Component)Activator.CreateInstance(type, true);
             c.m_GameObject = go;
             go.m_Components.Add(c);
@@ -462,7 +430,7 @@ namespace UnityEngine
             if (!Object.IsAlive(obj)) return;
             if (IsAsset(obj)) { Debug.LogError("Destroying assets is not permitted to avoid data loss."); return; }
             if (t > 0) s_TimedDestroy.Add((obj, Time.time + t));
-            else if (!s_PendingDestroy.Contains(obj)) s_PendingDestroy.Add(obj);
+            else if (!s_PendingDestroy.Any(x => ReferenceEquals(x, obj))) s_PendingDestroy.Add(obj);
         }
         internal static void DestroyNow(Object obj)
         {
@@ -474,7 +442,7 @@ namespace UnityEngine
                 foreach (GameObject g in Tree(go).ToList())
                     foreach (Component c in g.m_Components.ToList()) DestroyComponent(c, false);
                 foreach (GameObject g in Tree(go).ToList()) g.m_Destroyed = true;
-                go.m_Transform.m_Parent?.m_Children.Remove(go.m_Transform);
+                go.m_Transform.m_Parent?.m_Children.RemoveAll(t => ReferenceEquals(t, go.m_Transform));
                 s_Objects.RemoveAll(g => g.m_Destroyed);
             }
             else if (obj is Transform tr) DestroyNow(tr.m_GameObject);
@@ -495,7 +463,7 @@ namespace UnityEngine
                 if (c.m_Awoken && Live(c.m_GameObject)) Message(c, "OnDestroy");
             }
             c.m_Destroyed = true;
-            if (remove) c.m_GameObject.m_Components.Remove(c);
+            if (remove) c.m_GameObject.m_Components.RemoveAll(x => ReferenceEquals(x, c));
         }
         static void ProcessDestroys()
         {
@@ -630,7 +598,8 @@ namespace UnityEngine
                 {
                     var acts = s_EndOfFrame.ToList();
                     s_EndOfFrame.Clear();
-                    foreach (Action a in acts) a();
+                    foreach (Action a in acts)
+                        try { a(); } catch (Exception e) { Debug.LogException(e); }
                     ProcessDestroys();
                 }
                 Input.EndFrame();

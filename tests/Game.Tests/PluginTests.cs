@@ -27,12 +27,12 @@ public class PluginTests
         List<string> markers = new List<string>();
         player.RegisterMarkerDelegate((name, position) => markers.Add(name + "@" + position));
 
-        player.PlayBackgroundMusic("event:/Music/Infinite");
-        EngineHost.RunSeconds(17f);
+        player.PlayBackgroundMusic("event:/Music/Endless");
+        EngineHost.RunSeconds(21f);
         int ms;
         player.GetTimeLine(out ms);
-        Assert.InRange(ms, 16900, 17100);
-        Assert.Equal(new[] { "Segment 120@0", "Segment 120@16000" }, markers);
+        Assert.InRange(ms, 20900, 21100);
+        Assert.Equal(new[] { "Segment 120@4000", "Segment 120@20000" }, markers);
 
         player.PauseBackgroundMusic();
         EngineHost.RunSeconds(2f);

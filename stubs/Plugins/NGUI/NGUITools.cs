@@ -55,6 +55,6 @@ public static class RealTime
 {
     public static float deltaTime
     {
-        get { return Time.deltaTime; }
+        get { return Time.unscaledDeltaTime; }
     }
 }

@@ -1,4 +1,4 @@
-// Stands in for NGUI's TweenPosition, TweenScale, TweenRotation, TweenAlpha (with this game's Copy) and TweenHeight.
+// Stands in for NGUI's TweenPosition, TweenScale, TweenAlpha (with this game's Copy) and TweenHeight.
 using UnityEngine;
 
 public class TweenPosition : UITweener
@@ -30,17 +30,6 @@ public class TweenScale : UITweener
         delay = other.delay;
         duration = other.duration;
         ignoreTimeScale = other.ignoreTimeScale;
-    }
-}
-
-public class TweenRotation : UITweener
-{
-    public Vector3 from;
-    public Vector3 to;
-
-    protected override void OnUpdate(float factor, bool isFinished)
-    {
-        transform.localRotation = Quaternion.Euler(from * (1f - factor) + to * factor);
     }
 }
 

@@ -1,4 +1,4 @@
-// Stands in for NGUI's UIRect and UIWidget: color, alpha, size, depth and anchors keep their values (nothing is drawn).
+// Stands in for NGUI's widgets (UIRect, UIWidget, UISprite with this game's red, UILabel, UITexture, UIAtlas, UIFont): values are kept, nothing is drawn.
 using UnityEngine;
 
 public class UIRect : MonoBehaviour

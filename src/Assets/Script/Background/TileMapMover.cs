@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 一层地图的卷动: 两个摄像机轮流在地图段上移动
+/// Scrolls one map layer: two cameras take turns moving over the map segment
 /// </summary>
 public class TileMapMover : MonoBehaviour
 {
@@ -9,7 +9,7 @@ public class TileMapMover : MonoBehaviour
     public CameraMover mCameraB;
     public CameraMoveStyle moveStyle = CameraMoveStyle.Horiznal;
     public float mMoveSpeed;
-    public bool mNeedCheckDistance;         // 统计行进距离
+    public bool mNeedCheckDistance;         // count the distance travelled
 
     private CameraMover mMainCamera;
     private float mDistance;
@@ -54,7 +54,7 @@ public class TileMapMover : MonoBehaviour
         }
     }
 
-    // 到达地图段尽头: 往返或回到起点
+    // end of the segment: go back (pingpong) or start over
     void OnReachMax()
     {
         if (moveStyle == CameraMoveStyle.Pingpong)

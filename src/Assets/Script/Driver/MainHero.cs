@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 城镇中的主英雄
+/// The main hero in the town
 /// </summary>
 public class MainHero : MonoBehaviour
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 冰冻特效: 冻住英雄, 点击屏幕破冰
+/// Ice freeze effect: freezes the hero until the screen is tapped enough
 /// </summary>
 public class IceFreeze : Actor
 {
@@ -24,7 +24,7 @@ public class IceFreeze : Actor
 
     void Update()
     {
-        // 破冰动作结束后隐藏
+        // hide once the broken-ice action is over
         if (mState.State == EnumActorState.Action && mAction == ACTION_BROKEN && mAnimation.IsAnimationOver())
         {
             SetState(EnumActorState.None);

@@ -1,5 +1,5 @@
 /// <summary>
-/// 战斗状态, 数值与关卡表 CottageTemplate.StageType 一致
+/// Battle state; the values match the level table's CottageTemplate.StageType
 /// </summary>
 public enum BattleState
 {

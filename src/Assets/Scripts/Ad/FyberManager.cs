@@ -32,12 +32,6 @@ public class FyberManager : MonoBehaviour
         _instance = null;
     }
 
-    void Start()
-    {
-        Fetch(AD_TYPE.Incentivized);
-        Fetch(AD_TYPE.Interstitial);
-    }
-
     public bool IsAvailable(AD_TYPE adType, string ads = null)
     {
         using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 城镇镜头的移动控制
+/// Moves the town camera
 /// </summary>
 public class CameraTownController : MonoBehaviour
 {
@@ -13,7 +13,7 @@ public class CameraTownController : MonoBehaviour
         mMover = mover;
     }
 
-    // 镜头移动到目标(如建筑)
+    // move the camera to a target (e.g. a building)
     public void MoveTo(Transform target, float duration)
     {
         if (!Moveable)

@@ -1,5 +1,5 @@
 /// <summary>
-/// 城镇NPC管理
+/// Town NPCs
 /// </summary>
 public class NPCManager
 {
@@ -19,7 +19,7 @@ public class NPCManager
         return _instance != null;
     }
 
-    // 城镇中的NPC由场景自带, 这里没有需要动态加载的
+    // the town scene holds its NPCs; none is loaded at run time
     public void LoadNPC()
     {
     }

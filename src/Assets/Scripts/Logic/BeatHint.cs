@@ -1,5 +1,5 @@
 /// <summary>
-/// 节拍提示音
+/// A beat hint sound
 /// </summary>
 public class BeatHint
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 循环播放的wav声效
+/// A looping wav sound
 /// </summary>
 public class GameAudioLoop : MonoBehaviour
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 单次播放的wav声效
+/// A wav sound played once
 /// </summary>
 public class GameAudioSingle : MonoBehaviour
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// 角色身上的音源组
+/// The audio sources of an actor
 /// </summary>
 public class SoundDevice : MonoBehaviour
 {

@@ -1,12 +1,12 @@
 /// <summary>
-/// 生效中的buff
+/// A buff at work
 /// </summary>
 public class BuffInfor
 {
     public int mBuffId;
     public Buffer_Type mBuffType;
     public float mBuffValue;
-    public float mBuffTime;         // 剩余时间
+    public float mBuffTime;         // time left
 
     public BuffInfor(UNetPkg.BuffTemplate template, float buffeffect)
     {

@@ -1,5 +1,5 @@
 /// <summary>
-/// buff 类型, 数值与 buff 表 Type 一致
+/// Buff type; values match the buff table's Type
 /// </summary>
 public enum Buffer_Type
 {

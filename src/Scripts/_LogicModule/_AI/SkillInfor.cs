@@ -1,6 +1,7 @@
 /// <summary>
-/// 场景技能信息
+/// A scene skill
 /// </summary>
+[System.Serializable]
 public class SkillInfor
 {
     public int mSkillId;

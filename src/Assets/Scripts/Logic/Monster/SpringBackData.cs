@@ -1,5 +1,5 @@
 /// <summary>
-/// 弹回数据, 怪物表 springback: "类型,动作名,是否伤害boss" (0 = 不弹回, 1 = 弹回boss; 动作名 -1 = 播放受伤动作)
+/// Spring back data, monster table springback: "type,action,hurts boss" (type 0 = none, 1 = back to the boss; action -1 = the hurt action)
 /// </summary>
 public class SpringBackData
 {

@@ -1,16 +1,16 @@
 /// <summary>
-/// 节拍点类型(节拍文件中的 Type)
+/// Type of a beat point (Type in the beat files)
 /// </summary>
 public enum BEAT_TYPE
 {
-    B = 0,      // boss 出现
-    BA = 1,     // boss 动作
-    BC = 2,     // boss 冲锋
-    BT = 3,     // boss 提示音
-    C = 4,      // 生成怪物
+    B = 0,      // boss appears
+    BA = 1,     // boss action
+    BC = 2,     // boss charges
+    BT = 3,     // boss hint sound
+    C = 4,      // spawn a monster
     D = 5,
-    EX = 6,     // 追加事件
-    M = 7,      // 指挥官
-    Q = 8,      // 提示音
-    T = 9,      // 节拍提示
+    EX = 6,     // extra event
+    M = 7,      // commander
+    Q = 8,      // hint sound
+    T = 9,      // beat hint
 }

@@ -1,19 +1,19 @@
 /// <summary>
-/// 节拍文件中一个节拍点的数据
+/// Data of one beat point of a beat file
 /// </summary>
 public class BeatData
 {
     public BEAT_TYPE Type;
-    public float mTime;                     // 节拍时间(秒)
-    public int mMonsterIndex;               // 怪物ID (无尽模式为怪物类别)
-    public int mMonsterSkill;               // 技能ID
-    public string Parent = string.Empty;    // 出生位置参照
+    public float mTime;                     // beat time (seconds)
+    public int mMonsterIndex;               // monster id (endless mode: monster category)
+    public int mMonsterSkill;               // skill id
+    public string Parent = string.Empty;    // spawn position reference
     public float CreateZoomFactor = 1f;
     public float ZoomFactor = 1f;
     public float Alpha = 1f;
-    public int UDID;                        // 同一只怪物的节拍共用
+    public int UDID;                        // shared by the beats of one monster
     public string AudioHintName = string.Empty;
-    public string ExtraData = string.Empty; // "类型|参数|参数"
+    public string ExtraData = string.Empty; // "type|param|param"
     public int ActionID;
     public int AttackActionId = -1;
 }

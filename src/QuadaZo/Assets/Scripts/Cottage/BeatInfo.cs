@@ -1,19 +1,21 @@
 /// <summary>
-/// 节拍点, 时间可按节奏重新计算
+/// A beat point; its times can be recomputed for another tempo
 /// </summary>
 public class BeatInfo
 {
     public BeatData Data;
-    public bool Checked;            // 已经处理
-    public float MoveInterval;      // 怪物移动时间
-    public float AttackTime;        // 怪物进入攻击的时间, 之后一拍为击打点
-    public float OneBeatTime;       // 一拍的时间
+    public bool Checked;            // already handled
+    public float MoveInterval;      // monster move time
+    public float AttackTime;        // the monster starts attacking; the hit comes one beat later
+    public float OneBeatTime;       // length of one beat
 
     private float mBPM;
     private float mOrgTime;
     private float mOrgMoveInterval;
     private float mOrgAttackTime;
     private float mOrgOneBeatTime;
+    private int mOrgMonsterIndex;
+    private string mOrgAudioHintName;
 
     public BeatInfo(BeatData data, float attackTime, float bpm)
     {
@@ -26,14 +28,19 @@ public class BeatInfo
         mOrgMoveInterval = MoveInterval;
         mOrgAttackTime = AttackTime;
         mOrgOneBeatTime = OneBeatTime;
+        mOrgMonsterIndex = data.mMonsterIndex;
+        mOrgAudioHintName = data.AudioHintName;
     }
 
+    // not handled again; back to the configured monster (the endless mode swaps in a real one)
     public void Reset()
     {
         Checked = false;
+        Data.mMonsterIndex = mOrgMonsterIndex;
+        Data.AudioHintName = mOrgAudioHintName;
     }
 
-    // 恢复配置的时间
+    // back to the configured times
     public void ReStoreTime()
     {
         Data.mTime = mOrgTime;
@@ -42,7 +49,7 @@ public class BeatInfo
         OneBeatTime = mOrgOneBeatTime;
     }
 
-    // 按新的节奏换算时间
+    // times for another tempo
     public void SetTimeByTempo(float bpm)
     {
         float ratio = mBPM / bpm;

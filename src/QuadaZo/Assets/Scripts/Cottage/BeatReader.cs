@@ -5,9 +5,9 @@ using System.Globalization;
 using System.Xml;
 
 /// <summary>
-/// 读取关卡节拍文件 (xml/&lt;musicbeat&gt;.xml):
+/// Reads a level's beat file (xml/&lt;musicbeat&gt;.xml):
 /// RECORDS(GuideReminder) > SECTION(BPM, BossHp, SectionStartTime, SectionEndTime, LoopCount, sectionStyle, InfiniteLevelReachCountNeed)
-/// > GROUP(BeatLength, Level: 无尽模式等级) > RECORD(BeatData 的字段, AttackTime)
+/// > GROUP(BeatLength, Level: endless mode level) > RECORD(BeatData fields, AttackTime)
 /// </summary>
 public class BeatReader
 {

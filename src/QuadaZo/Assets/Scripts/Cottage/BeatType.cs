@@ -1,5 +1,5 @@
 /// <summary>
-/// 操作类型, 数值与怪物表 beatType 一致
+/// Operation type; values match the monster table's beatType
 /// </summary>
 public enum BeatType
 {

@@ -2,12 +2,12 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// 节拍组: 一段按时间排列的节拍
+/// A group of beats in time order
 /// </summary>
 public class GroupBeat
 {
-    public float BeatLength;        // 组的时长
-    public int Level;               // 无尽模式的难度等级
+    public float BeatLength;        // length of the group
+    public int Level;               // endless mode level
     private List<BeatInfo> mBeats = new List<BeatInfo>();
 
     public void Add(BeatInfo info)
@@ -30,7 +30,7 @@ public class GroupBeat
         return mBeats[index];
     }
 
-    // 检查组中的怪物类别是否都有怪物
+    // checks that every monster category of the group has monsters
     public void DebugCheckMonster()
     {
         for (int i = 0; i < mBeats.Count; i++)

@@ -1,11 +1,11 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// 一个关卡的节拍数据
+/// The beats of a level
 /// </summary>
 public class LevelBeat
 {
-    public bool GuideReminder;          // 显示引导提示
+    public bool GuideReminder;          // show the guide reminders
     private List<SectionBeat> mSections = new List<SectionBeat>();
 
     public void Add(SectionBeat section)

@@ -1,5 +1,5 @@
 /// <summary>
-/// 怪物表 beatType 的含义
+/// Meaning of the monster table's beatType
 /// </summary>
 public enum MonsterBeatGameData
 {

@@ -2,16 +2,16 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// 小节: 多个可随机选择的节拍组
+/// A section: beat groups to pick from at random
 /// </summary>
 public class SectionBeat
 {
     public float BPM;
-    public int BossHp;                  // boss 血量低于该值时小节完成
+    public int BossHp;                  // the section is done when the boss hp is below this
     public float SectionStartTime;
     public float SectionEndTime;
     public SectionStyle sectionStyle;
-    public int LoopCount;               // 需要重复的遍数
+    public int LoopCount;               // times the section repeats
     public int[] InfiniteLevelReachCountNeed;
     public List<GroupBeat> GroupBeatsList = new List<GroupBeat>();
     public List<List<GroupBeat>> InfiniteGroupBeatsList = new List<List<GroupBeat>>();

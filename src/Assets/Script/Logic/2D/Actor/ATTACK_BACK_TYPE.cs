@@ -1,5 +1,5 @@
 /// <summary>
-/// 被击中后的反击类型, 数值与怪物表 AttackBack 一致
+/// What a monster does back when hit; values match the monster table's AttackBack
 /// </summary>
 public enum ATTACK_BACK_TYPE
 {

@@ -2,19 +2,19 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Map 角色Hero定义文件: 玩家操作的英雄
+/// Map actor Hero: the hero the player controls
 /// </summary>
 public class Hero : Actor
 {
     public const string ACTION_HURT = "hurt";
-    public const string ACTION_HIGHLIGHT = "highlight";        // 最后一击的结束动作
+    public const string ACTION_HIGHLIGHT = "highlight";        // ending action after the last hit
 
-    public HeroData mData;                                     // 英雄数据
-    public Transform trans_GetDrop;                            // 金币飞向的位置
-    public Transform CacheTransformIce;                        // 冰冻特效的位置
-    public bool DisableOperate;                                // 禁止操作
+    public HeroData mData;                                     // hero data
+    public Transform trans_GetDrop;                            // where the coins fly to
+    public Transform CacheTransformIce;                        // where the ice freeze effect sits
+    public bool DisableOperate;                                // operation disabled
 
-    private BattleData mBattleData;                            // 本局战斗数据
+    private BattleData mBattleData;                            // this battle's results
 
     public override void Awake()
     {
@@ -37,7 +37,7 @@ public class Hero : Actor
         mActorInfor.mHp = template.hp;
         mBattleData.Reset();
 
-        // 英雄天赋在战斗中生效
+        // the hero's talents work in battle
         if (StateManager.GetSingleton().GetCurrentGAMESTATE() == GAMESTATE.GAME_STATE_BATTLE)
         {
             for (int i = 0; i < data.talent.Count; i++)
@@ -65,7 +65,7 @@ public class Hero : Actor
         mCachedTransform.position = new Vector3(x, y, z);
     }
 
-    // 从屏幕外走到战斗位置
+    // walk in from off screen to the battle position
     public void MoveInScreen(float duration)
     {
         SetState(EnumActorState.Run);
@@ -73,7 +73,7 @@ public class Hero : Actor
             "time", duration, "EaseType", "linear"));
     }
 
-    // QTE 失败后落回地面
+    // fall back to the ground after a missed QTE
     public void DropDown(float duration)
     {
         iTween.MoveTo(gameObject, iTween.Hash("position", new Vector3(mCachedTransform.position.x, ScenseManager.GetSingleton().mHeroStartPoint.position.y, mCachedTransform.position.z),
@@ -96,7 +96,7 @@ public class Hero : Actor
         mAnimation.SetDefaultAnimation(animation);
     }
 
-    // 动画速度跟随音乐节奏
+    // animation speed follows the music's tempo
     public void UpdateTimeLine(float ratio)
     {
         SetTimeScale(ratio);
@@ -117,7 +117,7 @@ public class Hero : Actor
         Destroy(gameObject);
     }
 
-    // 冰冻: 动画停止, 直到点击破冰
+    // frozen: the animation stops until the ice is tapped to pieces
     public void StartIceFreeze()
     {
         PauseAnimation();
@@ -135,7 +135,7 @@ public class Hero : Actor
 
     #region talent
     /// <summary>
-    /// 天赋与buff加成, 触发时 talentActive 为 true
+    /// talent and buff bonus; talentActive is set when a talent triggers
     /// </summary>
     public int CheckBuffAndTalent(TalentType type, int source, ref bool talentActive)
     {
@@ -188,7 +188,7 @@ public class Hero : Actor
         {
             case EnumActorState.Attack:
             case EnumActorState.Defence:
-                // 动作未结束且不允许打断时不响应
+                // no new action while the current one runs and may not be broken
                 if (mActorInfor.mHp <= 0 || mState.State == EnumActorState.LastOneHitEnd || mState.State == EnumActorState.Dead)
                     return false;
                 if (mState.IsActionState() && !mAnimation.IsAnimationOver() && !forceSet)
@@ -237,7 +237,7 @@ public class Hero : Actor
                 mAnimation.SetAnimation(ACTION_HURT, false);
                 if (mActorInfor.mHp <= 0)
                 {
-                    // 血量耗尽: 请求复活, 无尽模式只能复活一次
+                    // out of hp: ask for a revive; the endless mode allows one
                     BattleManager battle = BattleManager.GetSingleton();
                     if (battle.CottageBattleState == BattleState.Infinite && battle.ReviveCount >= 1)
                         battle.GameOver(0, false);
@@ -246,7 +246,7 @@ public class Hero : Actor
                 }
                 break;
             case EnumActorState.LastOneHitEnd:
-                // 结束动作中的 Event_Afx:freeze2 结束战斗
+                // the ending action's Event_Afx:freeze2 ends the battle
                 ResetTimeLine();
                 if (BattleManager.GetSingleton().LastOneHitFailed)
                 {
@@ -260,7 +260,7 @@ public class Hero : Actor
                 }
                 break;
             case EnumActorState.Dead:
-                // 死亡动作中的 Event_Afx:freeze2 结束战斗
+                // the dead action's Event_Afx:freeze2 ends the battle
                 mAnimation.SetAnimation(mAnimation.DefaultDeadAnim, false, true);
                 break;
         }
@@ -322,7 +322,7 @@ public class Hero : Actor
                 MessageDispatcher.PostMessage(RSMessageType.GoldOrMoneyChange);
                 break;
             case ActorMsg.ActorMsg_AttackSuccess:
-                // 攻击/防御成功的音效与动作
+                // sound and action of a successful attack or defence
                 if ((BeatType)param[0] == BeatType.Defence)
                 {
                     mAnimation.SetAnimation(mAnimation.defaultDefenceSuccess, false);

@@ -204,12 +204,12 @@ public class CottageGameDataProxy
 			int id = ProxyManager.cottageDataProxy.mData[i].ChapterID;
 			UnlockCottage(DIFFICULTY_MODE.EASY, id);
 			UnlockCottage(DIFFICULTY_MODE.HARD, id);
-			if(id % 1000 == 1 && !easyChapters.Contains(id / 1000)) {
-				easyChapters.Add(id / 1000);
-				hardChapters.Add(id / 1000);
+			int chapter = id == GameDefine.INFINITE_COTTAGE_ID ? id : id / 1000;
+			if(!easyChapters.Contains(chapter)) {
+				easyChapters.Add(chapter);
+				hardChapters.Add(chapter);
 			}
 		}
-		easyChapters.Add(GameDefine.INFINITE_COTTAGE_ID);
 		Utility.SaveData();
 	}
 }
