@@ -21,7 +21,7 @@ public class GameServer
     readonly HashSet<string> asked = new HashSet<string>(), helped = new HashSet<string>();
     int lastId;
 
-    public GameServer(string cdnFolder)
+    GameServer(string cdnFolder)
     {
         CdnFolder = Path.GetFullPath(cdnFolder);
     }
@@ -45,18 +45,10 @@ public class GameServer
         listener.Close();
     }
 
-    // src/Assets/StreamingAssets/Android/AssetBundles, found from UNITY_ASSETS_PATH or by walking up to src/Assets
+    // The shipped src/Assets/StreamingAssets/Android/AssetBundles (src/Assets as the engine stand-in finds it)
     public static string DefaultCdnFolder()
     {
-        string assets = Environment.GetEnvironmentVariable("UNITY_ASSETS_PATH");
-        foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
-        {
-            for (DirectoryInfo d = new DirectoryInfo(start); string.IsNullOrEmpty(assets) && d != null; d = d.Parent)
-            {
-                if (Directory.Exists(Path.Combine(d.FullName, "src", "Assets"))) assets = Path.Combine(d.FullName, "src", "Assets");
-            }
-        }
-        return Path.Combine(assets ?? ".", "StreamingAssets", "Android", "AssetBundles");
+        return Path.Combine(UnityEngine.EngineHost.AssetsPath, "StreamingAssets", "Android", "AssetBundles");
     }
 
     void Serve()

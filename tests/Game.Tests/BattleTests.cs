@@ -11,7 +11,6 @@ public class BattleTests : IDisposable
     const int LEVEL = 1003;
     const int LEVEL_MONSTERS = 16;
 
-    static readonly string SourceAssets = EngineHost.AssetsPath;
     readonly string mServerUrl = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
 
     public BattleTests()
@@ -21,182 +20,13 @@ public class BattleTests : IDisposable
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:1/");    // no server: its requests fail at once
         EngineHost.Reset();
-        EngineHost.AssetsPath = PrepareAssets(Path.Combine(dir, "Assets"));
     }
 
     public void Dispose()
     {
         EngineHost.Reset();
-        EngineHost.AssetsPath = SourceAssets;
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", mServerUrl);
     }
-
-    // The shipped assets plus, where src does not ship them yet, the objects the battle's scenes and UI hold
-    static string PrepareAssets(string dst)
-    {
-        foreach (string file in Directory.GetFiles(SourceAssets, "*", SearchOption.AllDirectories))
-        {
-            if (file.EndsWith(".cs")) continue;
-            string target = Path.Combine(dst, Path.GetRelativePath(SourceAssets, file));
-            Directory.CreateDirectory(Path.GetDirectoryName(target));
-            File.Copy(file, target);
-        }
-        foreach (string[] asset in BattleSceneObjects)
-        {
-            string target = Path.Combine(dst, asset[0]);
-            if (File.Exists(target)) continue;
-            Directory.CreateDirectory(Path.GetDirectoryName(target));
-            File.WriteAllText(target, asset[1]);
-        }
-        return dst;
-    }
-
-    const string MAP = @"Map tag=TileMap
-  + MapInfor
-    mForeground = [@Map/Seg]
-    mMiddleground = [@Map/Seg]
-    mFarground = [@Map/Seg]
-    m_HeroStartPoint = @Map/HeroStart
-    m_AirPoint = @Map/Air
-    m_UndergroundPoint = @Map/River
-    m_Mask = mask_1
-    m_SkyBox = res:Map/sky
-    MapElementRender = @Map/Element
-    MapTileRender = @Map/Tile
-Map/Element
-  + MeshRenderer
-    sharedMaterial = res:Map/sky
-Map/Tile
-  + MeshRenderer
-    sharedMaterial = res:Map/sky
-Map/Seg
-  + TileMapSegment
-    m_Speed = 5
-    m_TileMapLeft = @Map/Seg/Left
-    m_TileMapRight = @Map/Seg/Right
-    m_TileMapTop = @Map/Seg/Top
-    m_TileMapBottom = @Map/Seg/Left
-    m_StepPoint = [@Map/Seg/Left, @Map/Seg/Top]
-Map/Seg/Left pos=0,0,0
-Map/Seg/Right pos=400,0,0
-Map/Seg/Top pos=0,100,0
-Map/HeroStart pos=15,5,0
-Map/Air pos=0,14,0
-Map/River pos=0,2,0
-";
-
-    static string Mover(string name) => $@"Battle/Cameras/{name}
-  + TileMapMover
-    mCameraA = @Battle/Cameras/{name}/A
-    mCameraB = @Battle/Cameras/{name}/B
-Battle/Cameras/{name}/A
-  + tk2dCamera
-  + CameraMover
-Battle/Cameras/{name}/B
-  + tk2dCamera
-  + CameraMover
-";
-
-    const string POP = @"Pop
-  + TweenAlpha
-  + TweenPosition
-  + ItemMover
-  + PopItem
-    mTweener = @Pop:TweenAlpha
-    mTweenerMove = @Pop:TweenPosition
-    TweenerAlpha = @Pop:TweenAlpha
-    TweenerPosition = @Pop:TweenPosition
-    mover = @Pop
-";
-
-    static readonly string[][] BattleSceneObjects =
-    {
-        new[] { "Scenes/BattleTestRoot.scene", @"UIRoot
-  + UIRoot
-  + UIPanelManager
-DriverManager
-  + GameAnalyticsManager
-  + AnalyticsManager
-  + TimeCountDown
-  + DriverManager
-    CountDown = @DriverManager
-  + UIManager
-  + LoadingManager
-  + FMODAudioPlayer
-    AudioFlag = true
-  + DebugInfoWindow
-" },
-        new[] { "Scenes/Empty.scene", "Empty\n" },
-        new[] { "Scenes/Level1SceneElements.scene", "Level1SceneElements\n" },
-        new[] { "Scenes/Map_1.scene", MAP },
-        new[] { "Scenes/HomeTown.scene", MAP },
-        new[] { "Resources/Map/sky.mat", "" },
-        new[] { "Resources/UI/PopText.prefab", POP },
-        new[] { "Scenes/Battle.scene", @"Battle
-  + ScenseManager
-    mAdmin = @Battle/Admin
-Battle/Admin
-  + AICommpnent
-  + ScenseAdmin
-    mAICommponent = @Battle/Admin
-Battle/MainCamera tag=MainCamera pos=20,15,-10
-  + Camera
-    orthographic = true
-    orthographicSize = 15
-Battle/Cameras
-  + CameraManager
-    mForeCamera = @Battle/Cameras/Fore
-    mMiddleCamera = @Battle/Cameras/Middle
-    mFarCamera = @Battle/Cameras/Far
-    CameraList = [@Battle/Cameras/Actor]
-    ActorCamera = @Battle/Cameras/Actor
-Battle/Cameras/Actor
-  + tk2dCamera
-" + Mover("Fore") + Mover("Middle") + Mover("Far") + @"Battle/PopCenter
-  + PopCenter
-    popObj = res:UI/PopText
-    popItem = res:UI/PopText
-    popJudgeResult = res:UI/PopText
-" },
-        new[] { "Resources/UI/UIBattleControl.prefab", @"UIBattleControl
-  + BattleController
-    mUIType = UI_FIXED
-" },
-        new[] { "Resources/UI/UIBattle.prefab", @"UIBattle
-  + UIBattleMain
-    mUIType = UI_FIXED
-    TweenerHp = @UIBattle/Hp
-    TweenerBossArrowHint = @UIBattle/BossArrow
-    TweenComboNumber = @UIBattle/Combo
-UIBattle/Hp
-  + TweenAlpha
-UIBattle/BossArrow
-  + TweenAlpha
-UIBattle/Combo
-  + TweenAlpha
-" },
-        new[] { "Resources/UI/UISettlement.prefab", @"UISettlement
-  + UISettlement
-    mUIType = UI_POPUP
-" },
-        new[] { "Resources/UI/UISettlement_fail.prefab", @"UISettlement_fail
-  + UISettlement
-    mUIType = UI_POPUP
-" },
-        new[] { "Resources/UI/UISettlement_endless_mode.prefab", @"UISettlement_endless_mode
-  + UISettlement
-    mUIType = UI_POPUP
-" },
-        new[] { "Resources/UI/UIRevive_popup.prefab", @"UIRevive_popup
-  + CountDown
-  + UIRevivePop
-    mUIType = UI_POPUP
-    CountDownTweener = @UIRevive_popup/CountDown
-    CountDownObj = @UIRevive_popup
-UIRevive_popup/CountDown
-  + TweenAlpha
-" },
-    };
 
     static bool RunUntil(Func<bool> done, float seconds)
     {
@@ -212,12 +42,13 @@ UIRevive_popup/CountDown
     // popup does (StateBattle -> FightingLoading -> BattleManager.LoadBattleCottage, StartBattle, start animation)
     static void EnterLevel(int cottageId)
     {
-        // what the first scene's DriverManager holds; its hot update finishes at once (nothing to download)
-        SceneManager.LoadScene("BattleTestRoot");
+        // the player's first scene; without a server its hot update can't finish, so the test finishes it
+        EngineHost.LoadFirstScene();
         EngineHost.Step();
         ProxyManager.dataConfigDataProxy = null;    // set at the end of the base data loading (static, left by an earlier test)
         DriverManager.GetSingleton().ResHotUpdateComplete();
         Assert.True(RunUntil(() => ProxyManager.dataConfigDataProxy != null, 10f), "base data");
+        BaseDataManager.GetSingleton().LoadDataDelay = false;    // the logo is still showing: the test loads the record now
         BaseDataManager.GetSingleton().LoadPlayerData();
         // StateManager.Start loads the Battle scene and the town map before the player may start a level
         Assert.True(RunUntil(() => StateManager.GetSingleton() != null && ProxyManager.brineVanDataProxy.GetMainHero() != null

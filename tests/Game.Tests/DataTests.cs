@@ -18,15 +18,20 @@ public class DataTests
         EngineHost.Reset();
     }
 
-    // The game server stand-in on a free loopback port, named by the server setting
-    static GameServer StartServer()
+    static GameServer sServer;
+
+    // The game server stand-in on a free loopback port, named by the server setting (one for all these tests)
+    static void StartServer()
     {
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port + "/");
-        return GameServer.Start(port);
+        if (sServer == null)
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            sServer = GameServer.Start(port);
+        }
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + sServer.Port + "/");
     }
 
     static bool RunUntil(Func<bool> done, float seconds)
@@ -53,19 +58,13 @@ public class DataTests
         return Regex.Matches(text, "<RECORD>").Count;
     }
 
-    // BaseDataManager.InitBaseData loads every table over frames (as DriverManager starts it once the hot update is done);
+    // At start (DriverManager, hot update done) BaseDataManager.InitBaseData loads every table over frames;
     // each proxy holds all the rows of its shipped file
     [Fact]
     public void EveryTableLoadsAtStart()
     {
-        ProxyManager.InitTemplateDataProxy();
-        ProxyManager.dataConfigDataProxy = null;
-        GameObject driver = new GameObject("DriverManager");
-        driver.AddComponent<LanguageManager>();
-        BaseDataManager data = driver.AddComponent<BaseDataManager>();
-        data.LoadText();
-        data.StartCoroutine(data.InitBaseData());
-        Assert.True(RunUntil(() => ProxyManager.dataConfigDataProxy != null, 5f), "tables loaded");
+        StartServer();
+        StartGame();
 
         Assert.Equal(ShippedRows("skill.xml"), ProxyManager.skillDataProxy.mData.Count);
         Assert.Equal(ShippedRows("shop.xml"), ProxyManager.shopDataProxy.mData.Count);
@@ -96,94 +95,73 @@ public class DataTests
     [Fact]
     public void NewRecordIsReadBackAfterRestart()
     {
-        GameServer server = StartServer();
-        try
-        {
-            StartGame();
-            PlayerData record = PlayerDataPrefs.GetSingleton().GetPlayerData();
-            Assert.Equal(0, ProxyManager.playerDataProxy.mPlayer.gold);
-            Assert.Equal(101, ProxyManager.brineVanDataProxy.GetMainHero().templateid);
-            ProxyManager.playerDataProxy.GoldChange(-250);
-            ProxyManager.bagDataProxy.AddItem(2, 3);
-            Utility.SaveData();
-            int version = record.RecordVersion;
-            string save = Path.Combine(mDir, "RunMics");
-            Assert.True(Ionic.Zip.ZipFile.IsZipFile(save));
-            Assert.Throws<Ionic.Zip.BadPasswordException>(() => ZipHelper.UnZipFile(save, "wrong"));
+        StartServer();
+        StartGame();
+        PlayerData record = PlayerDataPrefs.GetSingleton().GetPlayerData();
+        Assert.Equal(0, ProxyManager.playerDataProxy.mPlayer.gold);
+        Assert.Equal(101, ProxyManager.brineVanDataProxy.GetMainHero().templateid);
+        ProxyManager.playerDataProxy.GoldChange(-250);
+        ProxyManager.bagDataProxy.AddItem(2, 3);
+        Utility.SaveData();
+        int version = record.RecordVersion;
+        string save = Path.Combine(mDir, "RunMics");
+        Assert.True(Ionic.Zip.ZipFile.IsZipFile(save));
+        Assert.Throws<Ionic.Zip.BadPasswordException>(() => ZipHelper.UnZipFile(save, "wrong"));
 
-            EngineHost.Reset();
-            StartGame();
-            PlayerData read = PlayerDataPrefs.GetSingleton().GetPlayerData();
-            Assert.NotSame(record, read);
-            Assert.Equal(250, ProxyManager.playerDataProxy.mPlayer.gold);
-            Assert.Equal(3, ProxyManager.bagDataProxy.GetItemCount(2));
-            Assert.Equal(101, ProxyManager.brineVanDataProxy.GetMainHero().templateid);
-            Assert.True(read.RecordVersion >= version);
-        }
-        finally
-        {
-            server.Stop();
-        }
+        EngineHost.Reset();
+        StartGame();
+        PlayerData read = PlayerDataPrefs.GetSingleton().GetPlayerData();
+        Assert.NotSame(record, read);
+        Assert.Equal(250, ProxyManager.playerDataProxy.mPlayer.gold);
+        Assert.Equal(3, ProxyManager.bagDataProxy.GetItemCount(2));
+        Assert.Equal(101, ProxyManager.brineVanDataProxy.GetMainHero().templateid);
+        Assert.True(read.RecordVersion >= version);
     }
 
     // unlock.xml: the endless mode (chapter 9999) opens once level 1-3 is passed; each pass opens the next level
     [Fact]
     public void PassingLevelThreeUnlocksTheEndlessMode()
     {
-        GameServer server = StartServer();
-        try
+        StartServer();
+        StartGame();
+        BattleManager.DifficultyMode = DIFFICULTY_MODE.EASY;
+        CottageGameDataProxy cottages = ProxyManager.cottageGameDataProxy;
+        Assert.True(cottages.IsGuideLevel());
+        Assert.Null(cottages.GetCottageData(DIFFICULTY_MODE.EASY, 1001));
+        MessageDispatcher.PostMessage(RSMessageType.CottagePass);
+        foreach (int level in new[] { 1001, 1002, 1003 })
         {
-            StartGame();
-            BattleManager.DifficultyMode = DIFFICULTY_MODE.EASY;
-            CottageGameDataProxy cottages = ProxyManager.cottageGameDataProxy;
-            Assert.True(cottages.IsGuideLevel());
-            Assert.Null(cottages.GetCottageData(DIFFICULTY_MODE.EASY, 1001));
+            Assert.False(cottages.HasChapterUnlock(DIFFICULTY_MODE.EASY, 9999));
+            cottages.CottageID = level;
+            Assert.NotNull(cottages.GetCottageData(DIFFICULTY_MODE.EASY));
+            cottages.RefreshCottageRecord(300);
             MessageDispatcher.PostMessage(RSMessageType.CottagePass);
-            foreach (int level in new[] { 1001, 1002, 1003 })
-            {
-                Assert.False(cottages.HasChapterUnlock(DIFFICULTY_MODE.EASY, 9999));
-                cottages.CottageID = level;
-                Assert.NotNull(cottages.GetCottageData(DIFFICULTY_MODE.EASY));
-                cottages.RefreshCottageRecord(300);
-                MessageDispatcher.PostMessage(RSMessageType.CottagePass);
-            }
-            Assert.True(cottages.HasChapterUnlock(DIFFICULTY_MODE.EASY, 9999));
-            Assert.True(cottages.HasCottageUnlock(DIFFICULTY_MODE.EASY, 9999));
-            Assert.False(cottages.HasCottageUnlock(DIFFICULTY_MODE.HARD, 1001));
         }
-        finally
-        {
-            server.Stop();
-        }
+        Assert.True(cottages.HasChapterUnlock(DIFFICULTY_MODE.EASY, 9999));
+        Assert.True(cottages.HasCottageUnlock(DIFFICULTY_MODE.EASY, 9999));
+        Assert.False(cottages.HasCottageUnlock(DIFFICULTY_MODE.HARD, 1001));
     }
 
     // achivement.xml 5001: twenty defeated monsters achieve it; its reward "2,1:3,1" puts a potion and a revive in the bag
     [Fact]
     public void AchievementProgressesAndGivesItsReward()
     {
-        GameServer server = StartServer();
-        try
+        StartServer();
+        StartGame();
+        int error;
+        TaskData achievement = ProxyManager.taskGameDataProxy.GetTaskData(5001, out error);
+        Assert.Equal(0, error);
+        for (int i = 0; i < 19; i++)
         {
-            StartGame();
-            int error;
-            TaskData achievement = ProxyManager.taskGameDataProxy.GetTaskData(5001, out error);
-            Assert.Equal(0, error);
-            for (int i = 0; i < 19; i++)
-            {
-                ProxyManager.taskGameDataProxy.TaskDataRefresh(Task_SubType.EnemyDefeat, 1, false);
-            }
-            Assert.Equal(TaskStatus.OPEN, achievement.status);
             ProxyManager.taskGameDataProxy.TaskDataRefresh(Task_SubType.EnemyDefeat, 1, false);
-            Assert.Equal(TaskStatus.ACHIEVE, achievement.status);
+        }
+        Assert.Equal(TaskStatus.OPEN, achievement.status);
+        ProxyManager.taskGameDataProxy.TaskDataRefresh(Task_SubType.EnemyDefeat, 1, false);
+        Assert.Equal(TaskStatus.ACHIEVE, achievement.status);
 
-            ProxyManager.taskGameDataProxy.GetReward(achievement);
-            Assert.Equal(TaskStatus.GOT, achievement.status);
-            Assert.Equal(1, ProxyManager.bagDataProxy.GetItemCount(2));
-            Assert.Equal(1, ProxyManager.bagDataProxy.GetItemCount(3));
-        }
-        finally
-        {
-            server.Stop();
-        }
+        ProxyManager.taskGameDataProxy.GetReward(achievement);
+        Assert.Equal(TaskStatus.GOT, achievement.status);
+        Assert.Equal(1, ProxyManager.bagDataProxy.GetItemCount(2));
+        Assert.Equal(1, ProxyManager.bagDataProxy.GetItemCount(3));
     }
 }

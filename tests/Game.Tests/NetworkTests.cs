@@ -1,0 +1,136 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using PBMessage;
+using UnityEngine;
+using Xunit;
+
+// The game's http messages (HttpMsgPost on their own threads) against the stand-in game server on loopback
+public class NetworkTests : IDisposable
+{
+    readonly GameServer server;
+
+    public NetworkTests()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "network-tests-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        server = GameServer.Start(port);
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port + "/");
+        EngineHost.Reset();
+        MessageDispatcher.Clear();
+        DriverManager.PlayerId = string.Empty;
+    }
+
+    public void Dispose()
+    {
+        EngineHost.Reset();
+        server.Stop();
+    }
+
+    // Steps frames (the main thread) while the net threads wait for their answers
+    static bool Until(Func<bool> done, int frames = 300)
+    {
+        for (int i = 0; i < frames && !done(); i++)
+        {
+            EngineHost.Step();
+            Thread.Sleep(10);
+        }
+        return done();
+    }
+
+    // Asks again (e.g. after a post sent on another thread) until the game holds what is wanted
+    static bool AskUntil(Action ask, Func<bool> done)
+    {
+        for (int i = 0; i < 20 && !done(); i++)
+        {
+            ask();
+            Until(done, 30);
+        }
+        return done();
+    }
+
+    // Boot: the save is loaded, the server is asked for this device's record and hands out the player id
+    static void Boot()
+    {
+        EngineHost.LoadFirstScene();
+        Assert.True(Until(() => DriverManager.PlayerId != string.Empty, 1000));
+    }
+
+    [Fact]
+    public void BootGetsThePlayerIdFromTheServer()
+    {
+        Boot();
+        Assert.Equal("1", DriverManager.PlayerId);
+    }
+
+    // Without a player id only the record and sign-up messages go out; sign-up hands out a new id
+    [Fact]
+    public void SignUpGivesAPlayerIdSoOtherMessagesGoOut()
+    {
+        Boot();
+        ProxyManager.playerDataProxy.VIPType = 2;
+        DriverManager.PlayerId = string.Empty;
+        ProxyManager.playerDataProxy.RequestCheckVIPMsg();
+        Until(() => false, 30);
+        Assert.Equal(2, ProxyManager.playerDataProxy.VIPType);
+
+        DriverManager.MobileDeviceId = "another-device";
+        HttpNetManager.Instance.GetHttpMessage<SignUp>(MsgType.SignUp).SendMessage(false);
+        Assert.True(Until(() => DriverManager.PlayerId != string.Empty));
+        Assert.Equal("2", DriverManager.PlayerId);
+        ProxyManager.playerDataProxy.RequestCheckVIPMsg();
+        Assert.True(Until(() => ProxyManager.playerDataProxy.VIPType == 0));
+    }
+
+    // The VIP licence comes from the server only: it answers "no VIP", and a trial activation is refused
+    [Fact]
+    public void VipCheckAnswersNoVipAndActivationFails()
+    {
+        Boot();
+        PlayerDataProxy proxy = ProxyManager.playerDataProxy;
+        proxy.VIPType = 2;
+        proxy.RequestCheckVIPMsg();
+        Assert.True(Until(() => proxy.VIPType == 0));
+        Assert.False(proxy.IsActivateVIP());
+
+        proxy.VipActiviteSuccess = true;
+        proxy.TrailVIP();
+        Assert.True(Until(() => !proxy.VipActiviteSuccess));
+        Assert.Equal(0, proxy.VIPType);
+    }
+
+    // Stars posted by a logged-in player come back in the global star rank, and the rank screen is told on the main thread
+    [Fact]
+    public void PostedStarsComeBackInTheGlobalStarRank()
+    {
+        Boot();
+        AccountManager.Instance.SetAccount("fb-ann", GameAccountType.Facebook, "Ann");
+        bool told = false;
+        Action tell = () => told = true;
+        MessageDispatcher.AddObserver(tell, RSMessageType.InitRankStarsItem);
+        RankManager.Instance.PostStarScoreData("Ann", 12);
+
+        Assert.True(AskUntil(() => { told = false; RankManager.Instance.GetStarScoreDataFromServer(ERankRangeType.Global); },
+            () => told && RankManager.Instance.GetStarScoreData(ERankRangeType.Global).Exists(s => s.name == "Ann" && s.score == 12)));
+        Assert.Equal(1, RankManager.Instance.GlobalStarScoreRanking);
+        MessageDispatcher.RemoveObserver(tell, RSMessageType.InitRankStarsItem);
+    }
+
+    // Mail sent to a player reaches the mail manager when the mail is read (LoadMailDataFromServer asks for it)
+    [Fact]
+    public void SentMailArrivesWhenMailIsRead()
+    {
+        Boot();
+        AccountManager.Instance.SetAccount("fb-ann", GameAccountType.Facebook, "Ann");
+        MailManager.Instance.SendMail("fb-ann", new Dictionary<int, int> { { 3, 2 } });
+        Assert.True(AskUntil(() => MailManager.Instance.LoadMailDataFromServer(), () => MailManager.Instance.IsHaveMailUnread()));
+    }
+}
