@@ -30,9 +30,11 @@ static class Program
             {
                 case "click": Touch(arg, go => go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver)); break;
                 case "press":
-                    Touch(arg, go => go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver));
-                    EngineHost.Step();
-                    Touch(arg, go => go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver));
+                    if (Touch(arg, go => go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver)))
+                    {
+                        EngineHost.Step();
+                        Touch(arg, go => go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver));
+                    }
                     break;
                 case "wait":
                     if (float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)) Wait(seconds);
@@ -60,10 +62,10 @@ static class Program
     static Type NguiType(string name) => AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name)).FirstOrDefault(t => t != null);
 
     /// <summary>Delivers an NGUI event to the named active object, with UICamera.currentTouch set while it runs.</summary>
-    static void Touch(string name, Action<GameObject> send)
+    static bool Touch(string name, Action<GameObject> send)
     {
         GameObject go = GameObject.Find(name);
-        if (go == null) { Out.WriteLine("no active object: " + name); return; }
+        if (go == null) { Out.WriteLine("no active object: " + name); return false; }
         Type uiCamera = NguiType("UICamera");
         MemberInfo current = uiCamera?.GetMember("currentTouch", BindingFlags.Public | BindingFlags.Static).FirstOrDefault();
         Type touchType = (current as FieldInfo)?.FieldType ?? (current as PropertyInfo)?.PropertyType;
@@ -77,6 +79,7 @@ static class Program
         }
         else send(go);
         Out.WriteLine("ok: " + PathOf(go));
+        return true;
     }
     static void SetStatic(Type t, MemberInfo m, object v)
     {

@@ -252,9 +252,10 @@ namespace UnityEngine
         {
             try
             {
-                if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+                // a plain path is read like Android's streamingAssetsPath ("jar:file://...apk!/assets") is
+                if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase) || !url.Contains("://"))
                 {
-                    string path = Uri.UnescapeDataString(url.Substring(7));
+                    string path = url.Contains("://") ? Uri.UnescapeDataString(url.Substring(7)) : url;
                     if (File.Exists(path)) m_Bytes = File.ReadAllBytes(path);
                     else m_Error = "Couldn't open file " + path;
                     return;

@@ -118,8 +118,7 @@ namespace UnityEngine
         internal bool m_Done;
         public bool isDone => m_Done;
         public float progress => m_Done ? 1f : 0.9f;
-        public event Action<AsyncOperation> completed;
-        internal void Complete() { m_Done = true; completed?.Invoke(this); }
+        internal void Complete() => m_Done = true;
     }
 
     public sealed class Coroutine : YieldInstruction

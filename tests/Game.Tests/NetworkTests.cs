@@ -124,13 +124,25 @@ public class NetworkTests : IDisposable
         MessageDispatcher.RemoveObserver(tell, RSMessageType.InitRankStarsItem);
     }
 
-    // Mail sent to a player reaches the mail manager when the mail is read (LoadMailDataFromServer asks for it)
+    // Mail sent to a player shows in the mail screen (opening it asks the server); answering a mail deletes it there
     [Fact]
-    public void SentMailArrivesWhenMailIsRead()
+    public void SentMailShowsInTheMailScreenAndAnsweredMailIsDeleted()
     {
         Boot();
         AccountManager.Instance.SetAccount("fb-ann", GameAccountType.Facebook, "Ann");
         MailManager.Instance.SendMail("fb-ann", new Dictionary<int, int> { { 3, 2 } });
-        Assert.True(AskUntil(() => MailManager.Instance.LoadMailDataFromServer(), () => MailManager.Instance.IsHaveMailUnread()));
+        Action reopen = () =>
+        {
+            UIPanelManager.Instance.CloseUI(UIMail.UIName);
+            EngineHost.Step();
+            UIPanelManager.Instance.OpenUI(UIMail.UIName);
+        };
+        Assert.True(AskUntil(reopen, () => UnityEngine.Object.FindObjectsOfType<MailFriendItem>().Length == 1));
+        MailFriendItem item = UnityEngine.Object.FindObjectOfType<MailFriendItem>();
+        Assert.Equal("Ann", item.lbl_name.text);
+
+        item.btn_mail.gameObject.SendMessage("OnClick");
+        Assert.True(AskUntil(reopen, () => !MailManager.Instance.IsHaveMailUnread()));
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType<MailFriendItem>());
     }
 }

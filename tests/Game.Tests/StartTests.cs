@@ -48,7 +48,7 @@ public class StartTests : IDisposable
     static void StartToTown()
     {
         EngineHost.Reset();
-        DriverManager.UpdateResourcesComplete = false;
+        DriverManager.UpdateResourcesComplete = false;    // static, left by an earlier run
         EngineHost.LoadFirstScene();
         string ready = Utility.GetString(TEXT_DEFINES.ID.describe_17);
         GameStart start = null;
@@ -68,6 +68,7 @@ public class StartTests : IDisposable
         Assert.True(UIPanelManager.Instance.IsUIOpened("UITitle"));
         Assert.Equal(GAMESTATE.GAME_STATE_TOWN, StateManager.GetSingleton().CurrentState.State);
         Assert.Equal(PlayerDataPrefs.GetSingleton().GetPlayerData().MainPlayer.gold.ToString(), UITitle.GetSingleton().gold.text);
+        // the energy bar: one heart of UI/UITitle's Power sprite is 40 wide
         Assert.Equal(ProxyManager.playerDataProxy.mPlayer.power * 40, UITitle.GetSingleton().mPower.width);
     }
 
