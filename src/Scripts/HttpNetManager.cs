@@ -97,9 +97,14 @@ public class HttpNetManager : MonoBehaviour
                 MessageDispatcher.PostMessage(RSMessageType.UpdateDiscount);
                 break;
             case MsgType.SpecialTimeCottage:
-                if (UITown.IsInitialized())
+                //an event running: open its cottage; none: say so (an open cottage popup says it itself)
+                if (ProxyManager.playerDataProxy.SpecialCottageRemainingTime != 0 && UITown.IsInitialized())
                 {
                     UITown.GetSingleton().OpenEventActivityCottage(ProxyManager.playerDataProxy.SpecialCottageId, ENTER_TYPE.EVENT_LATEST_ACTIVITY);
+                }
+                else if (!UIUnlimitedPop.IsInitialized())
+                {
+                    Utility.ShowPopMessage(TEXT_DEFINES.ID.GUI_text_237);
                 }
                 MessageDispatcher.PostMessage(RSMessageType.UpdateSpecialCottage);
                 break;

@@ -145,4 +145,23 @@ public class NetworkTests : IDisposable
         Assert.True(AskUntil(reopen, () => !MailManager.Instance.IsHaveMailUnread()));
         Assert.Empty(UnityEngine.Object.FindObjectsOfType<MailFriendItem>());
     }
+
+    // The town's event building asks the server for the running event; with none the player is told it has ended
+    [Fact]
+    public void EventBuildingWithNoRunningEventSaysItHasEnded()
+    {
+        Boot();
+        Assert.True(Until(() =>
+        {
+            GameObject start = GameObject.Find("ObjStartGame");
+            if (start != null) start.SendMessage("OnClick");
+            return UITown.IsInitialized();
+        }, 1000));
+        PlayerDataPrefs.GetSingleton().GetPlayerData().TipsEventThanksgiving = true;
+        GameObject.Find("EventLatestActivity").SendMessage("OnClick");
+
+        string ended = Utility.GetString(TEXT_DEFINES.ID.GUI_text_237);
+        Assert.True(Until(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<UIPopMessage>(), p => p.desc.text == ended)));
+        Assert.False(UIUnlimitedPop.IsInitialized());
+    }
 }

@@ -1,12 +1,16 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
+// The town's shop, ads and Facebook as the player reaches them from the first scene, against the stand-in server:
+// the store, the ad plug-in and Facebook never answer, so nothing is paid, rewarded or logged in
 public class SocialTests : IDisposable
 {
-    static readonly string SourceAssets = EngineHost.AssetsPath;
+    readonly GameServer server;
     readonly string mServerUrl = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
 
     public SocialTests()
@@ -14,80 +18,27 @@ public class SocialTests : IDisposable
         string dir = Path.Combine(Path.GetTempPath(), "social-tests-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:1/");    // no server: its requests fail at once
-        EngineHost.Reset();
-        EngineHost.AssetsPath = PrepareAssets(Path.Combine(dir, "Assets"));
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        server = GameServer.Start(port);
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port + "/");
     }
 
     public void Dispose()
     {
         EngineHost.Reset();
-        EngineHost.AssetsPath = SourceAssets;
+        server.Stop();
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", mServerUrl);
     }
 
-    // The shipped assets plus, where src does not ship them yet, the first scene's managers and the screens used here
-    static string PrepareAssets(string dst)
-    {
-        foreach (string file in Directory.GetFiles(SourceAssets, "*", SearchOption.AllDirectories))
-        {
-            if (file.EndsWith(".cs")) continue;
-            string target = Path.Combine(dst, Path.GetRelativePath(SourceAssets, file));
-            Directory.CreateDirectory(Path.GetDirectoryName(target));
-            File.Copy(file, target);
-        }
-        foreach (string[] asset in Assets)
-        {
-            string target = Path.Combine(dst, asset[0]);
-            if (File.Exists(target)) continue;
-            Directory.CreateDirectory(Path.GetDirectoryName(target));
-            File.WriteAllText(target, asset[1]);
-        }
-        return dst;
-    }
-
-    static readonly string[][] Assets =
-    {
-        new[] { "Scenes/SocialTestRoot.scene", @"UIRoot
-  + UIRoot
-  + UIPanelManager
-DriverManager
-  + GameAnalyticsManager
-  + AnalyticsManager
-  + PELTATIAAnalyticsManager
-  + PaymentManager
-  + AppsFlyberManager
-  + TimeCountDown
-  + DriverManager
-    CountDown = @DriverManager
-  + UIManager
-  + LoadingManager
-  + FMODAudioPlayer
-  + DebugInfoWindow
-" },
-        new[] { "Resources/UI/UIShopItem.prefab", "UIShopItem\n  + UIShopItem\n" },
-        new[] { "Resources/UI/UIWarningCoin.prefab", "UIWarningCoin\n  + UIWarningGold\n    mUIType = UI_POPUP\n" },
-        new[] { "Resources/UI/UIItemConfirm.prefab", "UIItemConfirm\n  + UIConfirm\n    mUIType = UI_POPUP\n" },
-        new[] { "Resources/UI/UIPopMessage.prefab", "UIPopMessage\n  + UIPopMessage\n    mUIType = UI_POPUP\n" },
-        new[] { "Resources/UI/UIPopup_facebook.prefab", @"UIPopup_facebook
-  + UIFacebook
-    mUIType = UI_POPUP
-UIPopup_facebook/Share
-  + UIShare
-    btn_GetReward = @UIPopup_facebook/Share/GetReward
-UIPopup_facebook/Share/GetReward
-  + BoxCollider
-  + UISprite
-  + UIButton
-" },
-    };
-
     static bool RunUntil(Func<bool> done, float seconds)
     {
-        for (float t = 0; t < seconds; t += EngineHost.FrameTime)
+        for (float t = 0; t < seconds && !done(); t += EngineHost.FrameTime)
         {
-            if (done()) return true;
             EngineHost.Step();
+            Thread.Sleep(1);
         }
         return done();
     }
@@ -98,17 +49,34 @@ UIPopup_facebook/Share/GetReward
         EngineHost.Step();
     }
 
-    // What the first scene's DriverManager starts: tables, then a new player record (no gold)
-    static void StartGame()
+    // The player's first scene, its start button, the town
+    static void StartToTown()
     {
-        SceneManager.LoadScene("SocialTestRoot");
-        EngineHost.Step();
-        ProxyManager.dataConfigDataProxy = null;    // set at the end of the base data loading (static, left by an earlier test)
-        DriverManager.GetSingleton().ResHotUpdateComplete();
-        Assert.True(RunUntil(() => ProxyManager.dataConfigDataProxy != null, 10f), "base data");
-        BaseDataManager.GetSingleton().LoadPlayerData();
-        Assert.True(RunUntil(() => StateManager.GetSingleton() != null && ProxyManager.playerDataProxy != null
-            && ProxyManager.playerDataProxy.mPlayer != null, 30f), "player data");
+        EngineHost.Reset();
+        DriverManager.UpdateResourcesComplete = false;    // static, left by an earlier run
+        EngineHost.LoadFirstScene();
+        string ready = Utility.GetString(TEXT_DEFINES.ID.describe_17);
+        GameStart start = null;
+        Assert.True(RunUntil(() => (start = UnityEngine.Object.FindObjectOfType<GameStart>()) != null && start.btnStart.btnText.text == ready
+            && !start.MusicPanel.activeInHierarchy, 40f), "start button ready");
+        GameObject.Find("ObjStartGame").SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        Assert.True(RunUntil(() => UITown.IsInitialized() && UITitle.IsInitialized(), 20f), "town");
+        EngineHost.Step(2);
+    }
+
+    // The title's coin button opens the shop; its item tab lists the shop's item rows; an item's buy button opens
+    // the item popup, whose buy button buys one
+    static void BuyEnergyInShop()
+    {
+        UITitle.GetSingleton().ButtonShopCoin.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        Assert.True(RunUntil(() => UIPanelManager.Instance.IsUIOpened(UIShop.UIName), 5f), "shop");
+        Click(UIShop.GetSingleton().mToggleItems[1]);
+        UIShopItem item = null;
+        Assert.True(RunUntil(() => (item = Array.Find(UnityEngine.Object.FindObjectsOfType<UIShopItem>(),
+            i => i.mtype == ShopitemType.Item && i.ItemId == 2)) != null, 5f), "item tab");
+        Click(item.buttonBuy.transform);
+        Assert.True(RunUntil(() => UIPanelManager.Instance.IsUIOpened(UIItemInfo.UIName), 2f), "item popup");
+        Click(UIItemInfo.GetSingleton().buy);
     }
 
     static int Gold
@@ -121,11 +89,12 @@ UIPopup_facebook/Share/GetReward
     [Fact]
     public void CoinPackStaysUnpaidWithoutTheStoreAnswer()
     {
-        StartGame();
+        StartToTown();
         UNetPkg.ShopTemplate pack = ProxyManager.shopDataProxy.GetTemplateByProductIdentifier("com.runmusic.coin1000");
-        UIShopItem item = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI/UIShopItem"))).GetComponent<UIShopItem>();
-        item.Init(pack, (ShopitemType)pack.Type);
-        EngineHost.Step();
+        UITitle.GetSingleton().ButtonShopCoin.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        UIShopItem item = null;
+        Assert.True(RunUntil(() => (item = Array.Find(UnityEngine.Object.FindObjectsOfType<UIShopItem>(),
+            i => i.mtype == ShopitemType.Coin && i.ItemType == pack.Itemsid)) != null, 5f), "coin tab");
         Assert.Equal("USD " + (pack.CurrencyPrice / 100f), item.uiPrice.text);    // the store gave no local price
         int gold = Gold;
 
@@ -137,6 +106,7 @@ UIPopup_facebook/Share/GetReward
 
         PaymentManager.GetSingleton().TranscationResultAndroid(pack.PropId + "|GPA.0001");
         Assert.Equal(gold + pack.Price, Gold);
+        Assert.Equal(Gold.ToString(), UITitle.GetSingleton().gold.text);
         Assert.Equal("GPA.0001", PaymentManager.GetSingleton().PaymentDataForBDC.OrderId);
     }
 
@@ -146,11 +116,10 @@ UIPopup_facebook/Share/GetReward
     [Fact]
     public void RewardedAdButtonGivesNothingWhileNoAdIsAvailable()
     {
-        StartGame();
-        UNetPkg.ShopTemplate energy = ProxyManager.shopDataProxy.GetTemplateByItemid(2);
+        StartToTown();
         Assert.Equal(0, Gold);
 
-        Assert.False(ProxyManager.shopGameDataProxy.Buy(energy, 1, PAYMENT_TYPE.COIN));
+        BuyEnergyInShop();
         Assert.True(RunUntil(() => UIPanelManager.Instance.IsUIOpened(UIWarningGold.UIName), 2f), "not enough gold");
         UIWarningGold warning = UIWarningGold.GetSingleton();
         EngineHost.Step();
@@ -170,17 +139,20 @@ UIPopup_facebook/Share/GetReward
         Assert.Equal(1, PlayerDataPrefs.GetSingleton().GetPlayerData().WatchAdCount);
     }
 
-    // The Facebook popup's login ends not logged in: no token, no account, no friends, and sharing asks for the
-    // login again, so the share reward stays locked
+    // The town's Facebook popup (open once the first guide is done): its login ends not logged in: no token, no
+    // account, no friends, and sharing asks for the login again, so the share reward stays locked
     [Fact]
     public void FacebookScreenStaysNotLoggedIn()
     {
-        StartGame();
+        StartToTown();
+        PlayerDataPrefs.GetSingleton().GetPlayerData().GuideFlowStep = GUIDE_STEP.STEP_5;
+        Utility.SaveData();
+        StartToTown();
         bool logined = false;
         Action onLogined = () => logined = true;
         MessageDispatcher.AddObserver(onLogined, RSMessageType.FBLogined);
-        Assert.True(UIPanelManager.Instance.OpenUI(UIFacebook.UIName));
-        EngineHost.Step();
+        Click(UITown.GetSingleton().btn_facebook);
+        Assert.True(RunUntil(() => UIPanelManager.Instance.IsUIOpened(UIFacebook.UIName), 2f), "facebook popup");
 
         Click(UIFacebook.GetSingleton().ButtonLogin);
         Click(UnityEngine.Object.FindObjectOfType<UIShare>().btn_fbShare);
@@ -200,14 +172,15 @@ UIPopup_facebook/Share/GetReward
     [Fact]
     public void ShopItemBoughtWithGoldGoesToTheBag()
     {
-        StartGame();
+        StartToTown();
         UNetPkg.ShopTemplate energy = ProxyManager.shopDataProxy.GetTemplateByItemid(2);
         ProxyManager.playerDataProxy.GoldChange(-500);
 
-        Assert.True(ProxyManager.shopGameDataProxy.Buy(energy, 1, PAYMENT_TYPE.COIN));
+        BuyEnergyInShop();
 
         Assert.Equal(ShopitemType.Item, (ShopitemType)energy.Type);
         Assert.Equal(500 - energy.Price, Gold);
         Assert.Equal(1, ProxyManager.bagDataProxy.GetItemCount(2));
+        Assert.False(UIPanelManager.Instance.IsUIOpened(UIWarningGold.UIName));
     }
 }
