@@ -118,6 +118,11 @@ public class UIMap : UIPanelBase
     public void SetStage(UIStage stage)
     {
         mCurrentStage = stage;
+        //the guide's chapter arrow leads here
+        if (stage != null && PlayerGuideManager.GetSingleton().IsGuideFlowRunning())
+        {
+            StartCoroutine(UIGuideGameFlow.GetSingleton().NextStep());
+        }
     }
 
     public bool IsAnyStageOpen()
@@ -244,6 +249,11 @@ public class UIMap : UIPanelBase
             return;
         }
         GuideArrow.SetActive(false);
+        //the guide's cottage arrow leads here: the guide flow ends
+        if (PlayerGuideManager.GetSingleton().IsGuideFlowRunning())
+        {
+            StartCoroutine(UIGuideGameFlow.GetSingleton().NextStep());
+        }
         ProxyManager.cottageGameDataProxy.CottageID = cottageId;
         UIPanelManager.Instance.OpenUI(UIBattleEnterPop.UIName);
     }

@@ -19,6 +19,10 @@ public class HttpNetManager : MonoBehaviour
     //answered messages, handed from the net threads to the main thread
     private Queue<MsgType> mAnsweredTypes = new Queue<MsgType>();
 
+    //a request the player waits for (Utility.ShowConnecting) is out; the last event answer was one
+    public bool PlayerWaiting;
+    private bool mEventAsked;
+
     public static HttpNetManager Instance
     {
         get
@@ -59,6 +63,10 @@ public class HttpNetManager : MonoBehaviour
     {
         lock (mAnsweredTypes)
         {
+            if (type == MsgType.SpecialTimeCottage)
+            {
+                mEventAsked = PlayerWaiting;
+            }
             mAnsweredTypes.Enqueue(type);
         }
     }
@@ -102,7 +110,7 @@ public class HttpNetManager : MonoBehaviour
                 {
                     UITown.GetSingleton().OpenEventActivityCottage(ProxyManager.playerDataProxy.SpecialCottageId, ENTER_TYPE.EVENT_LATEST_ACTIVITY);
                 }
-                else if (!UIUnlimitedPop.IsInitialized())
+                else if (mEventAsked && !UIUnlimitedPop.IsInitialized())
                 {
                     Utility.ShowPopMessage(TEXT_DEFINES.ID.GUI_text_237);
                 }

@@ -18,6 +18,7 @@ public class GameServer
     readonly Dictionary<string, HeroScore> heroes = new Dictionary<string, HeroScore>();
     readonly Dictionary<string, EndlessScore> endless = new Dictionary<string, EndlessScore>();
     readonly List<Mail> mails = new List<Mail>();
+    readonly Dictionary<string, RT50001> userData = new Dictionary<string, RT50001>();
     readonly HashSet<string> asked = new HashSet<string>(), helped = new HashSet<string>();
     int lastId;
 
@@ -59,7 +60,11 @@ public class GameServer
             try { context = listener.GetContext(); }
             catch (Exception) { return; }
             try { Answer(context); }
-            catch (Exception e) { Console.WriteLine("game server: " + e.Message); context.Response.StatusCode = 500; context.Response.Close(); }
+            catch (Exception e)
+            {
+                if (!listener.IsListening) return;    // stopped while answering: the response is gone
+                Console.WriteLine("game server: " + e.Message); context.Response.StatusCode = 500; context.Response.Close();
+            }
         }
     }
 
@@ -189,13 +194,22 @@ public class GameServer
                 return new RE23006 { iSuccess = FriendMail(playerId, help.accountInfo, help.friend, 2, helped) };
             case MsgType.RQST_DELETE_GAME_RECORD:
                 return new RE30002 { iSuccess = true };
+            case MsgType.RQST_COLLECTION_USERDATA:
+                userData[playerId] = Read<RT50001>(data);
+                return null;
             case MsgType.RQST_ACTIVATE_TRAIL:
             case MsgType.RQST_CHECK_TRAIL:
-            case MsgType.RQST_COLLECTION_USERDATA:
             case MsgType.RQST_LOG_PAYMENT:
                 return null;
         }
         throw new InvalidDataException("unknown opcode " + (int)type);
+    }
+
+    // The latest user-data report (phy, coin, items, revives) a player's game sent, or null
+    public RT50001 UserDataOf(string playerId)
+    {
+        RT50001 report;
+        return userData.TryGetValue(playerId, out report) ? report : null;
     }
 
     string PlayerOf(string deviceId)

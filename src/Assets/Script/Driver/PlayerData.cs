@@ -215,8 +215,8 @@ public class PlayerData
         }
     }
 
-    //an incentivized ad can be shown now; tells the player when not
-    public bool IsAdAvaliable(WAY_OF_WATCH way, bool showTip = true)
+    //an incentivized ad can be shown now; tells the player when not and he asked for one (the screens poll it quietly)
+    public bool IsAdAvaliable(WAY_OF_WATCH way, bool showTip = false)
     {
         bool avaliable = AdNetworksManager.GetSingleton().IsAvailable(AD_TYPE.Incentivized);
         if (!avaliable && showTip)
@@ -234,7 +234,7 @@ public class PlayerData
 
     public bool ShowAdWithIncentivized(WAY_OF_WATCH way)
     {
-        if (!IsAdAvaliable(way))
+        if (!IsAdAvaliable(way, true))
         {
             return false;
         }

@@ -232,6 +232,7 @@ public static class Utility
     public static void ShowConnecting()
     {
         HttpNetManager.Instance.NetConnectingState = EnumConnectingState.Connecting;
+        HttpNetManager.Instance.PlayerWaiting = true;
         UIPanelManager.Instance.OpenUI(UINetConnecting.UIName);
     }
 
@@ -241,6 +242,7 @@ public static class Utility
     public static void CloseConnecting(MsgType type)
     {
         HttpNetManager.Instance.NetConnectingState = EnumConnectingState.Finish;
+        HttpNetManager.Instance.PlayerWaiting = false;
     }
 
     /// <summary>

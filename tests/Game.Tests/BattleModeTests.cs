@@ -1,0 +1,185 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+public class BattleModeTests : GameHarness
+{
+    // From the town, a level is entered the way its popup does it (CottageID, then the battle state), and runs
+    // until its start animation hands over to the stage's state
+    static void EnterLevel(int cottageId, bool start = true)
+    {
+        if (start) StartToTown();
+        ProxyManager.cottageGameDataProxy.UnlockCottage(BattleManager.DifficultyMode, cottageId);    // a level the player has reached
+        ProxyManager.cottageGameDataProxy.CottageID = cottageId;
+        StateManager.GetSingleton().SetNextState(GAMESTATE.GAME_STATE_BATTLE);
+        Assert.True(RunUntil(() => BeatManager.IsInitialized() && BeatManager.GetSingleton().mActiveBeatShow, 30f), "battle running");
+    }
+
+    static bool Opened(string ui)
+    {
+        return UIPanelManager.Instance.IsUIOpened(ui);
+    }
+
+    // A normal level lost: the hp runs out, the revive is closed, the hero dies and the fail settlement shows the result
+    [Fact]
+    public void LostLevelEndsInFailSettlement()
+    {
+        EnterLevel(1003);
+        BattleController.GetSingleton().HandOfGod = false;
+        int gold = ProxyManager.playerDataProxy.mPlayer.gold;
+        Assert.True(RunUntil(() => Opened("UIRevive_popup"), 60f), "revive popup");
+
+        Click(UnityEngine.Object.FindObjectOfType<UIRevivePop>().ButtonClose);
+
+        Assert.True(RunUntil(() => Opened("UISettlement_fail"), 30f), "fail settlement");
+        Assert.False(BattleManager.GetSingleton().GameResult);
+        Assert.Equal(gold, ProxyManager.playerDataProxy.mPlayer.gold);
+        UISettlement settlement = UnityEngine.Object.FindObjectOfType<UISettlement>();
+        Assert.Equal("0", settlement.score.text);
+    }
+
+    // The New Year event level (99993, festival stage): won by auto-play, it gives its music and the endless-style settlement,
+    // whose Replay brings the event's popup back
+    [Fact]
+    public void FestivalLevelWinGivesItsMusic()
+    {
+        StartToTown();
+        ProxyManager.playerDataProxy.SetEnterType(ENTER_TYPE.EVENT_LATEST_ACTIVITY);    // entered from the event building
+        EnterLevel(GameDefine.NEWYEARS_COTTAGE_ID, false);
+        Assert.Equal(BattleState.Festival, BattleManager.GetSingleton().GetBattleState());
+        Assert.False(PlayerDataPrefs.GetSingleton().GetPlayerData().HasMusic(GameDefine.NEWYEARS_COTTAGE_ID));
+
+        Assert.True(RunUntil(() => Opened("UISettlement_endless_mode"), 60f), "festival settlement");
+
+        Assert.True(BattleManager.GetSingleton().GameResult);
+        Assert.True(PlayerDataPrefs.GetSingleton().GetPlayerData().HasMusic(GameDefine.NEWYEARS_COTTAGE_ID));
+        Assert.False(Opened("UISettlement"));
+
+        // Replay goes back to the event's popup in the town
+        Click(UnityEngine.Object.FindObjectOfType<UISettlement>().btn_replay);
+        Assert.True(RunUntil(() => Opened("UIPlot_popup"), 30f), "event popup");
+        Assert.Equal(GameDefine.NEWYEARS_COTTAGE_ID, UIUnlimitedPop.GetSingleton().CottageId);
+    }
+
+    // The pause button stops the battle under the pause screen; Continue counts 3-2-1 on unscaled time and resumes
+    // the battle where it was; To map leaves the battle for the town with the map open
+    [Fact]
+    public void PauseResumeThenQuitToTown()
+    {
+        EnterLevel(1003);
+        Click(UIBattleMain.GetSingleton().btn_pause);
+        Assert.True(Opened("UIPause"));
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal(BattleState.Pause, BattleManager.GetSingleton().GetBattleState());
+        int music;
+        FMODAudioPlayer.SharedInstance().GetTimeLine(out music);
+        EngineHost.RunSeconds(2f);
+        int paused;
+        FMODAudioPlayer.SharedInstance().GetTimeLine(out paused);
+        Assert.Equal(music, paused);
+
+        Click(UIOption.GetSingleton().ButtonContinue);
+        Assert.False(UIOption.GetSingleton().MainPanel.activeSelf);
+        Assert.True(RunUntil(() => !Opened("UIPause"), 6f), "count down");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(BattleState.Normal, BattleManager.GetSingleton().GetBattleState());
+
+        Click(UIBattleMain.GetSingleton().btn_pause);
+        Click(UIOption.GetSingleton().ButtonToMap);
+        Assert.True(RunUntil(() => StateManager.GetSingleton().GetCurrentGAMESTATE() == GAMESTATE.GAME_STATE_TOWN && UITown.IsInitialized(), 20f), "town");
+        Assert.True(RunUntil(() => Opened("UIMap"), 30f), "map");
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    // Restart from the pause screen leaves for the town and pops the same level's entry again
+    [Fact]
+    public void PauseRestartPopsTheLevelAgain()
+    {
+        EnterLevel(1003);
+        Click(UIBattleMain.GetSingleton().btn_pause);
+        Click(UIOption.GetSingleton().ButtonRestart);
+
+        Assert.True(RunUntil(() => Opened("UITarget_plot"), 40f), "level popup");
+        Assert.Equal(1003, ProxyManager.cottageGameDataProxy.CottageID);
+        Assert.Equal(GAMESTATE.GAME_STATE_TOWN, StateManager.GetSingleton().GetCurrentGAMESTATE());
+    }
+
+    // A won level settles: the gold item chosen before the battle adds its 50% to the coins picked up, the coins go to
+    // the player, the score and the kills count for the achievements, the three level tasks give their stars, the record is kept;
+    // its share button captures it; Back leaves for the town's map. On the way the battle HUD showed the combo and the coins.
+    [Fact]
+    public void WinSettlesGoldItemTasksStarsAndRecord()
+    {
+        StartToTown();
+        ProxyManager.bagDataProxy.AddItem(1);    // the gold item (+50%), bought earlier
+        ProxyManager.bagDataProxy.AddDelayUse(1, 1);    // chosen in the level popup
+        EnterLevel(1003, false);
+        UIBattleMain hud = UIBattleMain.GetSingleton();
+        Hero hero = OperateManager.GetSingleton().GetHero();
+        Assert.Equal(0, ProxyManager.bagDataProxy.GetItemCount(1));
+        Assert.True(RunUntil(() => hero.GetBattleData().combo == 6, 30f), "combo");
+        Assert.True(hud.PanelCombo.activeSelf);
+        Assert.Equal("6", hud.LabelComboNumber.text);
+        Assert.True(RunUntil(() => BattleManager.GetSingleton().GetBattleState() == BattleState.End, 60f), "end");
+        int gold = ProxyManager.playerDataProxy.mPlayer.gold, picked = 0;
+        Assert.True(RunUntil(() =>
+        {
+            if (BattleManager.GetSingleton().GameResult) return Opened("UISettlement");
+            picked = BattleManager.GetSingleton().GoldCountInGame / 100;    // coins still flying to the leaving hero count
+            Assert.Equal(picked.ToString(), hud.mGold.text);
+            return false;
+        }, 10f), "settlement");
+        Assert.True(picked > 0);
+
+        UISettlement settlement = UnityEngine.Object.FindObjectOfType<UISettlement>();
+        int bonus = (int)Math.Round(picked * 1.5, MidpointRounding.AwayFromZero);
+        Assert.Equal(bonus.ToString(), settlement.LabelGold.text);
+        Assert.Equal(gold + bonus, ProxyManager.playerDataProxy.mPlayer.gold);
+        int score = hero.GetBattleData().point / 100;
+        Assert.Equal(score.ToString(), settlement.score.text);
+        Assert.Equal(score.ToString(), settlement.record.text);
+        Assert.Equal(score, ProxyManager.cottageGameDataProxy.GetCottageRecord());
+        Assert.Equal(score, ProxyManager.taskGameDataProxy.achivements.Find((x) => x.type == Task_SubType.ScoreCount).taskVal);
+        Assert.Equal(16, ProxyManager.taskGameDataProxy.achivements.Find((x) => x.type == Task_SubType.EnemyDefeat).taskVal);
+        CottageData level = ProxyManager.cottageGameDataProxy.GetCottageData(BattleManager.DifficultyMode, 1003);
+        Assert.Equal(new[] { 1, 1, 1 }, level.task);
+
+        // the share button captures the settlement (a blank picture here) into the capture screen; closing it brings the settlement back
+        Click(settlement.ButtonCaptureScreenshot);
+        Assert.True(RunUntil(() => Opened("UICapture"), 5f), "capture");
+        Assert.True(System.IO.File.Exists(Application.persistentDataPath + "/screencapture.png"));
+        Assert.False(settlement.MainPanel.activeSelf);
+        Click(UICapture.GetSingleton().ButtonClose);
+        Assert.False(Opened("UICapture"));
+        Assert.True(settlement.MainPanel.activeSelf);
+
+        Click(settlement.btn_back);
+        Assert.True(RunUntil(() => Opened("UIMap"), 30f), "map");
+        Assert.Equal(GAMESTATE.GAME_STATE_TOWN, StateManager.GetSingleton().GetCurrentGAMESTATE());
+    }
+
+    // Tower defence (2003): the story brings the hero in before the music and the taps start; a monster let through
+    // walks into the gramophone and costs it one hp; the level is won while the gramophone still has hp
+    [Fact]
+    public void TowerDefenceWonWhileGramophoneHasHp()
+    {
+        EnterLevel(2003);
+        Assert.Equal(BattleState.TD, BattleManager.GetSingleton().GetBattleState());
+        TDActorStory story = TDActorManager.GetSingleton().TDStory;
+        TDActor gramophone = TDActorManager.GetSingleton().GetMainTDActor();
+        Hero hero = OperateManager.GetSingleton().GetHero();
+        Assert.Equal(5, gramophone.mActorInfor.mHp);
+        Assert.True(RunUntil(() => story.IsActorStoryComplete(), 10f), "story");
+        Assert.Equal(GameDefine.HERO_NORMAL_LEVEL_DEFAULT_POSITION_X, hero.transform.position.x, 1);
+        int hp = hero.GetHP();
+
+        BattleController.GetSingleton().HandOfGod = false;
+        Assert.True(RunUntil(() => gramophone.mActorInfor.mHp == 4, 20f), "monster in the gramophone");
+        BattleController.GetSingleton().HandOfGod = true;
+        Assert.True(RunUntil(() => Opened("UISettlement"), 60f), "win settlement");
+
+        Assert.True(BattleManager.GetSingleton().GameResult);
+        Assert.Equal(4, gramophone.mActorInfor.mHp);
+        Assert.Equal(hp, hero.GetHP());
+    }
+}
