@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// Opening story of a tower defence level: the commander appears, the hero walks in; taps work once it is over
+/// Opening story of a tower defence level: the commander appears, the hero walks in; the music and the taps start once it is over
 /// </summary>
 public class TDActorStory : MonoBehaviour
 {
@@ -49,5 +49,7 @@ public class TDActorStory : MonoBehaviour
         iTween.Stop(hero.gameObject);
         hero.SetPosition(GameDefine.HERO_NORMAL_LEVEL_DEFAULT_POSITION_X, hero.GetPositionY(), hero.transform.position.z);
         State = TD_STORY_STATE.END;
+        // the level music (and with it the beats) starts once the story is over: Ready leaves it out on TD levels
+        BattleManager.GetSingleton().PlayLevelBgMusic();
     }
 }

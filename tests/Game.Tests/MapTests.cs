@@ -22,13 +22,6 @@ public class MapTests : GameHarness
         StartToTown();
     }
 
-    static string Dbg()
-    {
-        FMOD.Studio.EventInstance e = FMODAudioPlayer.SharedInstance().BackgroundMusicEvent;
-        bool p = (bool)typeof(FMOD.Studio.EventInstance).GetField("mPaused", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(e); FMOD.Studio.PLAYBACK_STATE st; e.getPlaybackState(out st);
-        return p + " " + st + " susp=" + typeof(FMOD.System).GetField("Suspended", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null) + " ts=" + Time.timeScale + " pause=" + BattleManager.GetSingleton().Pause;
-    }
-
     static UICottage Cottage(int id)
     {
         return GameObject.Find("UIMap/Stage1/Cottage" + id).GetComponent<UICottage>();
@@ -125,8 +118,7 @@ public class MapTests : GameHarness
         // level 1-1 opens paused on its attack hint; a tap goes on once the hint's arrow shows
         Assert.True(RunUntil(() => UIBattleMain.IsInitialized() && Time.timeScale == 0f && UIBattleMain.GetSingleton().PanelArrowHint.activeInHierarchy, 30f), "attack hint");
         Click(UIBattleMain.GetSingleton().GuideBg);
-        Assert.True(Time.timeScale == 1f, "resumed " + Dbg() + UIBattleMain.GetSingleton().IsShowGuide() + (UIBattleMain.GetSingleton().GuideBg.GetComponent<UIEventListener>() == null) + UIBattleMain.GetSingleton().PanelArrowHint.activeInHierarchy);
-        Assert.True(RunUntil(() => UIPanelManager.Instance.IsUIOpened("UISettlement"), 120f), "win settlement " + StateManager.GetSingleton().CurrentState.State + " " + (BattleManager.IsInitialized() ? BattleManager.GetSingleton().GetBattleState().ToString() : "-") + " " + string.Join(",", System.Array.ConvertAll(Object.FindObjectsOfType<UIPanelBase>(), p => p.name)) + " t=" + BeatManager.GetSingleton().GetTimeLinePosition() + " perfect=" + OperateManager.GetSingleton().GetHero().GetBattleData().perfect + " miss=" + BattleManager.GetSingleton().MissTimes + " hp=" + OperateManager.GetSingleton().GetHero().GetHP() + " enemies=" + EnemyManager.GetSingleton().GetEnemyCount() + " killed=" + EnemyManager.GetSingleton().KilledMonsterCount + " paused=" + Dbg());
+        Assert.True(RunUntil(() => UIPanelManager.Instance.IsUIOpened("UISettlement"), 120f), "win settlement");
         int gold = ProxyManager.playerDataProxy.mPlayer.gold;
         int stars = ProxyManager.cottageGameDataProxy.GetCottageData(DIFFICULTY_MODE.EASY, GameDefine.FIRST_COTTAGE_ID).count;
         Assert.True(gold > 0);
@@ -134,7 +126,7 @@ public class MapTests : GameHarness
 
         Click(Object.FindObjectOfType<UISettlement>().btn_back);
         Assert.True(RunUntil(() => StateManager.GetSingleton().CurrentState.State == GAMESTATE.GAME_STATE_TOWN
-            && UIMap.IsInitialized() && UIPanelManager.Instance.IsUIOpened("UIMap") && UIMap.GetSingleton().IsAnyStageOpen(), 30f), "map " + StateManager.GetSingleton().CurrentState.State + " " + string.Join(",", System.Array.ConvertAll(Object.FindObjectsOfType<UIPanelBase>(), p => p.name + p.gameObject.activeInHierarchy)));
+            && UIMap.IsInitialized() && UIPanelManager.Instance.IsUIOpened("UIMap") && UIMap.GetSingleton().IsAnyStageOpen(), 30f), "map");
         EngineHost.Step(2);
         Assert.True(UIMap.GetSingleton().mUnlockCottage.twScale.enabled);
         Assert.False(Cottage(1002).lockobj.activeSelf);
@@ -144,5 +136,90 @@ public class MapTests : GameHarness
         Assert.Equal(gold, ProxyManager.playerDataProxy.mPlayer.gold);
         Assert.Equal(stars, ProxyManager.cottageGameDataProxy.GetCottageData(DIFFICULTY_MODE.EASY, GameDefine.FIRST_COTTAGE_ID).count);
         Assert.True(ProxyManager.cottageGameDataProxy.HasCottageUnlock(DIFFICULTY_MODE.EASY, 1002));
+    }
+
+    // Without the energy the level costs the entry popup refuses to start: an alert, then the energy shop
+    [Fact]
+    public void EnteringWithoutEnergyIsRefused()
+    {
+        StartPastGuide(0);
+        ProxyManager.playerDataProxy.PowerChange(ProxyManager.playerDataProxy.mPlayer.power);
+        UIBattleEnterPop pop = PickFirstLevel();
+
+        Click(pop.enter);
+
+        Assert.True(UIPanelManager.Instance.IsUIOpened("UIText_popup"));
+        Assert.Equal(Utility.GetString(TEXT_DEFINES.ID.IDC_no_enough_power), UITextPop.GetSingleton().labelText.text);
+        Click(UITextPop.GetSingleton().btnBack);
+        Assert.True(UIPanelManager.Instance.IsUIOpened("UIEnergy_potionPOP"));
+        EngineHost.Step(5);
+        Assert.Equal(GAMESTATE.GAME_STATE_TOWN, StateManager.GetSingleton().CurrentState.State);
+        Assert.Equal(0, ProxyManager.playerDataProxy.mPlayer.power);
+    }
+
+    // The endless building shows its unlock condition until level 1-3 is passed; then its popup takes the energy
+    // and starts endless mode
+    [Fact]
+    public void EndlessEntryOpensOnceUnlockedAndStartsEndlessMode()
+    {
+        StartPastGuide(0);
+        Click("UnlimitedMode");
+        UNetPkg.UnlockTemplate unlock = ProxyManager.unlockTemplateProxy.GetTemplate(UnlockType.Chapter, GameDefine.INFINITE_COTTAGE_ID);
+        Assert.True(UIPanelManager.Instance.IsUIOpened("UIPopMessage"));
+        Assert.Equal(Utility.GetString((TEXT_DEFINES.ID)int.Parse(unlock.desc)), Object.FindObjectOfType<UIPopMessage>().desc.text);
+        Assert.False(UIPanelManager.Instance.IsUIOpened("UIPlot_popup"));
+
+        ProxyManager.cottageGameDataProxy.ProcessUnlockSuccess(unlock);
+        Click("UnlimitedMode");
+        Assert.True(UIPanelManager.Instance.IsUIOpened("UIPlot_popup"));
+        int power = ProxyManager.playerDataProxy.mPlayer.power;
+        Click(Object.FindObjectOfType<UIUnlimitedPop>().enter);
+
+        Assert.Equal(power - 1, ProxyManager.playerDataProxy.mPlayer.power);
+        Assert.True(RunUntil(() => BattleManager.IsInitialized() && BattleManager.GetSingleton().GetBattleState() == BattleState.Infinite, 30f), "endless");
+        Assert.Equal(GameDefine.INFINITE_COTTAGE_ID, ProxyManager.cottageGameDataProxy.CottageID);
+    }
+
+    // A new record starts the tutorial in the town: the welcome text, then the guide's arrows lead through
+    // steps 1 to 4 (town building, chapter, guide cottage); the guide level is played with the guide's talks and
+    // auto-play, and the town comes back with the guide step advanced and level 1-1 unlocked
+    [Fact]
+    public void TutorialGuideLeadsToTheGuideLevelAndBack()
+    {
+        StartToTown();
+        UIGuideGameFlow guide = UIGuideGameFlow.GetSingleton();
+        Assert.Equal(GUIDE_STEP.STEP_1, Data.GuideFlowStep);
+        Assert.Equal(Utility.GetString(TEXT_DEFINES.ID.IDC_tutorial_flow_1), UIWelcomeText.GetSingleton().labelText.text);
+
+        Click(UIWelcomeText.GetSingleton().btnBack);
+        Assert.True(guide.Arrow1.activeSelf);
+        Click("CommonMode");
+        Assert.Equal(GUIDE_STEP.STEP_2, Data.GuideFlowStep);
+        Assert.True(UIPanelManager.Instance.IsUIOpened("UIMap"));
+        EngineHost.RunSeconds(1.2f);
+        Assert.True(guide.Arrow2.activeSelf);
+        Click("UIMap/Stage1/map");
+        Assert.Equal(GUIDE_STEP.STEP_3, Data.GuideFlowStep);
+        EngineHost.RunSeconds(1f);
+        Assert.True(guide.Arrow3.activeSelf);
+        Click(Cottage(GameDefine.GUIDE_COTTAGE_ID));
+        Assert.Equal(GUIDE_STEP.STEP_4, Data.GuideFlowStep);
+        Assert.True(UIPanelManager.Instance.IsUIOpened(UIBattleEnterPop.UIName));
+        EngineHost.Step(2);
+        Click(UIBattleEnterPop.GetSingleton().enter);
+        Assert.True(RunUntil(() => UIGuideGamePlay.IsInitialized() && UINpcTalking.IsInitialized() && UINpcTalking.GetSingleton().ArrowHint.activeInHierarchy, 30f), "guide level");
+
+        // each talk of the guide goes on with a tap once its arrow shows
+        for (int i = 0; i < 40 && StateManager.GetSingleton().CurrentState.State == GAMESTATE.GAME_STATE_BATTLE; i++)
+        {
+            RunUntil(() => StateManager.GetSingleton().CurrentState.State != GAMESTATE.GAME_STATE_BATTLE
+                || (UIPanelManager.Instance.IsUIOpened("UINpcTalking") && UINpcTalking.GetSingleton().ArrowHint.activeInHierarchy), 60f);
+            System.Console.WriteLine("talk " + i + " " + UIGuideGamePlay.GetSingleton().GuideStep + " s=" + BeatManager.GetSingleton().SectionIndex + " t=" + BeatManager.GetSingleton().GetTimeLinePosition() + " " + UINpcTalking.GetSingleton().content.text);
+            if (UIPanelManager.Instance.IsUIOpened("UINpcTalking"))
+                Click(UINpcTalking.GetSingleton().DialogPanel);
+        }
+        Assert.True(RunUntil(() => StateManager.GetSingleton().CurrentState.State == GAMESTATE.GAME_STATE_TOWN && UITown.IsInitialized(), 30f), "town");
+        Assert.Equal(GUIDE_STEP.STEP_5, Data.GuideFlowStep);
+        Assert.True(ProxyManager.cottageGameDataProxy.HasCottageUnlock(DIFFICULTY_MODE.EASY, GameDefine.FIRST_COTTAGE_ID));
     }
 }

@@ -259,7 +259,7 @@ public class TownTests : GameHarness
         DriverManager.RateUsState = false;
     }
 
-    // Back key: it closes the top popup; with only the town left it asks to quit, and "yes" quits
+    // Back key: it closes the top popup; in the bare town (its hub is no screen of the stack) it asks to quit, and "yes" quits
     [Fact]
     public void BackKeyClosesTheTopScreenThenAsksToQuit()
     {
@@ -269,9 +269,8 @@ public class TownTests : GameHarness
         BackKey();
         Assert.False(Opened(UIOption.UIName));
 
-        UIPanelManager.Instance.CloseUI(UITown.UIName);
-        UIPanelManager.Instance.CloseUI(UITitle.UIName);
         BackKey();
+        Assert.True(Opened(UITown.UIName));
         Assert.True(Opened(UISecondConfirm.UIName));
         Assert.Equal(Utility.GetString(TEXT_DEFINES.ID.GUI_text_293), UISecondConfirm.GetSingleton().desc.text);
         Click(UISecondConfirm.GetSingleton().btnConfirm);

@@ -193,10 +193,12 @@ public class CottageGameDataProxy
 
 	//cottages added by a new version after cottages already passed get unlocked
 	public void UpdateCheckNewVersion() {
+		int unlocked = unlockcottage;	//the last pass's unlock stays for the map's unlock animation
 		foreach(DIFFICULTY_MODE mode in new DIFFICULTY_MODE[] { DIFFICULTY_MODE.EASY, DIFFICULTY_MODE.HARD }) {
 			List<CottageData> passed = GetCottages(mode).FindAll((x) => { return x.highScore > 0 && x.cottageID < GameDefine.GUIDE_COTTAGE_ID; });
 			passed.ForEach((x) => { UnlockCottage(mode, x.cottageID + 1); });
 		}
+		unlockcottage = unlocked;
 	}
 
 	public void UnlockAll() {
