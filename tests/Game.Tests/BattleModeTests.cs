@@ -182,4 +182,41 @@ public class BattleModeTests : GameHarness
         Assert.Equal(4, gramophone.mActorInfor.mHp);
         Assert.Equal(hp, hero.GetHP());
     }
+
+    // Jump level (3003): the hero runs into the screen, jumps on the EX beat; a QTE target pressed in its window is a
+    // forced hit that makes the hero jump; a QTE target left alone times out: a miss, and the hero drops down
+    // (invulnerable for a while); the level is still won
+    [Fact]
+    public void JumpLevelQteTapJumpsAndTimeoutDrops()
+    {
+        EnterLevel(3003);
+        Assert.Equal(BattleState.Jump, BattleManager.GetSingleton().GetBattleState());
+        Hero hero = OperateManager.GetSingleton().GetHero();
+        Logic.BattleData data = hero.GetBattleData();
+        Assert.True(RunUntil(() => hero.transform.position.x == GameDefine.HERO_NORMAL_LEVEL_DEFAULT_POSITION_X, 5f), "hero in");
+        Assert.True(RunUntil(() => data.perfect == 1, 10f), "first monster");
+
+        BattleController.GetSingleton().HandOfGod = false;
+        QTEJumpUp qte = null;
+        Assert.True(RunUntil(() => (qte = UnityEngine.Object.FindObjectOfType<QTEJumpUp>()) != null
+            && qte.GetComponent<Soldier>().CanBeAttacked() && qte.GetComponent<Soldier>().IsInDetectionTime(), 10f), "QTE window");
+        UICamera.GetMouse(0).pressed = qte.SpriteTarget.gameObject;
+        EngineHost.Step();
+        UICamera.GetMouse(0).pressed = null;
+        Assert.Equal("", data.perfect + "/" + data.good + "/" + hero.mState.State + "/" + qte.GetComponent<Soldier>().mState.State + "/" + qte.TouchDown);
+        Assert.Equal(0, BattleManager.GetSingleton().MissTimes);
+
+        BattleController.GetSingleton().HandOfGod = true;
+        Assert.True(RunUntil(() => data.perfect == 3, 10f), "third monster");
+        BattleController.GetSingleton().HandOfGod = false;
+        int hp = hero.GetHP();
+        Assert.True(RunUntil(() => BattleManager.GetSingleton().MissTimes == 1, 10f), "QTE timeout");
+        Assert.Equal(hp - 1, hero.GetHP());
+        Assert.True(hero.NoDamageStatus);
+        Assert.Equal(3, data.perfect);
+
+        BattleController.GetSingleton().HandOfGod = true;
+        Assert.True(RunUntil(() => Opened("UISettlement"), 30f), "win settlement");
+        Assert.True(BattleManager.GetSingleton().GameResult);
+    }
 }

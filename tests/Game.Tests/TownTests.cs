@@ -300,7 +300,8 @@ public class TownTests : GameHarness
 
         Assert.Equal(4, ProxyManager.playerDataProxy.mPlayer.power);
         Assert.True(countDown.StopUpdate);
-        Assert.Equal("1", PlayerPrefs.GetInt("DAILY_REWARD_STOP_UPDATE").ToString());
+        Assert.Equal(1, PlayerPrefs.GetInt("DAILY_REWARD_STOP_UPDATE"));
+        Assert.Equal(4, PlayerPrefs.GetInt(GameDefine.KEY_ENERGY));
     }
 
     // New version: a data table naming a newer client than this one (108) asks to update on the way to the town;
