@@ -51,12 +51,17 @@ static class Program
         return 0;
     }
 
-    /// <summary>Game time: frames until Time.time has advanced by the seconds (unscaled time while the game is paused).</summary>
+    /// <summary>Game time: frames until Time.time has advanced by the seconds (unscaled time while the game is paused);
+    /// each frame also lets a millisecond pass so that server answers arriving on other threads come in meanwhile.</summary>
     static void Wait(float seconds)
     {
-        if (Time.timeScale <= 0) { EngineHost.RunSeconds(seconds); return; }
-        float end = Time.time + seconds;
-        while (Time.time < end - 1e-4f && Time.timeScale > 0 && !EngineHost.QuitRequested) EngineHost.Step();
+        bool paused = Time.timeScale <= 0;
+        float end = (paused ? Time.realtimeSinceStartup : Time.time) + seconds;
+        while ((paused ? Time.realtimeSinceStartup : Time.time) < end - 1e-4f && (paused || Time.timeScale > 0) && !EngineHost.QuitRequested)
+        {
+            EngineHost.Step();
+            System.Threading.Thread.Sleep(1);
+        }
     }
 
     static Type NguiType(string name) => AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name)).FirstOrDefault(t => t != null);

@@ -278,7 +278,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
         public Coroutine StartCoroutine(string methodName, object value)
         {
-            var m = Runtime.FindMethod(GetType(), methodName, value != null ? 1 : 0);
+            var m = Runtime.FindMethod(GetType(), methodName, value != null ? 1 : 0, value?.GetType());
             if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
             var routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null);
             return Runtime.StartCoroutine(this, routine, methodName);

@@ -148,12 +148,16 @@ namespace UnityEngine
         internal static readonly List<Action> s_EndOfFrame = new List<Action>();
         internal static int s_Building;
         internal static bool s_InFrame;
-        static readonly Dictionary<(Type, string, int), MethodInfo> s_Methods = new Dictionary<(Type, string, int), MethodInfo>();
+        static readonly Dictionary<(Type, string, int, Type), MethodInfo> s_Methods = new Dictionary<(Type, string, int, Type), MethodInfo>();
 
         class InvokeEntry { public MonoBehaviour Owner; public string Name; public float At; public float Repeat; }
 
         internal static void Reset()
         {
+            Console.Error.WriteLine("EFIX-RESET-BEGIN");
+            // everything goes as when the player quits: OnDisable, then OnDestroy; the newest objects first
+            foreach (GameObject g in LiveObjects().Reverse()) if (g.m_Transform.m_Parent == null) DestroyNow(g);
+            Console.Error.WriteLine("EFIX-RESET-END");
             foreach (GameObject g in s_Objects) { g.m_Destroyed = true; foreach (Component c in g.m_Components) c.m_Destroyed = true; }
             s_Objects.Clear(); s_Behaviours.Clear(); s_Coroutines.Clear(); s_PendingDestroy.Clear(); s_TimedDestroy.Clear();
             s_Invokes.Clear(); s_EndOfFrame.Clear(); s_Building = 0; s_InFrame = false;
@@ -215,16 +219,18 @@ namespace UnityEngine
         static bool Live(GameObject go) => go != null && !go.m_Destroyed && !go.m_Asset;
 
         // ---------- messages ----------
-        internal static MethodInfo FindMethod(Type type, string name, int argCount)
+        // with an argument, the one-parameter overload that accepts its type, as Unity picks it
+        internal static MethodInfo FindMethod(Type type, string name, int argCount, Type argType = null)
         {
-            var key = (type, name, argCount);
+            var key = (type, name, argCount, argType);
             if (s_Methods.TryGetValue(key, out MethodInfo found)) return found;
             for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
             {
                 var ms = t.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                     .Where(m => m.Name == name && m.GetParameters().Length <= 1 && !m.IsGenericMethodDefinition).ToList();
                 if (ms.Count == 0) continue;
-                found = ms.FirstOrDefault(m => m.GetParameters().Length == argCount) ?? ms[0];
+                found = ms.FirstOrDefault(m => m.GetParameters().Length == argCount && (argType == null || m.GetParameters()[0].ParameterType.IsAssignableFrom(argType)))
+                    ?? ms.FirstOrDefault(m => m.GetParameters().Length == argCount) ?? ms[0];
                 break;
             }
             return s_Methods[key] = found;
@@ -232,7 +238,7 @@ namespace UnityEngine
         /// <summary>Calls a message method by name; returns (found, result). Exceptions are logged like Unity does.</summary>
         internal static (bool, object) Call(object target, string name, object arg, bool hasArg)
         {
-            MethodInfo m = FindMethod(target.GetType(), name, hasArg ? 1 : 0);
+            MethodInfo m = FindMethod(target.GetType(), name, hasArg ? 1 : 0, hasArg ? arg?.GetType() : null);
             if (m == null) return (false, null);
             object[] args = null;
             var ps = m.GetParameters();

@@ -35,7 +35,10 @@ public class BattleModeTests : GameHarness
         Assert.False(BattleManager.GetSingleton().GameResult);
         Assert.Equal(gold, ProxyManager.playerDataProxy.mPlayer.gold);
         UISettlement settlement = UnityEngine.Object.FindObjectOfType<UISettlement>();
+        Assert.Equal(BattleManager.GetSingleton().MissTimes.ToString(), settlement.miss.text);
         Assert.Equal("0", settlement.score.text);
+        Assert.Equal(0, ProxyManager.cottageGameDataProxy.GetCottageRecord());
+        Assert.Equal(EnumActorState.Dead, OperateManager.GetSingleton().GetHero().mState.State);
     }
 
     // The New Year event level (99993, festival stage): won by auto-play, it gives its music and the endless-style settlement,
@@ -106,7 +109,7 @@ public class BattleModeTests : GameHarness
 
     // A won level settles: the gold item chosen before the battle adds its 50% to the coins picked up, the coins go to
     // the player, the score and the kills count for the achievements, the three level tasks give their stars, the record is kept;
-    // its share button captures it; Back leaves for the town's map. On the way the battle HUD showed the combo and the coins.
+    // its roulette counts down the daily reward, its share button captures it; Back leaves for the town's map. On the way the battle HUD showed the combo and the coins.
     [Fact]
     public void WinSettlesGoldItemTasksStarsAndRecord()
     {
@@ -121,14 +124,12 @@ public class BattleModeTests : GameHarness
         Assert.True(hud.PanelCombo.activeSelf);
         Assert.Equal("6", hud.LabelComboNumber.text);
         Assert.True(RunUntil(() => BattleManager.GetSingleton().GetBattleState() == BattleState.End, 60f), "end");
+        Assert.Equal((BattleManager.GetSingleton().GoldCountInGame / 100).ToString(), hud.mGold.text);
         int gold = ProxyManager.playerDataProxy.mPlayer.gold, picked = 0;
-        Assert.True(RunUntil(() =>
-        {
-            if (BattleManager.GetSingleton().GameResult) return Opened("UISettlement");
-            picked = BattleManager.GetSingleton().GoldCountInGame / 100;    // coins still flying to the leaving hero count
-            Assert.Equal(picked.ToString(), hud.mGold.text);
-            return false;
-        }, 10f), "settlement");
+        // coins still flying to the leaving hero count, up to the settlement
+        MessageDispatcher.AddObserver(() => { if (!BattleManager.GetSingleton().GameResult) picked = BattleManager.GetSingleton().GoldCountInGame / 100; },
+            RSMessageType.GoldOrMoneyChange);
+        Assert.True(RunUntil(() => Opened("UISettlement"), 10f), "settlement");
         Assert.True(picked > 0);
 
         UISettlement settlement = UnityEngine.Object.FindObjectOfType<UISettlement>();
@@ -143,6 +144,11 @@ public class BattleModeTests : GameHarness
         Assert.Equal(16, ProxyManager.taskGameDataProxy.achivements.Find((x) => x.type == Task_SubType.EnemyDefeat).taskVal);
         CottageData level = ProxyManager.cottageGameDataProxy.GetCottageData(BattleManager.DifficultyMode, 1003);
         Assert.Equal(new[] { 1, 1, 1 }, level.task);
+
+        // the settlement's roulette shows the daily-reward countdown
+        DriverManager.GetSingleton().CountDown.StartCountDown();
+        EngineHost.RunSeconds(1.1f);
+        Assert.Matches(@"^\d\d:\d\d$", settlement.Roulette.LabelTime.text);
 
         // the share button captures the settlement (a blank picture here) into the capture screen; closing it brings the settlement back
         Click(settlement.ButtonCaptureScreenshot);
@@ -203,20 +209,63 @@ public class BattleModeTests : GameHarness
         UICamera.GetMouse(0).pressed = qte.SpriteTarget.gameObject;
         EngineHost.Step();
         UICamera.GetMouse(0).pressed = null;
-        Assert.Equal("", data.perfect + "/" + data.good + "/" + hero.mState.State + "/" + qte.GetComponent<Soldier>().mState.State + "/" + qte.TouchDown);
+        Assert.Equal(EnumActorState.Injure, qte.GetComponent<Soldier>().mState.State);
+        Assert.Equal(2, data.perfect + data.good);    // pressed early in its window: a good
+        Assert.Equal(EnumActorState.Jump, hero.mState.State);
         Assert.Equal(0, BattleManager.GetSingleton().MissTimes);
 
         BattleController.GetSingleton().HandOfGod = true;
-        Assert.True(RunUntil(() => data.perfect == 3, 10f), "third monster");
+        Assert.True(RunUntil(() => data.perfect + data.good == 3, 10f), "third monster");
         BattleController.GetSingleton().HandOfGod = false;
         int hp = hero.GetHP();
         Assert.True(RunUntil(() => BattleManager.GetSingleton().MissTimes == 1, 10f), "QTE timeout");
         Assert.Equal(hp - 1, hero.GetHP());
         Assert.True(hero.NoDamageStatus);
-        Assert.Equal(3, data.perfect);
+        Assert.Equal(3, data.perfect + data.good);
 
         BattleController.GetSingleton().HandOfGod = true;
         Assert.True(RunUntil(() => Opened("UISettlement"), 30f), "win settlement");
         Assert.True(BattleManager.GetSingleton().GameResult);
+    }
+
+    // Boss level (1005, the Hunter, 3 hp): two minions first, then the boss appears; each attack it makes is tapped in
+    // its perfect window and costs it one hp, and its section of the music plays again until the hp is gone; its death
+    // animation freezes it (Spine event) which ends the battle: a win, and its sure drop (item 4) goes to the bag
+    [Fact]
+    public void BossFoughtToItsDeathEndsInWin()
+    {
+        EnterLevel(1005);
+        Assert.Equal(BattleState.Boss, BattleManager.GetSingleton().GetBattleState());
+        Monster boss = EnemyManager.GetSingleton().GetBoss();
+        Assert.IsType<BossHunter>(boss);
+        Assert.Equal(3, boss.mActorInfor.mHp);
+        Hero hero = OperateManager.GetSingleton().GetHero();
+        Logic.BattleData data = hero.GetBattleData();
+        int items = ProxyManager.bagDataProxy.GetItemCount(4);
+        Assert.True(RunUntil(() => boss.gameObject.activeSelf, 10f), "boss appears");
+        Assert.Equal(2, data.perfect);    // the minions
+
+        int seeks = 0;
+        float last = 0;
+        Assert.True(RunUntil(() =>
+        {
+            if (BattleManager.GetSingleton().GetBattleState() == BattleState.End) return true;
+            float time = BeatManager.GetSingleton().GetTimeLinePosition();
+            if (time < last) seeks++;    // the boss section plays again
+            last = time;
+            if (boss.CanBeAttacked() && time > boss.GetPerfectStartTime())
+            {
+                Click(BattleController.GetSingleton().btnAttack);
+            }
+            return false;
+        }, 30f), "boss dead");
+
+        Assert.Equal(0, boss.mActorInfor.mHp);
+        Assert.Equal(2, seeks);
+        Assert.Equal(5, data.perfect);
+        Assert.Equal(0, BattleManager.GetSingleton().MissTimes);
+        Assert.True(RunUntil(() => Opened("UISettlement"), 10f), "win settlement");
+        Assert.True(BattleManager.GetSingleton().GameResult);
+        Assert.Equal(items + 1, ProxyManager.bagDataProxy.GetItemCount(4));
     }
 }

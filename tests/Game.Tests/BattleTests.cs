@@ -53,6 +53,7 @@ public class BattleTests : IDisposable
         // StateManager.Start loads the Battle scene and the town map before the player may start a level
         Assert.True(RunUntil(() => StateManager.GetSingleton() != null && ProxyManager.brineVanDataProxy.GetMainHero() != null
             && ScenseManager.IsInitialized() && ScenseManager.GetSingleton().MainMapInfor != null, 30f), "player data and town");
+        ProxyManager.cottageGameDataProxy.UnlockCottage(BattleManager.DifficultyMode, cottageId);    // the map opens unlocked levels only
         ProxyManager.cottageGameDataProxy.CottageID = cottageId;
         StateManager.GetSingleton().SetNextState(GAMESTATE.GAME_STATE_BATTLE);
         Assert.True(RunUntil(() => BeatManager.IsInitialized() && BeatManager.GetSingleton().mActiveBeatShow, 30f), "battle running");
@@ -88,9 +89,9 @@ public class BattleTests : IDisposable
         Assert.Equal(monsters, data.maxCombo);
         Assert.Equal(monsterPoints * 100, data.point);
         // the settlement shows and pays the gold picked up (coins still flying when the hero leaves are lost,
-        // and the hero's gold talent may cut a drop)
+        // and the hero's gold talent may add 10% to a drop)
         int gold = int.Parse(UnityEngine.Object.FindObjectOfType<UISettlement>().LabelGold.text);
-        Assert.InRange(gold, monsterGold / 2, monsterGold);
+        Assert.InRange(gold, monsterGold / 2, monsterGold * 11 / 10);
         Assert.Equal(goldBefore + gold, ProxyManager.playerDataProxy.mPlayer.gold);
         Assert.Equal(hero.mActorInfor.OriginalHp, hero.GetHP());
     }

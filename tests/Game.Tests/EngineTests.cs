@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -76,5 +79,47 @@ public class EngineTests
         Assert.True(countDown == null);
         Assert.False(countDown.gameObject);
         Assert.Null(countDown.UpdateUI);
+    }
+
+    // The hot update at start reads the list shipped in StreamingAssets through WWW from the plain path the game
+    // builds on Android, and downloads only the CDN's files that list lacks.
+    [Fact]
+    public void HotUpdateDownloadsOnlyFilesTheShippedListLacks()
+    {
+        string root = Path.Combine(Path.GetTempPath(), "engine-assets-" + Guid.NewGuid().ToString("N"));
+        string shipped = Path.Combine(root, "StreamingAssets", "Android", "AssetBundles"), cdn = Path.Combine(root, "cdn");
+        Directory.CreateDirectory(shipped);
+        Directory.CreateDirectory(Path.Combine(cdn, "xml"));
+        File.WriteAllText(Path.Combine(shipped, "AssetBundleVersion.txt"), "xml/a.xml+1@");
+        File.WriteAllText(Path.Combine(cdn, "AssetBundleVersion.txt"), "xml/a.xml+1@xml/b.xml+2@");
+        File.WriteAllText(Path.Combine(cdn, "xml", "a.xml"), "a");
+        File.WriteAllText(Path.Combine(cdn, "xml", "b.xml"), "b");
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        GameServer server = GameServer.Start(port, cdn);
+        string assets = EngineHost.AssetsPath, url = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+        try
+        {
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port + "/");
+            EngineHost.AssetsPath = root;
+            ResHotUpdateManager update = new GameObject("DriverManager").AddComponent<ResHotUpdateManager>();
+            bool done = false;
+            update.Init(() => { }, () => done = true, () => { }, (p, t) => { });
+            update.StartCoroutine(update.Launch());
+            for (int i = 0; i < 300 && !done; i++) { EngineHost.Step(); Thread.Sleep(1); }
+
+            Assert.True(done);
+            Assert.Equal(1, update.DownloadFileCount);
+            Assert.Equal("b", File.ReadAllText(ResHotUpdateManager.SD_ROOT + "xml/b.xml"));
+            Assert.False(File.Exists(ResHotUpdateManager.SD_ROOT + "xml/a.xml"));
+        }
+        finally
+        {
+            EngineHost.AssetsPath = assets;
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
+            server.Stop();
+        }
     }
 }

@@ -5,6 +5,14 @@ using Xunit;
 // entry popup (goals, item slots, energy), the battle and the way back to the town
 public class MapTests : GameHarness
 {
+    // statics the guide level sets for the rest of the run (a new start of the program has them false)
+    public override void Dispose()
+    {
+        UIGuideGameFlow.NewCottageGuideFlag = false;
+        PlayerGuideManager.LockScrollView = false;
+        base.Dispose();
+    }
+
     static PlayerData Data
     {
         get { return PlayerDataPrefs.GetSingleton().GetPlayerData(); }
@@ -82,15 +90,18 @@ public class MapTests : GameHarness
         Click(pop.items[1]);
         Click(UISecondConfirm.GetSingleton().btnConfirm);
         Assert.True(Data.IsUnlockItemSlot(0));
+        Assert.False(pop.items[1].IconLock.gameObject.activeSelf);
         Assert.Equal(500, ProxyManager.playerDataProxy.mPlayer.gold);
 
         Click(pop.items[0]);
         Assert.True(UIPanelManager.Instance.IsUIOpened("UIItemChoose"));
         UIChooseElement element = System.Array.Find(Object.FindObjectsOfType<UIChooseElement>(), e => e.templateid == 1);
+        int price = element.Price;
         Click(element.buy);
         Assert.Equal(1, ProxyManager.bagDataProxy.GetItemCount(1));
         int gold = ProxyManager.playerDataProxy.mPlayer.gold;
-        Assert.True(gold < 500);
+        Assert.True(price > 0);
+        Assert.Equal(500 - price, gold);
         Click(element.use);
         Click(Object.FindObjectOfType<UIItemChoose>().enter);
         Assert.Equal(1, pop.items[0].mID);
@@ -209,17 +220,23 @@ public class MapTests : GameHarness
         Click(UIBattleEnterPop.GetSingleton().enter);
         Assert.True(RunUntil(() => UIGuideGamePlay.IsInitialized() && UINpcTalking.IsInitialized() && UINpcTalking.GetSingleton().ArrowHint.activeInHierarchy, 30f), "guide level");
 
-        // each talk of the guide goes on with a tap once its arrow shows
-        for (int i = 0; i < 40 && StateManager.GetSingleton().CurrentState.State == GAMESTATE.GAME_STATE_BATTLE; i++)
+        // the player taps each talk on once its arrow shows, and ATTACK / DEFEND when a monster is on the beat
+        // while the guide asks for it (the rest is auto-play)
+        BattleController control = BattleController.GetSingleton();
+        Assert.True(RunUntil(() =>
         {
-            RunUntil(() => StateManager.GetSingleton().CurrentState.State != GAMESTATE.GAME_STATE_BATTLE
-                || (UIPanelManager.Instance.IsUIOpened("UINpcTalking") && UINpcTalking.GetSingleton().ArrowHint.activeInHierarchy), 60f);
-            System.Console.WriteLine("talk " + i + " " + UIGuideGamePlay.GetSingleton().GuideStep + " s=" + BeatManager.GetSingleton().SectionIndex + " t=" + BeatManager.GetSingleton().GetTimeLinePosition() + " " + UINpcTalking.GetSingleton().content.text);
-            if (UIPanelManager.Instance.IsUIOpened("UINpcTalking"))
+            if (StateManager.GetSingleton().CurrentState.State != GAMESTATE.GAME_STATE_BATTLE)
+                return true;
+            if (UIPanelManager.Instance.IsUIOpened("UINpcTalking") && UINpcTalking.GetSingleton().ArrowHint.activeInHierarchy)
                 Click(UINpcTalking.GetSingleton().DialogPanel);
-        }
-        Assert.True(RunUntil(() => StateManager.GetSingleton().CurrentState.State == GAMESTATE.GAME_STATE_TOWN && UITown.IsInitialized(), 30f), "town");
+            foreach (Soldier monster in Object.FindObjectsOfType<Soldier>())
+                if (monster.mState.State == EnumActorState.Attack && monster.GetCheckBeatPoint() == PopType.Perfect)
+                    Click(monster.BeatType == BeatType.Defence ? control.btnDefence : control.btnAttack);
+            return false;
+        }, 300f), "guide level played " + UIGuideGamePlay.GetSingleton().GuideStep + " s=" + BeatManager.GetSingleton().SectionIndex + " t=" + BeatManager.GetSingleton().GetTimeLinePosition() + " hp=" + OperateManager.GetSingleton().GetHero().GetHP() + " ts=" + Time.timeScale + " " + string.Join(",", System.Array.ConvertAll(Object.FindObjectsOfType<UIPanelBase>(), p => p.name + p.gameObject.activeInHierarchy)) + " npc=" + UINpcTalking.GetSingleton().content.text + " k=" + UIGuideGamePlay.GetSingleton().KilledMonsterCount + "/" + UIGuideGamePlay.GetSingleton().KilledMonsterCountByNPC + " enemies=" + EnemyManager.GetSingleton().GetEnemyCount() + " hog=" + control.HandOfGod + control.GuideOfGod + control.DisableOperate);
+        Assert.True(RunUntil(() => StateManager.GetSingleton().CurrentState.State == GAMESTATE.GAME_STATE_TOWN && UIPanelManager.Instance.IsUIOpened("UIMap"), 30f), "map in the town");
         Assert.Equal(GUIDE_STEP.STEP_5, Data.GuideFlowStep);
+        Assert.True(Data.GuidePlayComplete);
         Assert.True(ProxyManager.cottageGameDataProxy.HasCottageUnlock(DIFFICULTY_MODE.EASY, GameDefine.FIRST_COTTAGE_ID));
     }
 }

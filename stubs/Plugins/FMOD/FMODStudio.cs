@@ -38,6 +38,10 @@ namespace FMOD.Studio
         internal int Length;
         internal bool Loop;
         internal List<KeyValuePair<int, string>> Markers = new List<KeyValuePair<int, string>>();
+        // Loop region: while the parameter's value is in [RegionMin, RegionMax), reaching RegionEnd goes back to RegionStart
+        internal int RegionStart, RegionEnd;
+        internal string RegionParameter;
+        internal float RegionMin, RegionMax;
 
         public RESULT getLength(out int length)
         {
@@ -48,7 +52,7 @@ namespace FMOD.Studio
 
     public class ParameterInstance
     {
-        float mValue;
+        internal float mValue;
 
         public RESULT setValue(float value)
         {
@@ -188,6 +192,15 @@ namespace FMOD.Studio
             double from = mPosition;
             double to = mPosition + ms;
             int length = Math.Max(mDescription.Length, 1);
+            ParameterInstance region;
+            if (mDescription.RegionParameter != null && from < mDescription.RegionEnd && to >= mDescription.RegionEnd
+                && mParameters.TryGetValue(mDescription.RegionParameter, out region)
+                && region.mValue >= mDescription.RegionMin && region.mValue < mDescription.RegionMax)
+            {
+                FireMarkers(from, mDescription.RegionEnd);
+                from = mDescription.RegionStart;
+                to = from + to - mDescription.RegionEnd;
+            }
             while (mPlaying)
             {
                 double end = Math.Min(to, length);

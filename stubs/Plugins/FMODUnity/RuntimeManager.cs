@@ -61,7 +61,8 @@ namespace FMODUnity
             return description;
         }
 
-        // "<event path> | <length ms> [| loop]" lines, each followed by its "@<ms> <marker name>" lines
+        // "<event path> | <length ms> [| loop]" lines, each followed by its "@<ms> <marker name>" lines and at most one
+        // "~<start ms> <end ms> <parameter> <min> <max>" loop region
         static Dictionary<string, EventDescription> LoadBanks(string file)
         {
             Dictionary<string, EventDescription> events = new Dictionary<string, EventDescription>();
@@ -83,6 +84,16 @@ namespace FMODUnity
                     int space = line.IndexOf(' ');
                     current.Markers.Add(new KeyValuePair<int, string>(
                         int.Parse(line.Substring(1, space - 1), CultureInfo.InvariantCulture), line.Substring(space + 1).Trim()));
+                    continue;
+                }
+                if (line.StartsWith("~"))
+                {
+                    string[] region = line.Substring(1).Split(' ');
+                    current.RegionStart = int.Parse(region[0], CultureInfo.InvariantCulture);
+                    current.RegionEnd = int.Parse(region[1], CultureInfo.InvariantCulture);
+                    current.RegionParameter = region[2];
+                    current.RegionMin = float.Parse(region[3], CultureInfo.InvariantCulture);
+                    current.RegionMax = float.Parse(region[4], CultureInfo.InvariantCulture);
                     continue;
                 }
                 string[] parts = line.Split('|');
