@@ -1,38 +1,16 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using PBMessage;
 using UnityEngine;
 using Xunit;
 
 // The game's http messages (HttpMsgPost on their own threads) against the stand-in game server on loopback
-public class NetworkTests : IDisposable
+public class NetworkTests : GameHarness
 {
-    readonly GameServer server;
-
     public NetworkTests()
     {
-        string dir = Path.Combine(Path.GetTempPath(), "network-tests-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        server = GameServer.Start(port);
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port + "/");
-        EngineHost.Reset();
-        MessageDispatcher.Clear();
         DriverManager.PlayerId = string.Empty;
-    }
-
-    public void Dispose()
-    {
-        EngineHost.Reset();
-        server.Stop();
     }
 
     // Steps frames (the main thread) while the net threads wait for their answers

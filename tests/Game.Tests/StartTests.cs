@@ -1,64 +1,10 @@
-using System;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
 // The start as the player runs it: the first scene boots (logo, resource check against the stand-in CDN, data
 // tables, the record), the start button leads to the town
-public class StartTests : IDisposable
+public class StartTests : GameHarness
 {
-    readonly GameServer server;
-    readonly string mServerUrl = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
-
-    public StartTests()
-    {
-        string dir = Path.Combine(Path.GetTempPath(), "start-tests-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        server = GameServer.Start(port);
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port + "/");
-    }
-
-    public void Dispose()
-    {
-        EngineHost.Reset();
-        server.Stop();
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", mServerUrl);
-    }
-
-    // Frames of game time; the http answers come on other threads
-    static bool RunUntil(Func<bool> done, float seconds)
-    {
-        for (float t = 0; t < seconds && !done(); t += EngineHost.FrameTime)
-        {
-            EngineHost.Step();
-            Thread.Sleep(1);
-        }
-        return done();
-    }
-
-    // Starts the player's first scene, waits for the start button's "ready" text and taps it
-    static void StartToTown()
-    {
-        EngineHost.Reset();
-        DriverManager.UpdateResourcesComplete = false;    // static, left by an earlier run
-        EngineHost.LoadFirstScene();
-        string ready = Utility.GetString(TEXT_DEFINES.ID.describe_17);
-        GameStart start = null;
-        Assert.True(RunUntil(() => (start = UnityEngine.Object.FindObjectOfType<GameStart>()) != null && start.btnStart.btnText.text == ready
-            && !start.MusicPanel.activeInHierarchy, 40f), "start button ready");
-        GameObject.Find("ObjStartGame").SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-        Assert.True(RunUntil(() => UITown.IsInitialized() && UITitle.IsInitialized(), 20f), "town");
-        EngineHost.Step(2);
-    }
-
     [Fact]
     public void StartButtonReachesTownWithTheRecordsGold()
     {
