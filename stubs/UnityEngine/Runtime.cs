@@ -154,10 +154,8 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            Console.Error.WriteLine("EFIX-RESET-BEGIN");
             // everything goes as when the player quits: OnDisable, then OnDestroy; the newest objects first
             foreach (GameObject g in LiveObjects().Reverse()) if (g.m_Transform.m_Parent == null) DestroyNow(g);
-            Console.Error.WriteLine("EFIX-RESET-END");
             foreach (GameObject g in s_Objects) { g.m_Destroyed = true; foreach (Component c in g.m_Components) c.m_Destroyed = true; }
             s_Objects.Clear(); s_Behaviours.Clear(); s_Coroutines.Clear(); s_PendingDestroy.Clear(); s_TimedDestroy.Clear();
             s_Invokes.Clear(); s_EndOfFrame.Clear(); s_Building = 0; s_InFrame = false;

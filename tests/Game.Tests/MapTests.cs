@@ -221,19 +221,19 @@ public class MapTests : GameHarness
         Assert.True(RunUntil(() => UIGuideGamePlay.IsInitialized() && UINpcTalking.IsInitialized() && UINpcTalking.GetSingleton().ArrowHint.activeInHierarchy, 30f), "guide level");
 
         // the player taps each talk on once its arrow shows, and ATTACK / DEFEND when a monster is on the beat
-        // while the guide asks for it (the rest is auto-play)
+        // while the guide hands the play over (otherwise it auto-plays)
         BattleController control = BattleController.GetSingleton();
         Assert.True(RunUntil(() =>
         {
             if (StateManager.GetSingleton().CurrentState.State != GAMESTATE.GAME_STATE_BATTLE)
                 return true;
-            if (UIPanelManager.Instance.IsUIOpened("UINpcTalking") && UINpcTalking.GetSingleton().ArrowHint.activeInHierarchy)
+            if (UINpcTalking.IsInitialized() && UINpcTalking.GetSingleton().ArrowHint.activeInHierarchy)
                 Click(UINpcTalking.GetSingleton().DialogPanel);
             foreach (Soldier monster in Object.FindObjectsOfType<Soldier>())
-                if (monster.mState.State == EnumActorState.Attack && monster.GetCheckBeatPoint() == PopType.Perfect)
+                if ((!control.HandOfGod || control.GuideOfGod) && monster.isActiveAndEnabled && monster.mState.State == EnumActorState.Attack && monster.GetCheckBeatPoint() == PopType.Perfect)
                     Click(monster.BeatType == BeatType.Defence ? control.btnDefence : control.btnAttack);
             return false;
-        }, 300f), "guide level played " + UIGuideGamePlay.GetSingleton().GuideStep + " s=" + BeatManager.GetSingleton().SectionIndex + " t=" + BeatManager.GetSingleton().GetTimeLinePosition() + " hp=" + OperateManager.GetSingleton().GetHero().GetHP() + " ts=" + Time.timeScale + " " + string.Join(",", System.Array.ConvertAll(Object.FindObjectsOfType<UIPanelBase>(), p => p.name + p.gameObject.activeInHierarchy)) + " npc=" + UINpcTalking.GetSingleton().content.text + " k=" + UIGuideGamePlay.GetSingleton().KilledMonsterCount + "/" + UIGuideGamePlay.GetSingleton().KilledMonsterCountByNPC + " enemies=" + EnemyManager.GetSingleton().GetEnemyCount() + " hog=" + control.HandOfGod + control.GuideOfGod + control.DisableOperate);
+        }, 300f), "guide level played");
         Assert.True(RunUntil(() => StateManager.GetSingleton().CurrentState.State == GAMESTATE.GAME_STATE_TOWN && UIPanelManager.Instance.IsUIOpened("UIMap"), 30f), "map in the town");
         Assert.Equal(GUIDE_STEP.STEP_5, Data.GuideFlowStep);
         Assert.True(Data.GuidePlayComplete);
