@@ -238,5 +238,10 @@ public class MapTests : GameHarness
         Assert.Equal(GUIDE_STEP.STEP_5, Data.GuideFlowStep);
         Assert.True(Data.GuidePlayComplete);
         Assert.True(ProxyManager.cottageGameDataProxy.HasCottageUnlock(DIFFICULTY_MODE.EASY, GameDefine.FIRST_COTTAGE_ID));
+        // the map opens the first chapter and points at its newcomer gift
+        Assert.False(UIMap.GetSingleton().NewGiftArrow.activeSelf);
+        EngineHost.RunSeconds(1f);
+        Assert.True(UIMap.GetSingleton().IsAnyStageOpen());
+        Assert.True(UIMap.GetSingleton().NewGiftArrow.activeSelf);
     }
 }
