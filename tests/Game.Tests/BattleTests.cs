@@ -1,63 +1,13 @@
-using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Logic;
 using Xunit;
 
-public class BattleTests : IDisposable
+public class BattleTests : GameHarness
 {
     // Level 1003 (chapter 1, normal stage): beat map xml/level3.xml, 16 monsters, no guide popup
     const int LEVEL = 1003;
     const int LEVEL_MONSTERS = 16;
-
-    readonly string mServerUrl = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
-
-    public BattleTests()
-    {
-        string dir = Path.Combine(Path.GetTempPath(), "battle-tests-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:1/");    // no server: its requests fail at once
-        EngineHost.Reset();
-    }
-
-    public void Dispose()
-    {
-        EngineHost.Reset();
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", mServerUrl);
-    }
-
-    static bool RunUntil(Func<bool> done, float seconds)
-    {
-        for (float t = 0; t < seconds; t += EngineHost.FrameTime)
-        {
-            if (done()) return true;
-            EngineHost.Step();
-        }
-        return done();
-    }
-
-    // Starts the game's managers and data as DriverManager does at startup, then enters the level the way the level
-    // popup does (StateBattle -> FightingLoading -> BattleManager.LoadBattleCottage, StartBattle, start animation)
-    static void EnterLevel(int cottageId)
-    {
-        // the player's first scene; without a server its hot update can't finish, so the test finishes it
-        EngineHost.LoadFirstScene();
-        EngineHost.Step();
-        ProxyManager.dataConfigDataProxy = null;    // set at the end of the base data loading (static, left by an earlier test)
-        DriverManager.GetSingleton().ResHotUpdateComplete();
-        Assert.True(RunUntil(() => ProxyManager.dataConfigDataProxy != null, 10f), "base data");
-        BaseDataManager.GetSingleton().LoadDataDelay = false;    // the logo is still showing: the test loads the record now
-        BaseDataManager.GetSingleton().LoadPlayerData();
-        // StateManager.Start loads the Battle scene and the town map before the player may start a level
-        Assert.True(RunUntil(() => StateManager.GetSingleton() != null && ProxyManager.brineVanDataProxy.GetMainHero() != null
-            && ScenseManager.IsInitialized() && ScenseManager.GetSingleton().MainMapInfor != null, 30f), "player data and town");
-        ProxyManager.cottageGameDataProxy.UnlockCottage(BattleManager.DifficultyMode, cottageId);    // the map opens unlocked levels only
-        ProxyManager.cottageGameDataProxy.CottageID = cottageId;
-        StateManager.GetSingleton().SetNextState(GAMESTATE.GAME_STATE_BATTLE);
-        Assert.True(RunUntil(() => BeatManager.IsInitialized() && BeatManager.GetSingleton().mActiveBeatShow, 30f), "battle running");
-    }
 
     // Auto-play (BattleController.HandOfGod) hits every monster in its perfect window: the level is won with all
     // perfects, a full combo, the monsters' gold and points, and the gold goes to the player at the settlement.

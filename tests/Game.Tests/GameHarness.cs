@@ -81,4 +81,15 @@ public abstract class GameHarness : IDisposable
         Assert.True(RunUntil(() => UITown.IsInitialized() && UITitle.IsInitialized(), 20f), "town");
         EngineHost.Step(2);
     }
+
+    // From the town, a level is entered the way its popup does it (CottageID, then the battle state), and runs
+    // until its start animation hands over to the stage's state
+    protected static void EnterLevel(int cottageId, bool start = true)
+    {
+        if (start) StartToTown();
+        ProxyManager.cottageGameDataProxy.UnlockCottage(BattleManager.DifficultyMode, cottageId);    // a level the player has reached
+        ProxyManager.cottageGameDataProxy.CottageID = cottageId;
+        StateManager.GetSingleton().SetNextState(GAMESTATE.GAME_STATE_BATTLE);
+        Assert.True(RunUntil(() => BeatManager.IsInitialized() && BeatManager.GetSingleton().mActiveBeatShow, 30f), "battle running");
+    }
 }
