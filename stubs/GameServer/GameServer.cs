@@ -62,8 +62,9 @@ public class GameServer
             try { Answer(context); }
             catch (Exception e)
             {
-                if (!listener.IsListening) return;    // stopped while answering: the response is gone
-                Console.WriteLine("game server: " + e.Message); context.Response.StatusCode = 500; context.Response.Close();
+                Console.WriteLine("game server: " + e.Message);
+                try { context.Response.StatusCode = 500; context.Response.Close(); }
+                catch (Exception) { return; }    // stopped while answering: the response is gone
             }
         }
     }
