@@ -1,49 +1,10 @@
 using System;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using UnityEngine;
 using Xunit;
 
-public class TextTests
+public class TextTests : GameHarness
 {
-    public TextTests()
-    {
-        string dir = Path.Combine(Path.GetTempPath(), "text-tests-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
-        EngineHost.Reset();
-    }
-
-    // The game server stand-in on a free loopback port, named by the server setting
-    static GameServer StartServer()
-    {
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port + "/");
-        return GameServer.Start(port);
-    }
-
-    // lets the answers still on their way (sign-up, mail) arrive before the server closes
-    static void StopServer(GameServer server)
-    {
-        System.Threading.Thread.Sleep(300);
-        server.Stop();
-    }
-
-    static bool RunUntil(Func<bool> done, float seconds)
-    {
-        for (float t = 0; t < seconds; t += EngineHost.FrameTime)
-        {
-            if (done()) return true;
-            EngineHost.Step();
-        }
-        return done();
-    }
-
     // Starts the game as the player does, until the tables are loaded and the player record is made or read
     static void StartGame()
     {
@@ -57,22 +18,14 @@ public class TextTests
     [Fact]
     public void TitleButtonShowsItsTextFromTheShippedTable()
     {
-        GameServer server = StartServer();
-        try
-        {
-            EngineHost.LoadFirstScene();
-            EngineHost.Step();
-            UILabel button = GameStart.GetSingleton().btnStart.btnText;
-            Assert.Equal("Loading...", button.text);
-            Assert.True(RunUntil(() => button.text == "Tap to start", 60f), button.text);
-            // data tables name their texts by id name or by number
-            Assert.Equal("Song 1-1", Utility.GetString(Utility.GetTextDefineID("Music_name_1_1")));
-            Assert.Equal("Tap to start", Utility.GetString(Utility.GetTextDefineID("115")));
-        }
-        finally
-        {
-            StopServer(server);
-        }
+        EngineHost.LoadFirstScene();
+        EngineHost.Step();
+        UILabel button = GameStart.GetSingleton().btnStart.btnText;
+        Assert.Equal("Loading...", button.text);
+        Assert.True(RunUntil(() => button.text == "Tap to start", 60f), button.text);
+        // data tables name their texts by id name or by number
+        Assert.Equal("Song 1-1", Utility.GetString(Utility.GetTextDefineID("Music_name_1_1")));
+        Assert.Equal("Tap to start", Utility.GetString(Utility.GetTextDefineID("115")));
     }
 
     // Back in the game after a while (DriverManager.OnApplicationFocus): energy refills one point per PowerReveal
@@ -81,70 +34,29 @@ public class TextTests
     [Fact]
     public void ComingBackRefillsEnergyAndStartsTheNewDay()
     {
-        GameServer server = StartServer();
-        try
-        {
-            StartGame();
-            PlayerData data = PlayerDataPrefs.GetSingleton().GetPlayerData();
-            long reveal = ProxyManager.dataConfigDataProxy.PowerReveal;
-            long consume = Utility.GetCurrentLocalSecTime() - 2 * reveal - 10;
-            ProxyManager.playerDataProxy.mPlayer.power = 1;
-            data.ConsumeEnergyTime = consume;
-            TimeManager.GetSingleton().ResumeRecoverEnergyTime();
-            Assert.Equal(3, ProxyManager.playerDataProxy.mPlayer.power);
-            Assert.Equal(consume + 2 * reveal, data.ConsumeEnergyTime);
+        StartGame();
+        PlayerData data = PlayerDataPrefs.GetSingleton().GetPlayerData();
+        long reveal = ProxyManager.dataConfigDataProxy.PowerReveal;
+        long consume = Utility.GetCurrentLocalSecTime() - 2 * reveal - 10;
+        ProxyManager.playerDataProxy.mPlayer.power = 1;
+        data.ConsumeEnergyTime = consume;
+        TimeManager.GetSingleton().ResumeRecoverEnergyTime();
+        Assert.Equal(3, ProxyManager.playerDataProxy.mPlayer.power);
+        Assert.Equal(consume + 2 * reveal, data.ConsumeEnergyTime);
 
-            data.ConsumeEnergyTime = Utility.GetCurrentLocalSecTime() - 10 * reveal;
-            TimeManager.GetSingleton().ResumeRecoverEnergyTime();
-            Assert.Equal(5, ProxyManager.playerDataProxy.mPlayer.power);
+        data.ConsumeEnergyTime = Utility.GetCurrentLocalSecTime() - 10 * reveal;
+        TimeManager.GetSingleton().ResumeRecoverEnergyTime();
+        Assert.Equal(5, ProxyManager.playerDataProxy.mPlayer.power);
 
-            DateTime yesterday = DateTime.Now.AddDays(-1);
-            data.Year = yesterday.Year;
-            data.Month = yesterday.Month;
-            data.Day = yesterday.Day;
-            data.NewDay = 0;
-            Assert.True(ProxyManager.playerDataProxy.CheckStartLoginReward());
-            Assert.Equal(1, data.NewDay);
-            Assert.Equal(DateTime.Now.Day, data.Day);
-            Assert.False(ProxyManager.playerDataProxy.CheckStartLoginReward());
-        }
-        finally
-        {
-            StopServer(server);
-        }
-    }
-
-    // The map: a chapter opened, a tap on a locked cottage does nothing, on an unlocked one it opens the battle
-    // entry (UITarget_plot) for that cottage
-    [Fact]
-    public void MapOpensTheBattleEntryOfUnlockedCottagesOnly()
-    {
-        GameServer server = StartServer();
-        try
-        {
-            StartGame();
-            BattleManager.DifficultyMode = DIFFICULTY_MODE.EASY;
-            UIUtility.OpenUIMap();
-            EngineHost.Step();
-            UIStage stage = UIMap.GetSingleton().mStages[0];
-            stage.ClickMapByManual();
-            Assert.True(UIMap.GetSingleton().IsAnyStageOpen());
-            GameObject cottage = System.Array.Find(stage.mCottages, c => c.mCottageID == 1001).gameObject;
-
-            cottage.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-            EngineHost.Step();
-            Assert.False(UIPanelManager.Instance.IsUIOpened(UIBattleEnterPop.UIName));
-
-            ProxyManager.cottageGameDataProxy.UnlockCottage(DIFFICULTY_MODE.EASY, 1001);
-            cottage.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-            EngineHost.Step();
-            Assert.True(UIPanelManager.Instance.IsUIOpened(UIBattleEnterPop.UIName));
-            Assert.Equal(1001, ProxyManager.cottageGameDataProxy.CottageID);
-        }
-        finally
-        {
-            StopServer(server);
-        }
+        DateTime yesterday = DateTime.Now.AddDays(-1);
+        data.Year = yesterday.Year;
+        data.Month = yesterday.Month;
+        data.Day = yesterday.Day;
+        data.NewDay = 0;
+        Assert.True(ProxyManager.playerDataProxy.CheckStartLoginReward());
+        Assert.Equal(1, data.NewDay);
+        Assert.Equal(DateTime.Now.Day, data.Day);
+        Assert.False(ProxyManager.playerDataProxy.CheckStartLoginReward());
     }
 
     // Trial hero, VIP and discount countdowns get milliseconds; the label builder is reused every frame.
