@@ -1,57 +1,11 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-public class DataTests
+public class DataTests : GameHarness
 {
-    string mDir;
-
-    public DataTests()
-    {
-        mDir = Path.Combine(Path.GetTempPath(), "data-tests-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(mDir);
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", mDir);
-        EngineHost.Reset();
-    }
-
-    static GameServer sServer;
-
-    // The game server stand-in on a free loopback port, named by the server setting (one for all these tests)
-    static void StartServer()
-    {
-        if (sServer == null)
-        {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            sServer = GameServer.Start(port);
-        }
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + sServer.Port + "/");
-    }
-
-    static bool RunUntil(Func<bool> done, float seconds)
-    {
-        for (float t = 0; t < seconds; t += EngineHost.FrameTime)
-        {
-            if (done()) return true;
-            EngineHost.Step();
-        }
-        return done();
-    }
-
-    // Starts the game as the player does, until the tables are loaded and the player record is made or read
-    static void StartGame()
-    {
-        ProxyManager.cottageGameDataProxy = null;
-        EngineHost.LoadFirstScene();
-        Assert.True(RunUntil(() => DriverManager.UpdateResourcesComplete && ProxyManager.cottageGameDataProxy != null, 60f), "data loaded");
-    }
-
     static int ShippedRows(string file)
     {
         string text = File.ReadAllText(Path.Combine(EngineHost.AssetsPath, "Resources", "xml", file));
@@ -63,7 +17,6 @@ public class DataTests
     [Fact]
     public void EveryTableLoadsAtStart()
     {
-        StartServer();
         StartGame();
 
         Assert.Equal(ShippedRows("skill.xml"), ProxyManager.skillDataProxy.mData.Count);
@@ -95,7 +48,6 @@ public class DataTests
     [Fact]
     public void NewRecordIsReadBackAfterRestart()
     {
-        StartServer();
         StartGame();
         PlayerData record = PlayerDataPrefs.GetSingleton().GetPlayerData();
         Assert.Equal(0, ProxyManager.playerDataProxy.mPlayer.gold);
@@ -104,7 +56,7 @@ public class DataTests
         ProxyManager.bagDataProxy.AddItem(2, 3);
         Utility.SaveData();
         int version = record.RecordVersion;
-        string save = Path.Combine(mDir, "RunMics");
+        string save = Path.Combine(Application.persistentDataPath, "RunMics");
         Assert.True(Ionic.Zip.ZipFile.IsZipFile(save));
         Assert.Throws<Ionic.Zip.BadPasswordException>(() => ZipHelper.UnZipFile(save, "wrong"));
 
@@ -122,7 +74,6 @@ public class DataTests
     [Fact]
     public void PassingLevelThreeUnlocksTheEndlessMode()
     {
-        StartServer();
         StartGame();
         BattleManager.DifficultyMode = DIFFICULTY_MODE.EASY;
         CottageGameDataProxy cottages = ProxyManager.cottageGameDataProxy;
@@ -146,7 +97,6 @@ public class DataTests
     [Fact]
     public void AchievementProgressesAndGivesItsReward()
     {
-        StartServer();
         StartGame();
         int error;
         TaskData achievement = ProxyManager.taskGameDataProxy.GetTaskData(5001, out error);

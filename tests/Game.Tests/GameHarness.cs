@@ -66,6 +66,14 @@ public abstract class GameHarness : IDisposable
         Click(go);
     }
 
+    // Starts the game as the player does, until the tables are loaded and the player record is made or read
+    protected static void StartGame()
+    {
+        ProxyManager.cottageGameDataProxy = null;
+        EngineHost.LoadFirstScene();
+        Assert.True(RunUntil(() => DriverManager.UpdateResourcesComplete && ProxyManager.cottageGameDataProxy != null, 60f), "data loaded");
+    }
+
     // The player's first scene, its start button once ready, the town
     protected static void StartToTown()
     {

@@ -5,14 +5,6 @@ using Xunit;
 
 public class TextTests : GameHarness
 {
-    // Starts the game as the player does, until the tables are loaded and the player record is made or read
-    static void StartGame()
-    {
-        ProxyManager.cottageGameDataProxy = null;
-        EngineHost.LoadFirstScene();
-        Assert.True(RunUntil(() => DriverManager.UpdateResourcesComplete && ProxyManager.cottageGameDataProxy != null, 60f), "data loaded");
-    }
-
     // The title screen's start button: DriverManager loads the shipped English table for the device language,
     // GameStart shows "Loading..." and, once the game is loaded, "Tap to start"
     [Fact]
