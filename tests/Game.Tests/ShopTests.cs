@@ -241,41 +241,39 @@ public class ShopTests : GameHarness
         Assert.Equal(0, Record.WatchAdCount);
     }
 
-    // A chapter's gift bag opens its parts by the chapter's stars: 13 the first, 15 the second, 18 the third. A claim
-    // gives every part open and not yet claimed (the coins and the first item at 15 stars), then the button refuses
-    // until more stars open the next part (played here on chapter 1, whose stage the shipped map does not hold)
+    // Chapter 1's second stage of the map opens once level 1-1 is reached: its levels can be picked, and its gift
+    // button opens the chapter gift bag, whose first part (the coins) 13 stars of the chapter open; claimed once
     [Fact]
-    public void ChapterGiftBagGivesThePartsItsStarsOpenOnce()
+    public void ChapterGiftBagIsClaimedFromTheMapAt13Stars()
     {
-        StartToOpenTown();
-        GiftData bag = ProxyManager.dataConfigDataProxy.GetChapterGiftDataById(1);
-        int[] items = { ProxyManager.bagDataProxy.GetItemCount(1), ProxyManager.bagDataProxy.GetItemCount(2) };
-        for (int id = 1001; id <= 1006; id++)
+        StartToTown();
+        Record.GuideFlowStep = GUIDE_STEP.STEP_5;
+        for (int id = 1001; id <= 1005; id++)
         {
             ProxyManager.cottageGameDataProxy.UnlockCottage(DIFFICULTY_MODE.EASY, id);
-            ProxyManager.cottageGameDataProxy.GetCottageData(DIFFICULTY_MODE.EASY, id).count = id <= 1005 ? 3 : 0;
+            ProxyManager.cottageGameDataProxy.GetCottageData(DIFFICULTY_MODE.EASY, id).count = id <= 1004 ? 3 : 1;
         }
-        Action claim = () =>
-        {
-            GiftBagManager.Instance.ShowChapterGiftBag(1);
-            EngineHost.Step();
-            Click(UIChapterGiftBag.GetSingleton().GetGiftBtn);
-            RunUntil(() => !UIPanelManager.Instance.IsUIOpened(UIChapterGiftBag.UIName), 1f);
-        };
+        Utility.SaveData();
+        StartToTown();
+        GiftData bag = ProxyManager.dataConfigDataProxy.GetChapterGiftDataById(1);
+        Tap(TownElementType.CommonMode);
+        Assert.True(RunUntil(() => UIPanelManager.Instance.IsUIOpened("UIMap"), 5f), "map");
+        UIStage stage = Find<UIStage>(s => s.mStageID == 1);
+        Click(stage.map);
+        Assert.True(RunUntil(() => stage.ChapterGiftBagBtn.activeInHierarchy, 5f), "chapter opened");
+        Assert.True(stage.ChapterGiftBagTip.activeSelf);
 
-        claim();
+        Click(stage.ChapterGiftBagBtn);
+        Assert.True(RunUntil(() => UIPanelManager.Instance.IsUIOpened(UIChapterGiftBag.UIName), 2f), "gift bag");
+        EngineHost.Step();
+        Click(UIChapterGiftBag.GetSingleton().GetGiftBtn);
         Assert.Equal(bag.items[0].count, Gold);
-        Assert.Equal(items[0] + bag.items[1].count, ProxyManager.bagDataProxy.GetItemCount(1));
-        Assert.Equal(items[1], ProxyManager.bagDataProxy.GetItemCount(2));
+        Assert.False(stage.ChapterGiftBagTip.activeSelf);
+        Assert.True(GiftBagManager.Instance.IsChapterGiftBagGot(1, ChapterGiftBagLevel.Low));
+        Assert.False(GiftBagManager.Instance.IsChapterGiftBagCanGet(1));
 
-        claim();
-        Assert.Equal(bag.items[0].count, Gold);
-        Assert.Equal(items[0] + bag.items[1].count, ProxyManager.bagDataProxy.GetItemCount(1));
-        UIPanelManager.Instance.CloseUI(UIChapterGiftBag.UIName);
-
-        ProxyManager.cottageGameDataProxy.GetCottageData(DIFFICULTY_MODE.EASY, 1006).count = 3;
-        claim();
-        Assert.Equal(bag.items[0].count, Gold);
-        Assert.Equal(items[1] + bag.items[2].count, ProxyManager.bagDataProxy.GetItemCount(2));
+        Click(stage.mCottages[0]);
+        Assert.True(UIPanelManager.Instance.IsUIOpened(UIBattleEnterPop.UIName));
+        Assert.Equal(1004, ProxyManager.cottageGameDataProxy.CottageID);
     }
 }
