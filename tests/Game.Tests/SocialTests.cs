@@ -1,69 +1,11 @@
 using System;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
 // The town's shop, ads and Facebook as the player reaches them from the first scene, against the stand-in server:
 // the store, the ad plug-in and Facebook never answer, so nothing is paid, rewarded or logged in
-public class SocialTests : IDisposable
+public class SocialTests : GameHarness
 {
-    readonly GameServer server;
-    readonly string mServerUrl = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
-
-    public SocialTests()
-    {
-        string dir = Path.Combine(Path.GetTempPath(), "social-tests-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        server = GameServer.Start(port);
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port + "/");
-    }
-
-    public void Dispose()
-    {
-        EngineHost.Reset();
-        server.Stop();
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", mServerUrl);
-    }
-
-    static bool RunUntil(Func<bool> done, float seconds)
-    {
-        for (float t = 0; t < seconds && !done(); t += EngineHost.FrameTime)
-        {
-            EngineHost.Step();
-            Thread.Sleep(1);
-        }
-        return done();
-    }
-
-    static void Click(Component c)
-    {
-        c.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-        EngineHost.Step();
-    }
-
-    // The player's first scene, its start button, the town
-    static void StartToTown()
-    {
-        EngineHost.Reset();
-        DriverManager.UpdateResourcesComplete = false;    // static, left by an earlier run
-        EngineHost.LoadFirstScene();
-        string ready = Utility.GetString(TEXT_DEFINES.ID.describe_17);
-        GameStart start = null;
-        Assert.True(RunUntil(() => (start = UnityEngine.Object.FindObjectOfType<GameStart>()) != null && start.btnStart.btnText.text == ready
-            && !start.MusicPanel.activeInHierarchy, 40f), "start button ready");
-        GameObject.Find("ObjStartGame").SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-        Assert.True(RunUntil(() => UITown.IsInitialized() && UITitle.IsInitialized(), 20f), "town");
-        EngineHost.Step(2);
-    }
-
     // The title's coin button opens the shop; its item tab lists the shop's item rows; an item's buy button opens
     // the item popup, whose buy button buys one
     static void BuyEnergyInShop()
