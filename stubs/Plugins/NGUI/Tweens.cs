@@ -26,10 +26,7 @@ public class TweenScale : UITweener
     {
         from = other.from;
         to = other.to;
-        style = other.style;
-        delay = other.delay;
-        duration = other.duration;
-        ignoreTimeScale = other.ignoreTimeScale;
+        CopyTiming(other);
     }
 }
 
@@ -48,10 +45,7 @@ public class TweenAlpha : UITweener
     {
         from = other.from;
         to = other.to;
-        style = other.style;
-        delay = other.delay;
-        duration = other.duration;
-        ignoreTimeScale = other.ignoreTimeScale;
+        CopyTiming(other);
     }
 }
 

@@ -119,4 +119,13 @@ public class UITweener : MonoBehaviour
         mFactor = mDirection < 0f ? 0f : 1f;
         Sample(mFactor, false);
     }
+
+    // the timing part of this game's TweenAlpha/TweenScale.Copy
+    protected void CopyTiming(UITweener other)
+    {
+        style = other.style;
+        delay = other.delay;
+        duration = other.duration;
+        ignoreTimeScale = other.ignoreTimeScale;
+    }
 }
