@@ -39,6 +39,17 @@ public class TownTests : GameHarness
 
     // J2: the title bar shows the record's gold and hearts; a heart spent a full recovery period ago comes back on the
     // title's timer, which then counts the next period; the polled ad check never piles up popups
+    // A click, with what the game printed meanwhile (Application.OpenURL only logs here)
+    static string ClickLogged(Component c)
+    {
+        StringWriter log = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(log);
+        try { Click(c); }
+        finally { Console.SetOut(console); }
+        return log.ToString();
+    }
+
     [Fact]
     public void TownShowsGoldAndRegainsEnergyOnItsTimer()
     {
@@ -242,12 +253,7 @@ public class TownTests : GameHarness
         Assert.True(Utility.PopUpRateUs());
         EngineHost.Step();
         int gold = Gold;
-        StringWriter log = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(log);
-        try { Click(UIRateUs.GetSingleton().ButtonOK); }
-        finally { Console.SetOut(console); }
-        Assert.Contains("Application.OpenURL: " + GameDefine.GOOGLE_PLAY_DOWNLOAD_URL, log.ToString());
+        Assert.Contains("Application.OpenURL: " + GameDefine.GOOGLE_PLAY_DOWNLOAD_URL, ClickLogged(UIRateUs.GetSingleton().ButtonOK));
         Assert.False(Opened(UIRateUs.UIName));
 
         EngineHost.SendApplicationFocus(false);
@@ -314,12 +320,7 @@ public class TownTests : GameHarness
         StateManager.GetSingleton().SetNextState(GAMESTATE.GAME_STATE_TOWN);
         Assert.True(RunUntil(() => Opened(UISecondConfirm.UIName), 20f), "update prompt");
         Assert.Equal(Utility.GetString(TEXT_DEFINES.ID.GUI_text_272), UISecondConfirm.GetSingleton().desc.text);
-        StringWriter log = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(log);
-        try { Click(UISecondConfirm.GetSingleton().btnConfirm); }
-        finally { Console.SetOut(console); }
-        Assert.Contains("Application.OpenURL: " + GameDefine.GOOGLE_PLAY_DOWNLOAD_URL, log.ToString());
+        Assert.Contains("Application.OpenURL: " + GameDefine.GOOGLE_PLAY_DOWNLOAD_URL, ClickLogged(UISecondConfirm.GetSingleton().btnConfirm));
         Assert.False(Opened(UISecondConfirm.UIName));
     }
 }

@@ -61,37 +61,6 @@ namespace UNetPkg
 			}
 		}
 
-        public int ToDataSteam(out byte[] result)
-        {
-            ByteStreamWriter bsw = new ByteStreamWriter();
-            ToDataSteamWriter(ref bsw);
-
-            result = bsw.GetBuffer();
-            bsw.Dispose();
-
-            return result.Length;
-        }
-
-        public void ToStruct(byte[] data)
-        {
-            ByteStreamReader bsr = new ByteStreamReader(data);
-            ToStructReader(ref bsr);
-            bsr.Dispose();
-        }
-
-        public void ToDataSteamWriter(ref ByteStreamWriter bsw)
-        {
-            bsw.WriteInt(Id);
-            bsw.WriteInt(Type);
-            bsw.WriteFloat(Time);
-        }
-
-        public void ToStructReader(ref ByteStreamReader bsr)
-        {
-            Id = bsr.ReadInt();
-            Type = bsr.ReadInt();
-            Time = bsr.ReadFloat();
-        }        
 		/// <summary>
         /// Initialises the object from an XmlNodeList
         /// </summary>
