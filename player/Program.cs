@@ -1,5 +1,6 @@
 // The start: plays the Unity player's part - loads the first scene, steps frames, turns typed commands into NGUI input.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -18,7 +19,7 @@ static class Program
         Console.SetOut(Console.Error); // the game's Debug.Log goes to stderr, answers to stdout
         EngineHost.LoadFirstScene();
         EngineHost.Step();
-        Out.WriteLine("commands: click <name|path>, press <name|path>, wait <seconds>, pause, resume, ui, quit");
+        Out.WriteLine("commands: click <name|path>, press <name|path>, type <name|path> <text>, slide <name|path> <0..1>, key <KeyCode>, wait <seconds>, pause, resume, ui, quit (name#n: the n-th of that name)");
         string line;
         while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
         {
@@ -35,6 +36,38 @@ static class Program
                         EngineHost.Step();
                         Touch(arg, go => go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver));
                     }
+                    break;
+                case "type":
+                    {
+                        string[] p = arg.Split(new[] { ' ' }, 2);
+                        UIInput input = Find(p[0])?.GetComponent<UIInput>();
+                        if (input == null) { Out.WriteLine("no active UIInput: " + p[0]); break; }
+                        input.value = p.Length > 1 ? p[1] : "";
+                        input.Submit();
+                        Out.WriteLine("ok: " + PathOf(input.gameObject));
+                        break;
+                    }
+                case "slide":
+                    {
+                        string[] p = arg.Split(' ');
+                        UISlider slider = Find(p[0])?.GetComponent<UISlider>();
+                        if (slider == null) Out.WriteLine("no active UISlider: " + p[0]);
+                        else if (p.Length == 2 && float.TryParse(p[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float v))
+                        {
+                            slider.value = v;
+                            Out.WriteLine("ok: " + PathOf(slider.gameObject) + " " + slider.value.ToString(CultureInfo.InvariantCulture));
+                        }
+                        else Out.WriteLine("slide <name|path> <0..1>");
+                        break;
+                    }
+                case "key":
+                    if (Enum.TryParse(arg, out KeyCode key))
+                    {
+                        EngineHost.SetKey(key, true);
+                        EngineHost.Step();
+                        EngineHost.SetKey(key, false);
+                    }
+                    else Out.WriteLine("key <KeyCode>");
                     break;
                 case "wait":
                     if (float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)) Wait(seconds);
@@ -69,7 +102,7 @@ static class Program
     /// <summary>Delivers an NGUI event to the named active object, with UICamera.currentTouch set while it runs.</summary>
     static bool Touch(string name, Action<GameObject> send)
     {
-        GameObject go = GameObject.Find(name);
+        GameObject go = Find(name);
         if (go == null) { Out.WriteLine("no active object: " + name); return false; }
         Type uiCamera = NguiType("UICamera");
         MemberInfo current = uiCamera?.GetMember("currentTouch", BindingFlags.Public | BindingFlags.Static).FirstOrDefault();
@@ -86,6 +119,25 @@ static class Program
         Out.WriteLine("ok: " + PathOf(go));
         return true;
     }
+    /// <summary>GameObject.Find, where name#n in the path stands for the n-th active child of that name of its parent (from 1).</summary>
+    static GameObject Find(string path)
+    {
+        if (!path.Contains('#')) return GameObject.Find(path);
+        List<Transform> found = null;
+        foreach (string part in path.Split('/'))
+        {
+            int hash = part.LastIndexOf('#');
+            string name = hash < 0 ? part : part.Substring(0, hash);
+            int n = hash >= 0 && int.TryParse(part.Substring(hash + 1), out int i) ? i : 1;
+            IEnumerable<Transform> level = found == null
+                ? UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).SelectMany(Tree)
+                : found.SelectMany(t => t.Cast<Transform>());
+            found = level.Where(t => t.gameObject.activeInHierarchy && t.name == name).GroupBy(t => t.parent)
+                .Select(g => g.ElementAtOrDefault(n - 1)).Where(t => t != null).ToList();
+        }
+        return found.Count > 0 ? found[0].gameObject : null;
+    }
+    static IEnumerable<Transform> Tree(Transform t) => new[] { t }.Concat(t.Cast<Transform>().SelectMany(Tree));
     static void SetStatic(Type t, MemberInfo m, object v)
     {
         if (m is FieldInfo f) f.SetValue(null, v);
@@ -93,7 +145,8 @@ static class Program
     }
     static string PathOf(GameObject go) => go.transform.parent == null ? go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name;
 
-    /// <summary>Prints the active objects under each UIRoot (every root object if there is none), with their UILabel texts.</summary>
+    /// <summary>Prints the active objects under each UIRoot (every root object if there is none), with their UILabel texts and
+    /// UISlider values; a name shared by active siblings gets its #n.</summary>
     static void PrintUi()
     {
         Type root = NguiType("UIRoot"), label = NguiType("UILabel");
@@ -108,7 +161,12 @@ static class Program
         string text = "";
         Component l = label != null ? t.GetComponent(label) : null;
         if (l != null) text = "  \"" + ((label.GetProperty("text")?.GetValue(l) ?? label.GetField("text")?.GetValue(l)) as string ?? "").Replace("\n", "\\n") + "\"";
-        Out.WriteLine(new string(' ', depth * 2) + t.name + text);
+        UISlider slider = t.GetComponent<UISlider>();
+        if (slider != null) text += "  value=" + slider.value.ToString(CultureInfo.InvariantCulture);
+        string name = t.name;
+        List<Transform> same = t.parent == null ? null : t.parent.Cast<Transform>().Where(s => s.gameObject.activeInHierarchy && s.name == t.name).ToList();
+        if (same != null && same.Count > 1) name += "#" + (same.IndexOf(t) + 1);
+        Out.WriteLine(new string(' ', depth * 2) + name + text);
         foreach (Transform c in t) Print(c, depth + 1, label);
     }
 }
