@@ -143,7 +143,13 @@ static class Program
         if (m is FieldInfo f) f.SetValue(null, v);
         else if (m is PropertyInfo p && p.CanWrite) p.SetValue(null, v);
     }
-    static string PathOf(GameObject go) => go.transform.parent == null ? go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name;
+    static string PathOf(GameObject go) => go.transform.parent == null ? go.name : PathOf(go.transform.parent.gameObject) + "/" + NameOf(go.transform);
+    /// <summary>The object's name, with its #n when active siblings share it.</summary>
+    static string NameOf(Transform t)
+    {
+        List<Transform> same = t.parent == null ? null : t.parent.Cast<Transform>().Where(s => s.gameObject.activeInHierarchy && s.name == t.name).ToList();
+        return same != null && same.Count > 1 ? t.name + "#" + (same.IndexOf(t) + 1) : t.name;
+    }
 
     /// <summary>Prints the active objects under each UIRoot (every root object if there is none), with their UILabel texts and
     /// UISlider values; a name shared by active siblings gets its #n.</summary>
@@ -163,10 +169,7 @@ static class Program
         if (l != null) text = "  \"" + ((label.GetProperty("text")?.GetValue(l) ?? label.GetField("text")?.GetValue(l)) as string ?? "").Replace("\n", "\\n") + "\"";
         UISlider slider = t.GetComponent<UISlider>();
         if (slider != null) text += "  value=" + slider.value.ToString(CultureInfo.InvariantCulture);
-        string name = t.name;
-        List<Transform> same = t.parent == null ? null : t.parent.Cast<Transform>().Where(s => s.gameObject.activeInHierarchy && s.name == t.name).ToList();
-        if (same != null && same.Count > 1) name += "#" + (same.IndexOf(t) + 1);
-        Out.WriteLine(new string(' ', depth * 2) + name + text);
+        Out.WriteLine(new string(' ', depth * 2) + NameOf(t) + text);
         foreach (Transform c in t) Print(c, depth + 1, label);
     }
 }

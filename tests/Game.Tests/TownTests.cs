@@ -204,13 +204,12 @@ public class TownTests : GameHarness
         Assert.True(Opened("UIHelp"));
         UIPanelManager.Instance.CloseUI("UIHelp");
 
-        option.LabelRedeemCode.text = Utility.GetString(TEXT_DEFINES.ID.GUI_text_324);
         Click(option.ButtonRedeemCode);
         Assert.True(PopShows(TEXT_DEFINES.ID.GUI_text_322));
         Click(UIPopMessage.GetSingleton().btnOk);
 
         int gold = Gold;
-        option.LabelRedeemCode.text = "GIFT2026";
+        option.LabelRedeemCode.GetComponentInParent<UIInput>().value = "GIFT2026";
         Click(option.ButtonRedeemCode);
         Assert.True(Opened(UINetConnecting.UIName));
         Assert.True(RunUntil(() => !Opened(UINetConnecting.UIName), 10f), "answered");
