@@ -11,7 +11,7 @@ public class BossTests : GameHarness
 
     // Enters the level and runs it to its end; the boss's attacks are tapped with its button in their perfect window,
     // the ice on the hero is tapped to pieces; the check runs each frame
-    static Monster Fight(int level, System.Func<Monster, bool> check = null)
+    static Monster Fight(int level, System.Action<Monster> check = null)
     {
         EnterLevel(level);
         Assert.Equal(BattleState.Boss, BattleManager.GetSingleton().GetBattleState());
@@ -34,6 +34,7 @@ public class BossTests : GameHarness
         return boss;
     }
 
+    // 2005: the Octopus readies and throws, then comes in to attack; defended three times it dies and the battle is won
     [Fact]
     public void OctopusThrowsThenIsDefendedToDeath()
     {
@@ -43,6 +44,7 @@ public class BossTests : GameHarness
         Assert.True(threw);
     }
 
+    // 3005: the Corpse Flower spits its ball and spins its leaves over the screen before each attack
     [Fact]
     public void CorpseFlowerSpinsLeavesOverTheScreen()
     {
@@ -52,6 +54,7 @@ public class BossTests : GameHarness
         Assert.True(leaves);
     }
 
+    // 4005: after its first hit the Ice Howl spits ice that freezes the hero until tapped to pieces
     [Fact]
     public void IceHowlFreezesTheHeroUntilTheIceIsBroken()
     {
@@ -61,6 +64,8 @@ public class BossTests : GameHarness
         Assert.True(frozen);
     }
 
+    // 5005: the King of Skull stays to fight (interrupted leave); its minions strip its armour and crown, each costing it
+    // one hp, so two hits of its own finish it
     [Fact]
     public void KingOfSkullLosesItsArmourPieceByPiece()
     {
