@@ -116,6 +116,10 @@ public class HttpNetManager : MonoBehaviour
                 }
                 MessageDispatcher.PostMessage(RSMessageType.UpdateSpecialCottage);
                 break;
+            case MsgType.ReportReadRecordversionMsg:
+                //a record read from the server is the player data now (PlayerDataPrefs.SetPlayerData): the proxies read it again
+                ProxyManager.InitDataProxy();
+                break;
             case MsgType.RedeemCode:
                 int coins = ProxyManager.playerDataProxy.AddCoinsByRedeemCode;
                 ProxyManager.playerDataProxy.AddCoinsByRedeemCode = 0;

@@ -12,6 +12,7 @@ public class GameServer
     HttpListener listener;
     public readonly string CdnFolder;
     readonly Dictionary<string, string> playerOfDevice = new Dictionary<string, string>();
+    readonly Dictionary<string, RT20001> records = new Dictionary<string, RT20001>();
     readonly Dictionary<string, string> accountOfPlayer = new Dictionary<string, string>();
     readonly Dictionary<string, string> names = new Dictionary<string, string>();
     readonly Dictionary<string, StarScore> stars = new Dictionary<string, StarScore>();
@@ -21,10 +22,27 @@ public class GameServer
     readonly Dictionary<string, RT50001> userData = new Dictionary<string, RT50001>();
     readonly HashSet<string> asked = new HashSet<string>(), helped = new HashSet<string>();
     int lastId;
+    // The operator's running event (GAME_SERVER_EVENT) and shop discounts (GAME_SERVER_DISCOUNTS), with their end times
+    readonly string[] eventSetting = Setting("GAME_SERVER_EVENT"), discountSetting = Setting("GAME_SERVER_DISCOUNTS");
+    readonly DateTime eventEnd, discountEnd;
 
     GameServer(string cdnFolder)
     {
         CdnFolder = Path.GetFullPath(cdnFolder);
+        eventEnd = DateTime.UtcNow.AddSeconds(eventSetting.Length > 0 ? int.Parse(eventSetting[0]) : 0);
+        discountEnd = DateTime.UtcNow.AddSeconds(discountSetting.Length > 0 ? int.Parse(discountSetting[0]) : 0);
+    }
+
+    // "<seconds left>,<values>..." from an environment variable; none when unset
+    static string[] Setting(string name)
+    {
+        return (Environment.GetEnvironmentVariable(name) ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+    }
+
+    // Milliseconds until the end, 0 once past
+    static long Left(DateTime end)
+    {
+        return Math.Max(0, (long)(end - DateTime.UtcNow).TotalMilliseconds);
     }
 
     public int Port { get; private set; }
@@ -113,13 +131,22 @@ public class GameServer
             case MsgType.OnlineSystemInfo:
                 return new RE10002 { sysTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() };
             case MsgType.SpecialTimeCottage:
-                return new RE10004();
+                RE10004 running = new RE10004 { remainingTime = Left(eventEnd) };
+                if (running.remainingTime > 0) running.chapterID = int.Parse(eventSetting[1]);
+                return running;
             case MsgType.ShopDiscount:
-                return new RE10006();
+                RE10006 discount = new RE10006 { remainingTime = Left(discountEnd) };
+                if (discount.remainingTime > 0)
+                {
+                    discount.goods.AddRange(discountSetting.Skip(1).Select(g => new Goods { id = int.Parse(g.Split(':')[0]), disPerc = int.Parse(g.Split(':')[1]) }));
+                }
+                return discount;
             case MsgType.RedeemCode:
                 return new RE10008 { addCoin = 0 };
             case MsgType.RQST_UPLOAD_RECORD:
-                return new RE20002 { iSuccess = false };
+                if (!records.ContainsKey(playerId)) return new RE20002 { iSuccess = false };
+                records[playerId] = Read<RT20001>(data);
+                return new RE20002 { iSuccess = true };
             case MsgType.RQST_BINDING_FACEBOOK:
                 RT20003 binding = Read<RT20003>(data);
                 Know(playerId, binding.account, binding.name);
@@ -129,9 +156,29 @@ public class GameServer
                 Know(playerId, readFacebook.account, null);
                 return new RE20006();
             case MsgType.ReadRecordWithDeviceId:
-                return new RE20008 { playerId = PlayerOf(Read<RT20007>(data).deviceId) };
+                RT20007 read = Read<RT20007>(data);
+                RE20008 known = new RE20008();
+                string player;
+                if (playerOfDevice.TryGetValue(read.deviceId, out player))
+                {
+                    known.playerId = player;
+                    RT20001 record = records[player];
+                    if (record.recordVersion > read.recordVersion)    // newer than the device's own save
+                    {
+                        known.gameRecord = record.gameRecord;
+                        known.recordVersion = record.recordVersion;
+                    }
+                }
+                return known;
             case MsgType.SignUp:
-                return new RE20102 { playerId = PlayerOf(Read<RT20101>(data).deviceId) };
+                RT20101 signUp = Read<RT20101>(data);
+                string signedUp;
+                if (!playerOfDevice.TryGetValue(signUp.deviceId, out signedUp))
+                {
+                    signedUp = playerOfDevice[signUp.deviceId] = (++lastId).ToString();
+                    records[signedUp] = new RT20001 { gameRecord = signUp.gameRecord, recordVersion = signUp.recordVersion };
+                }
+                return new RE20102 { playerId = signedUp };
             case MsgType.RQST_ACTIVATE_VIPSUBSCRIPTION:
                 return new RE20010 { iSuccess = false };
             case MsgType.RQST_CHECK_VIPSUBSCRIPTION:
@@ -211,16 +258,6 @@ public class GameServer
     {
         RT50001 report;
         return userData.TryGetValue(playerId, out report) ? report : null;
-    }
-
-    string PlayerOf(string deviceId)
-    {
-        string playerId;
-        if (!playerOfDevice.TryGetValue(deviceId ?? "", out playerId))
-        {
-            playerId = playerOfDevice[deviceId ?? ""] = (++lastId).ToString();
-        }
-        return playerId;
     }
 
     string Account(string playerId)

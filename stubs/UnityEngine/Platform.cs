@@ -53,10 +53,11 @@ namespace UnityEngine
 
         public static void Quit() { EngineHost.SendApplicationQuit(); EngineHost.QuitRequested = true; }
         public static void OpenURL(string url) => Debug.Log("Application.OpenURL: " + url);
-        /// <summary>No advertising id here: the callback gets an empty id at the end of the frame.</summary>
+        /// <summary>The install's own advertising id (see SystemInfo.InstallIds) comes to the callback at the end of the frame.</summary>
         public static bool RequestAdvertisingIdentifierAsync(AdvertisingIdentifierCallback callback)
         {
-            Runtime.s_EndOfFrame.Add(() => callback("", false, ""));
+            string id = SystemInfo.InstallIds()[0];
+            Runtime.s_EndOfFrame.Add(() => callback(id, true, ""));
             return true;
         }
         internal static void Reset() => s_Persistent = null;
@@ -190,13 +191,15 @@ namespace UnityEngine
 
     public static class SystemInfo
     {
-        public static string deviceUniqueIdentifier
+        public static string deviceUniqueIdentifier => InstallIds()[1];
+
+        /// <summary>Each install (persistent data folder) is a phone of its own: its advertising id and device id are made
+        /// once and kept in DeviceIds.txt there, apart from the save file.</summary>
+        internal static string[] InstallIds()
         {
-            get
-            {
-                using (var md5 = System.Security.Cryptography.MD5.Create())
-                    return BitConverter.ToString(md5.ComputeHash(Encoding.UTF8.GetBytes(Environment.MachineName + Environment.UserName))).Replace("-", "").ToLowerInvariant();
-            }
+            string file = Path.Combine(Application.persistentDataPath, "DeviceIds.txt");
+            if (!File.Exists(file)) File.WriteAllLines(file, new[] { Guid.NewGuid().ToString(), Guid.NewGuid().ToString("N") });
+            return File.ReadAllLines(file);
         }
     }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Threading;
 using PBMessage;
 using UnityEngine;
@@ -47,6 +48,26 @@ public class NetworkTests : GameHarness
     {
         Boot();
         Assert.Equal("1", DriverManager.PlayerId);
+    }
+
+    // A new device signs up with its record; the record uploaded on saving comes back to the same device once its
+    // save file is gone, with the gold and the levels it had
+    [Fact]
+    public void UploadedRecordComesBackAfterTheSaveIsDeleted()
+    {
+        Boot();
+        ProxyManager.playerDataProxy.GoldChange(-700);
+        ProxyManager.cottageGameDataProxy.UnlockCottage(DIFFICULTY_MODE.EASY, 1002);
+        Utility.SaveData();
+        Assert.True(Until(() => DebugInfoWindow.GetInstance().DebugString == "存档:True"));
+
+        File.Delete(Path.Combine(Application.persistentDataPath, "RunMics"));
+        EngineHost.Reset();
+        DriverManager.PlayerId = string.Empty;
+        Boot();
+        Assert.True(Until(() => ProxyManager.playerDataProxy.mPlayer.gold == 700));
+        Assert.Equal("1", DriverManager.PlayerId);
+        Assert.True(ProxyManager.cottageGameDataProxy.HasCottageUnlock(DIFFICULTY_MODE.EASY, 1002));
     }
 
     // Without a player id only the record and sign-up messages go out; sign-up hands out a new id

@@ -48,9 +48,13 @@ public static class Utility
         return File.ReadAllText(ResHotUpdateManager.SD_ROOT + path);
     }
 
+    /// <summary>
+    /// Saves the player data and uploads it as the record the server keeps
+    /// </summary>
     public static void SaveData()
     {
         PlayerDataPrefs.GetSingleton().SavePlayerData();
+        HttpNetManager.Instance.GetHttpMessage<GameRecordMsg>(MsgType.RQST_UPLOAD_RECORD).SendMessage(false);
     }
 
     /// <summary>
