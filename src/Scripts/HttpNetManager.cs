@@ -105,8 +105,8 @@ public class HttpNetManager : MonoBehaviour
                 MessageDispatcher.PostMessage(RSMessageType.UpdateDiscount);
                 break;
             case MsgType.SpecialTimeCottage:
-                //an event running: open its cottage; none: say so (an open cottage popup says it itself)
-                if (ProxyManager.playerDataProxy.SpecialCottageRemainingTime != 0 && UITown.IsInitialized())
+                //asked by the player: an event running opens its cottage; none: say so (an open cottage popup says it itself)
+                if (mEventAsked && ProxyManager.playerDataProxy.SpecialCottageRemainingTime != 0 && UITown.IsInitialized())
                 {
                     UITown.GetSingleton().OpenEventActivityCottage(ProxyManager.playerDataProxy.SpecialCottageId, ENTER_TYPE.EVENT_LATEST_ACTIVITY);
                 }
@@ -119,6 +119,7 @@ public class HttpNetManager : MonoBehaviour
             case MsgType.ReportReadRecordversionMsg:
                 //a record read from the server is the player data now (PlayerDataPrefs.SetPlayerData): the proxies read it again
                 ProxyManager.InitDataProxy();
+                MessageDispatcher.PostMessage(RSMessageType.GoldOrMoneyChange);
                 break;
             case MsgType.RedeemCode:
                 int coins = ProxyManager.playerDataProxy.AddCoinsByRedeemCode;
