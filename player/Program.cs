@@ -32,7 +32,9 @@ static class Program
                 case "press":
                     if (Touch(arg, go => go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver)))
                     {
+                        SetMousePressed(GameObject.Find(arg));
                         EngineHost.Step();
+                        SetMousePressed(null);
                         Touch(arg, go => go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver));
                     }
                     break;
@@ -85,6 +87,12 @@ static class Program
         else send(go);
         Out.WriteLine("ok: " + PathOf(go));
         return true;
+    }
+    /// <summary>NGUI's mouse keeps the pressed object while the press lasts (read by the QTE jump target).</summary>
+    static void SetMousePressed(GameObject go)
+    {
+        object mouse = NguiType("UICamera")?.GetMethod("GetMouse")?.Invoke(null, new object[] { 0 });
+        mouse?.GetType().GetField("pressed")?.SetValue(mouse, go);
     }
     static void SetStatic(Type t, MemberInfo m, object v)
     {
