@@ -149,6 +149,27 @@ public class MapTests : GameHarness
         Assert.True(ProxyManager.cottageGameDataProxy.HasCottageUnlock(DIFFICULTY_MODE.EASY, 1002));
     }
 
+    // Level 1-6 (the last of chapter 1) won: back from the settlement the map opens chapter 2 (Stage3) on its level 2-1,
+    // unlocked with its unlock animation; level 2-2 and chapter 3 stay locked
+    [Fact]
+    public void PassingLevelSixOpensChapterTwo()
+    {
+        StartPastGuide(0);
+        EnterLevel(1006, false);
+        Assert.True(RunUntil(() => UIPanelManager.Instance.IsUIOpened("UISettlement"), 120f), "win settlement");
+        Click(Object.FindObjectOfType<UISettlement>().btn_back);
+        Assert.True(RunUntil(() => UIMap.IsInitialized() && UIMap.GetSingleton().IsAnyStageOpen(), 30f), "map");
+        EngineHost.Step(2);
+
+        UIMap map = UIMap.GetSingleton();
+        Assert.Equal(2, map.mCurrentStage.mStageID);
+        Assert.True(map.mUnlockCottage.twScale.enabled);
+        Assert.True(ProxyManager.cottageGameDataProxy.HasChapterUnlock(DIFFICULTY_MODE.EASY, 2));
+        Assert.False(GameObject.Find("UIMap/Stage3/Cottage2001").GetComponent<UICottage>().lockobj.activeSelf);
+        Assert.True(GameObject.Find("UIMap/Stage3/Cottage2002").GetComponent<UICottage>().lockobj.activeSelf);
+        Assert.Null(GameObject.Find("UIMap/Stage4/Cottage3001"));    // a locked chapter shows only its last level
+    }
+
     // Without the energy the level costs the entry popup refuses to start: an alert, then the energy shop
     [Fact]
     public void EnteringWithoutEnergyIsRefused()
