@@ -33,7 +33,9 @@ static class Program
                 case "press":
                     if (Touch(arg, go => go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver)))
                     {
+                        SetMousePressed(Find(arg));
                         EngineHost.Step();
+                        SetMousePressed(null);
                         Touch(arg, go => go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver));
                     }
                     break;
@@ -138,6 +140,12 @@ static class Program
         return found.Count > 0 ? found[0].gameObject : null;
     }
     static IEnumerable<Transform> Tree(Transform t) => new[] { t }.Concat(t.Cast<Transform>().SelectMany(Tree));
+    /// <summary>NGUI's mouse keeps the pressed object while the press lasts (read by the QTE jump target).</summary>
+    static void SetMousePressed(GameObject go)
+    {
+        object mouse = NguiType("UICamera")?.GetMethod("GetMouse")?.Invoke(null, new object[] { 0 });
+        mouse?.GetType().GetField("pressed")?.SetValue(mouse, go);
+    }
     static void SetStatic(Type t, MemberInfo m, object v)
     {
         if (m is FieldInfo f) f.SetValue(null, v);
