@@ -1,4 +1,4 @@
-// Stands in for NGUI's layout helpers (UIGrid, UITable, UIScrollView, UICenterOnChild, SpringPanel, SpringPosition): they keep values, nothing is laid out or dragged.
+// Stands in for NGUI's layout helpers (UIGrid, UITable, UIScrollView, UICenterOnChild, SpringPanel, SpringPosition): they keep values, nothing is laid out or dragged; a scroll view's scroll moves it by cells of its grid.
 using UnityEngine;
 
 public class UIGrid : MonoBehaviour
@@ -45,9 +45,34 @@ public class UIScrollView : MonoBehaviour
         get { return false; }
     }
 
-    public void ResetPosition() { }
+    public UIProgressBar horizontalScrollBar;
+    public UIProgressBar verticalScrollBar;
 
-    public void Scroll(float delta) { }
+    [System.NonSerialized] int mCell;
+
+    public void ResetPosition()
+    {
+        mCell = 0;
+        UpdateScrollbars();
+    }
+
+    // A scroll wheel turn moves the view one cell of its grid towards delta's side (no momentum), within the grid
+    public void Scroll(float delta)
+    {
+        UIGrid grid = GetComponentInChildren<UIGrid>();
+        if (grid == null || delta == 0f) return;
+        mCell = Mathf.Clamp(mCell + (delta > 0f ? 1 : -1), 0, Mathf.Max(0, grid.transform.childCount - 1));
+        UpdateScrollbars();
+    }
+
+    // The scroll bar of the movement shows the view's place: 0 at the first cell, 1 at the last
+    void UpdateScrollbars()
+    {
+        UIGrid grid = GetComponentInChildren<UIGrid>();
+        float amount = grid == null || grid.transform.childCount < 2 ? 0f : mCell / (float)(grid.transform.childCount - 1);
+        UIProgressBar bar = movement == Movement.Vertical ? verticalScrollBar : horizontalScrollBar;
+        if (bar != null) bar.value = amount;
+    }
 }
 
 public class UICenterOnChild : MonoBehaviour

@@ -202,9 +202,10 @@ public class PlayerData
         DailyTaskDataList.ForEach((x) => { x.Reset(); });
     }
 
+    //a level's track once the level is cleared (a best score kept for it); the festival and special tracks once added
     public bool HasMusic(int id)
     {
-        return musics.Contains(id);
+        return musics.Contains(id) || EasyCottages.Exists((x) => { return x.cottageID == id && x.highScore > 0; });
     }
 
     public void AddMusic(int id)
