@@ -38,9 +38,11 @@ public class UIToggle : MonoBehaviour
         Set(startsActive);
     }
 
+    // As in NGUI: a disabled collider makes the toggle refuse clicks
     void OnClick()
     {
-        if (enabled) value = !value;
+        Collider c = GetComponent<Collider>();
+        if (enabled && (c == null || c.enabled)) value = !value;
     }
 
     void Set(bool state)
