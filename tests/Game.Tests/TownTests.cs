@@ -242,6 +242,26 @@ public class TownTests : GameHarness
         Assert.Equal(Utility.GetString(TEXT_DEFINES.ID.UI_text_81), UIMusicTemple.GetSingleton().LabelAlbumName.text);
     }
 
+    // J9: a level's track unlocks once the level is cleared (the best score a win keeps); a level only reached stays
+    // locked and its row refuses a tap
+    [Fact]
+    public void MusicBankUnlocksTheTracksOfClearedLevels()
+    {
+        StartAfterGuide();
+        ProxyManager.cottageGameDataProxy.UnlockCottage(DIFFICULTY_MODE.EASY, 1001);
+        ProxyManager.cottageGameDataProxy.UnlockCottage(DIFFICULTY_MODE.EASY, 1002);
+        ProxyManager.cottageGameDataProxy.CottageID = 1001;
+        ProxyManager.cottageGameDataProxy.RefreshCottageRecord(800);
+        Click("MusicLib");
+        UIMusicItem[] items = UnityEngine.Object.FindObjectsOfType<UIMusicItem>();
+        Assert.True(items.Single(m => m.chapterid == 1001).play.enabled);
+        UIMusicItem locked = items.Single(m => m.chapterid == 1002);
+        Assert.False(locked.play.enabled);
+        Click(locked);
+        Assert.False(locked.toggle.value);
+        Assert.Null(UIMusicTemple.GetSingleton().currentPlay);
+    }
+
     // J21: rate us (every third win): "rate" opens the store page and, back in the game, pays 1000 gold once; the
     // popup is not offered again
     [Fact]
