@@ -64,7 +64,7 @@ public class BattleTests : GameHarness
     }
 
     // When the hp runs out the hero asks BattleManager for a revive: the battle pauses under the revive popup;
-    // buying the revive with gold counts down (unscaled time) and brings the hero back with full hp
+    // buying the revive with gold counts down (unscaled time), its buttons hidden, and brings the hero back with full hp
     [Fact]
     public void HeroOutOfHpRequestsRevive()
     {
@@ -80,7 +80,9 @@ public class BattleTests : GameHarness
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal(BattleState.Pause, BattleManager.GetSingleton().GetBattleState());
 
-        UnityEngine.Object.FindObjectOfType<UIRevivePop>().powerbuy.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        UIRevivePop pop = UnityEngine.Object.FindObjectOfType<UIRevivePop>();
+        pop.powerbuy.gameObject.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        Assert.False(pop.powerbuy.gameObject.activeInHierarchy);    // hidden with MainPanel for the countdown: no second charge
         Assert.True(RunUntil(() => Time.timeScale == 1f, 10f), "revived");
         Assert.Equal(hero.mActorInfor.OriginalHp, hero.GetHP());
         Assert.Equal(gold - 100, ProxyManager.playerDataProxy.mPlayer.gold);
