@@ -205,7 +205,7 @@ public class PlayerData
     //a level's track once the level is cleared (a best score kept for it); the festival and special tracks once added
     public bool HasMusic(int id)
     {
-        return musics.Contains(id) || EasyCottages.Exists((x) => { return x.cottageID == id && x.highScore > 0; });
+        return musics.Contains(id) || (id < GameDefine.GUIDE_COTTAGE_ID && EasyCottages.Exists((x) => { return x.cottageID == id && x.highScore > 0; }));
     }
 
     public void AddMusic(int id)
