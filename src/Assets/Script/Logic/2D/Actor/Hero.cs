@@ -188,10 +188,10 @@ public class Hero : Actor
         {
             case EnumActorState.Attack:
             case EnumActorState.Defence:
-                // no new action while the current one runs and may not be broken
+                // a new action replaces the running one; only the hurt action holds until its Event_Break allows a break
                 if (mActorInfor.mHp <= 0 || mState.State == EnumActorState.LastOneHitEnd || mState.State == EnumActorState.Dead)
                     return false;
-                if (mState.IsActionState() && !mAnimation.IsAnimationOver() && !forceSet)
+                if (mState.State == EnumActorState.Injure && !forceSet)
                     return false;
                 break;
             case EnumActorState.Injure:
