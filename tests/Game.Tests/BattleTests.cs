@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Logic;
@@ -105,5 +107,108 @@ public class BattleTests : GameHarness
         Assert.True(RunUntil(() => UIPanelManager.Instance.IsUIOpened("UISettlement_endless_mode"), 30f), "endless settlement");
         Assert.True(BattleManager.GetSingleton().GameResult);
         Assert.Equal(data.perfect * 100 * 100, data.point);
+    }
+
+    // The guide level as a new player plays it: each talk is read and tapped on; in a practice (its counter showing)
+    // the player taps the button the talk named (ATTACK, then DEFEND) when a monster is on its beat, otherwise the
+    // monster's own button. Each hit lowers the counter; no monster hits the hero; the guide ends in the town.
+    [Fact]
+    public void GuidePracticesPassWithTheButtonsTheGuideNames()
+    {
+        StartToTown();
+        Click(UIWelcomeText.GetSingleton().btnBack);
+        Click("CommonMode");
+        EngineHost.RunSeconds(1.2f);
+        Click("UIMap/Stage1/map");
+        EngineHost.RunSeconds(1f);
+        Click("UIMap/Stage1/Cottage" + GameDefine.GUIDE_COTTAGE_ID);
+        EngineHost.Step(2);
+        Click(UIBattleEnterPop.GetSingleton().enter);
+        Assert.True(RunUntil(() => UIGuideGamePlay.IsInitialized(), 30f), "guide level");
+        BattleController control = BattleController.GetSingleton();
+        string told = "";
+        List<string> counts = new List<string>();
+        Assert.True(RunUntil(() =>
+        {
+            if (StateManager.GetSingleton().CurrentState.State != GAMESTATE.GAME_STATE_BATTLE) return true;
+            UIGuideGamePlay guide = UIGuideGamePlay.GetSingleton();
+            UINpcTalking talk = UINpcTalking.GetSingleton();
+            if (talk.ArrowHint.activeInHierarchy)
+            {
+                told = talk.content.text;
+                Click(talk.DialogPanel);
+            }
+            if (guide.PanelLeftMonster.activeSelf && counts.LastOrDefault() != guide.LabelCount.text) counts.Add(guide.LabelCount.text);
+            foreach (Soldier monster in Object.FindObjectsOfType<Soldier>())
+                if (control.GuideOfGod && monster.isActiveAndEnabled && monster.mState.State == EnumActorState.Attack && monster.GetCheckBeatPoint() == PopType.Perfect)
+                {
+                    bool defend = guide.PanelLeftMonster.activeSelf ? told.Contains("DEFEND") : monster.BeatType == BeatType.Defence;
+                    Click(defend ? control.btnDefence : control.btnAttack);
+                }
+            return false;
+        }, 300f), "guide played");
+
+        Assert.Equal(new[] { "3", "2", "1", "3", "2", "1" }, counts);
+        Assert.Equal(0, BattleManager.GetSingleton().MissTimes);
+        Assert.True(RunUntil(() => StateManager.GetSingleton().CurrentState.State == GAMESTATE.GAME_STATE_TOWN && UIPanelManager.Instance.IsUIOpened("UIMap"), 30f), "town");
+        Assert.Equal(GUIDE_STEP.STEP_5, PlayerDataPrefs.GetSingleton().GetPlayerData().GuideFlowStep);
+        UIGuideGameFlow.NewCottageGuideFlag = false;    // statics the guide level leaves for the rest of the run
+        PlayerGuideManager.LockScrollView = false;
+    }
+
+    // A tap never keeps auto-play from hitting: a new action replaces the hero's running one (only a hurt holds him),
+    // so with ATTACK tapped every 0.15 s all through the level every monster is still hit and the level is won
+    [Fact]
+    public void TapsDoNotKeepAutoPlayFromHitting()
+    {
+        EnterLevel(LEVEL);
+        BattleController control = BattleController.GetSingleton();
+        float next = 0;
+        Assert.True(RunUntil(() =>
+        {
+            if (Time.time >= next)
+            {
+                next = Time.time + 0.15f;
+                Click(control.btnAttack);
+            }
+            return UIPanelManager.Instance.IsUIOpened("UISettlement");
+        }, 90f), "win settlement");
+
+        BattleData data = OperateManager.GetSingleton().GetHero().GetBattleData();
+        Assert.Equal(0, data.miss);
+        Assert.Equal(LEVEL_MONSTERS, data.perfect + data.good);
+        Assert.True(data.good > 0);    // the taps that came first in a window scored on their own timing
+    }
+
+    // Hero 101's gold talent (talent.xml Id 1: Effect 110, here at odds of 1000 per mille) adds 10% to each monster's
+    // gold: its icon shows in the battle and the settlement pays more than the monsters' own gold
+    [Fact]
+    public void GoldTalentShowsAndAddsGold()
+    {
+        UNetPkg.TalentTemplate talent = null;
+        StartToTown();
+        talent = ProxyManager.talentDataProxy.GetTemplateById(1);
+        int odds = talent.Probability;
+        talent.Probability = 1000;
+        try
+        {
+            EnterLevel(LEVEL, false);
+            int monsterGold = BeatManager.GetSingleton().mCottageBeats.Where(b => b.Data.Type == BEAT_TYPE.C)
+                .Sum(b => ProxyManager.monsterDataProxy.GetTemplateById(b.Data.mMonsterIndex).Gold);
+            string icon = null;
+            Assert.True(RunUntil(() =>
+            {
+                TalentActiveItem item = UIBattleMain.GetSingleton().TalentActiveItems.FirstOrDefault(i => i.isActiveAndEnabled);
+                if (item != null) icon = item.SpriteTalentIcon.spriteName;
+                return UIPanelManager.Instance.IsUIOpened("UISettlement");
+            }, 90f), "win settlement");
+
+            Assert.Equal(GameDefine.TALENT_NAME_GOLD_UP, icon);
+            Assert.True(int.Parse(Object.FindObjectOfType<UISettlement>().LabelGold.text) > monsterGold);
+        }
+        finally
+        {
+            talent.Probability = odds;
+        }
     }
 }
