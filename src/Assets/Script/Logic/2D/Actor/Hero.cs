@@ -117,7 +117,7 @@ public class Hero : Actor
         Destroy(gameObject);
     }
 
-    // frozen: the animation stops until the ice is tapped to pieces
+    // frozen: the animation stops until the ice is tapped to pieces, or the hero is out of hp
     public void StartIceFreeze()
     {
         PauseAnimation();
@@ -126,7 +126,7 @@ public class Hero : Actor
 
     IEnumerator WaitIceBreak()
     {
-        while (BattleController.GetSingleton().IceFreezeVisible)
+        while (BattleController.GetSingleton().IceFreezeVisible && mActorInfor.mHp > 0)
         {
             yield return null;
         }
