@@ -36,6 +36,8 @@ static class Program
                         SetMousePressed(Find(arg));
                         EngineHost.Step();
                         SetMousePressed(null);
+                        EngineHost.SetTouches(new Touch { phase = TouchPhase.Ended }); // the finger lifts (read by the QTE jump target)
+                        EngineHost.Step();
                         Touch(arg, go => go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver));
                     }
                     break;
