@@ -19,9 +19,8 @@ public class HttpNetManager : MonoBehaviour
     //answered messages, handed from the net threads to the main thread
     private Queue<MsgType> mAnsweredTypes = new Queue<MsgType>();
 
-    //a request the player waits for (Utility.ShowConnecting) is out; the last event answer was one
-    public bool PlayerWaiting;
-    private bool mEventAsked;
+    //the last event request was the player's (sent with the connecting screen), not the town's own check
+    public bool EventAsked;
 
     public static HttpNetManager Instance
     {
@@ -63,10 +62,6 @@ public class HttpNetManager : MonoBehaviour
     {
         lock (mAnsweredTypes)
         {
-            if (type == MsgType.SpecialTimeCottage)
-            {
-                mEventAsked = PlayerWaiting;
-            }
             mAnsweredTypes.Enqueue(type);
         }
     }
@@ -106,11 +101,11 @@ public class HttpNetManager : MonoBehaviour
                 break;
             case MsgType.SpecialTimeCottage:
                 //asked by the player: an event running opens its cottage; none: say so (an open cottage popup says it itself)
-                if (mEventAsked && ProxyManager.playerDataProxy.SpecialCottageRemainingTime != 0 && UITown.IsInitialized())
+                if (EventAsked && ProxyManager.playerDataProxy.SpecialCottageRemainingTime != 0 && UITown.IsInitialized())
                 {
                     UITown.GetSingleton().OpenEventActivityCottage(ProxyManager.playerDataProxy.SpecialCottageId, ENTER_TYPE.EVENT_LATEST_ACTIVITY);
                 }
-                else if (mEventAsked && !UIUnlimitedPop.IsInitialized())
+                else if (EventAsked && !UIUnlimitedPop.IsInitialized())
                 {
                     Utility.ShowPopMessage(TEXT_DEFINES.ID.GUI_text_237);
                 }

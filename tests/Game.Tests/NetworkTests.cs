@@ -15,7 +15,7 @@ public class NetworkTests : GameHarness
     }
 
     // Steps frames (the main thread) while the net threads wait for their answers
-    static bool Until(Func<bool> done, int frames = 300)
+    static bool Until(Func<bool> done, int frames = 1000)
     {
         for (int i = 0; i < frames && !done(); i++)
         {

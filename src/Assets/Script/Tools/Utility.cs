@@ -236,7 +236,6 @@ public static class Utility
     public static void ShowConnecting()
     {
         HttpNetManager.Instance.NetConnectingState = EnumConnectingState.Connecting;
-        HttpNetManager.Instance.PlayerWaiting = true;
         UIPanelManager.Instance.OpenUI(UINetConnecting.UIName);
     }
 
@@ -246,7 +245,6 @@ public static class Utility
     public static void CloseConnecting(MsgType type)
     {
         HttpNetManager.Instance.NetConnectingState = EnumConnectingState.Finish;
-        HttpNetManager.Instance.PlayerWaiting = false;
     }
 
     /// <summary>
