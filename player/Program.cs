@@ -161,8 +161,8 @@ static class Program
         return same != null && same.Count > 1 ? t.name + "#" + (same.IndexOf(t) + 1) : t.name;
     }
 
-    /// <summary>Prints the active objects under each UIRoot (every root object if there is none), with their UILabel texts and
-    /// UISlider values; a name shared by active siblings gets its #n.</summary>
+    /// <summary>Prints the active objects under each UIRoot (every root object if there is none), with their UILabel texts,
+    /// UISlider values and the fill of partly filled sprites (progress bars); a name shared by active siblings gets its #n.</summary>
     static void PrintUi()
     {
         Type root = NguiType("UIRoot"), label = NguiType("UILabel");
@@ -179,6 +179,8 @@ static class Program
         if (l != null) text = "  \"" + ((label.GetProperty("text")?.GetValue(l) ?? label.GetField("text")?.GetValue(l)) as string ?? "").Replace("\n", "\\n") + "\"";
         UISlider slider = t.GetComponent<UISlider>();
         if (slider != null) text += "  value=" + slider.value.ToString(CultureInfo.InvariantCulture);
+        UIBasicSprite sprite = t.GetComponent<UIBasicSprite>();
+        if (sprite != null && sprite.fillAmount < 1) text += "  fill=" + sprite.fillAmount.ToString("0.###", CultureInfo.InvariantCulture);
         Out.WriteLine(new string(' ', depth * 2) + NameOf(t) + text);
         foreach (Transform c in t) Print(c, depth + 1, label);
     }
