@@ -145,7 +145,8 @@ public class GameServer
                 return new RE10008 { addCoin = 0 };
             case MsgType.RQST_UPLOAD_RECORD:
                 if (!records.ContainsKey(playerId)) return new RE20002 { iSuccess = false };
-                records[playerId] = Read<RT20001>(data);
+                RT20001 upload = Read<RT20001>(data);
+                if (upload.recordVersion >= records[playerId].recordVersion) records[playerId] = upload;    // uploads may arrive out of order
                 return new RE20002 { iSuccess = true };
             case MsgType.RQST_BINDING_FACEBOOK:
                 RT20003 binding = Read<RT20003>(data);

@@ -146,7 +146,7 @@ namespace UnityEngine
         static readonly List<(Object obj, float at)> s_TimedDestroy = new List<(Object, float)>();
         static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
         internal static readonly List<Action> s_EndOfFrame = new List<Action>();
-        internal static int s_Building;
+        [ThreadStatic] internal static int s_Building;    // prefabs are built on the thread that loads them; objects made meanwhile on other threads are live
         internal static bool s_InFrame;
         static readonly Dictionary<(Type, string, int, Type), MethodInfo> s_Methods = new Dictionary<(Type, string, int, Type), MethodInfo>();
 

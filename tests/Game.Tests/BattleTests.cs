@@ -40,10 +40,10 @@ public class BattleTests : GameHarness
         Assert.Equal(0, data.miss);
         Assert.Equal(monsters, data.maxCombo);
         Assert.Equal(monsterPoints * 100, data.point);
-        // the settlement shows and pays the gold picked up (coins still flying when the hero leaves are lost,
-        // and the hero's gold talent may add 10% to a drop)
+        // the settlement shows and pays the monsters' gold, coins still flying when the hero leaves included
+        // (the hero's gold talent may add 10% to a drop)
         int gold = int.Parse(UnityEngine.Object.FindObjectOfType<UISettlement>().LabelGold.text);
-        Assert.InRange(gold, monsterGold / 2, monsterGold * 11 / 10);
+        Assert.InRange(gold, monsterGold, monsterGold * 11 / 10);
         Assert.Equal(goldBefore + gold, ProxyManager.playerDataProxy.mPlayer.gold);
         Assert.Equal(hero.mActorInfor.OriginalHp, hero.GetHP());
     }
@@ -183,7 +183,7 @@ public class BattleTests : GameHarness
     }
 
     // Hero 101's gold talent (talent.xml Id 1: Effect 110, here at odds of 1000 per mille) adds 10% to each monster's
-    // gold: its icon shows in the battle and the settlement pays more than the monsters' own gold
+    // gold: its icon shows in the battle and the settlement pays the monsters' gold and its 10%
     [Fact]
     public void GoldTalentShowsAndAddsGold()
     {
@@ -206,7 +206,7 @@ public class BattleTests : GameHarness
             }, 90f), "win settlement");
 
             Assert.Equal(GameDefine.TALENT_NAME_GOLD_UP, icon);
-            Assert.True(int.Parse(Object.FindObjectOfType<UISettlement>().LabelGold.text) > monsterGold);
+            Assert.Equal(monsterGold * 110 / 100, int.Parse(Object.FindObjectOfType<UISettlement>().LabelGold.text));
         }
         finally
         {

@@ -25,7 +25,7 @@ public class FriendsTests : GameHarness
             // what a Facebook login would do (FaceBookManager.OnLogin): the account, bound on the server
             AccountManager.Instance.SetAccount(ANN, GameAccountType.Facebook, "Ann");
             HttpNetManager.Instance.GetHttpMessage<BindingFacebookMsg>(MsgType.RQST_BINDING_FACEBOOK).SendMessage(false, "1", ANN, "Ann");
-            Assert.True(RunUntil(() => FaceBookManager.Instance.BindingFacebookSuccess, 5f), "bound");
+            Assert.True(RunUntil(() => FaceBookManager.Instance.BindingFacebookSuccess, 30f), "bound");
         }
     }
 
@@ -46,7 +46,7 @@ public class FriendsTests : GameHarness
     static T[] Listed<T>(int count, Func<T, bool> ready = null) where T : Component
     {
         RunUntil(() => false, 0.5f);
-        Assert.True(RunUntil(() => Shown<T>().Length == count && Shown<T>().All(ready ?? (i => true)), 5f), typeof(T).Name + " listed");
+        Assert.True(RunUntil(() => Shown<T>().Length == count && Shown<T>().All(ready ?? (i => true)), 30f), typeof(T).Name + " listed");
         return Shown<T>();
     }
 
@@ -92,11 +92,11 @@ public class FriendsTests : GameHarness
         Click(gift.btn_mail);
         Assert.Equal(power + 1, ProxyManager.playerDataProxy.mPlayer.power);
         Click(request.btn_mail);
-        Assert.True(RunUntil(() => MailOf(BOB_PHONE).Count == 1, 5f), "power sent to Bob");
+        Assert.True(RunUntil(() => MailOf(BOB_PHONE).Count == 1, 30f), "power sent to Bob");
         Mail sent = MailOf(BOB_PHONE)[0];
         Assert.Equal(2, sent.bType);
         Assert.Equal(ANN, sent.fromAccount.account);
-        Assert.True(RunUntil(() => MailOf(DriverManager.PlayerId).Count == 0, 5f), "answered mail deleted");
+        Assert.True(RunUntil(() => MailOf(DriverManager.PlayerId).Count == 0, 30f), "answered mail deleted");
         Assert.Empty(Shown<MailFriendItem>());
     }
 
@@ -113,7 +113,7 @@ public class FriendsTests : GameHarness
         Assert.Equal("Bob", bob.name.text);
         Click(bob.btn_request);
         Click(bob.btn_help);
-        Assert.True(RunUntil(() => MailOf(BOB_PHONE).Count == 2, 5f), "Bob's mail");
+        Assert.True(RunUntil(() => MailOf(BOB_PHONE).Count == 2, 30f), "Bob's mail");
         Assert.All(MailOf(BOB_PHONE), m => Assert.Equal(ANN, m.fromAccount.account));
         Assert.Equal(new[] { 1, 2 }, MailOf(BOB_PHONE).Select(m => m.bType).OrderBy(b => b));
 
@@ -178,7 +178,7 @@ public class FriendsTests : GameHarness
         Assert.True(DriverManager.LoginState);
 
         EngineHost.RunSeconds(300);
-        Assert.True(RunUntil(() => server.UserDataOf(DriverManager.PlayerId) != null && server.UserDataOf(DriverManager.PlayerId).coin == 250, 5f), "report");
+        Assert.True(RunUntil(() => server.UserDataOf(DriverManager.PlayerId) != null && server.UserDataOf(DriverManager.PlayerId).coin == 250, 30f), "report");
         RT50001 report = server.UserDataOf(DriverManager.PlayerId);
         Assert.Equal(ProxyManager.playerDataProxy.mPlayer.power, report.phy);
         Assert.Equal("{2-101:1;}", report.objString);

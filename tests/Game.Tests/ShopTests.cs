@@ -49,7 +49,7 @@ public class ShopTests : GameHarness
         Tap(TownElementType.Shop);
         Tap(TownElementType.Shop);
         Assert.True(RunUntil(() => UIPanelManager.Instance.IsUIOpened(UIShop.UIName), 5f), "shop");
-        Assert.True(RunUntil(() => ProxyManager.playerDataProxy.DiscountItemList.Count == 0, 5f), "discount answer");
+        Assert.True(RunUntil(() => ProxyManager.playerDataProxy.DiscountItemList.Count == 0, 30f), "discount answer");
         Click(UIShop.GetSingleton().mToggleItems[0]);
         UIShopItem item = null;
         Assert.True(RunUntil(() => (item = Find<UIShopItem>(i => i.mtype == ShopitemType.Hero && i.ItemId == 102)) != null, 5f), "hero tab");

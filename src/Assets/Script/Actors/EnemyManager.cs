@@ -451,7 +451,7 @@ public class EnemyManager : MonoBehaviour
         for (int i = 0; i < 50; i++)
         {
             var gold = GoldPool[i];
-            if (gold.isActiveAndEnabled)
+            if (gold.isActiveAndEnabled && gold.goldFlag)
             {
                 gold.goldFlag = false;
                 OperateManager.GetSingleton().GetHero().SendMessage(ActorMsg.ActorMsg_GoldGet, new object[] { gold.val });

@@ -599,6 +599,7 @@ public class BattleManager : MonoBehaviour
 
     public void HeroLeaveEnd()
     {
+        EnemyManager.GetSingleton().CalcLeftGoldImmediatly();
         OpenGameResult(true);
     }
 
