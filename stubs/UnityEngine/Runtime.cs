@@ -156,8 +156,8 @@ namespace UnityEngine
         {
             // everything goes as when the player quits: OnDisable, then OnDestroy; the newest objects first
             foreach (GameObject g in LiveObjects().Reverse()) if (g.m_Transform.m_Parent == null) DestroyNow(g);
-            foreach (GameObject g in s_Objects) { g.m_Destroyed = true; foreach (Component c in g.m_Components) c.m_Destroyed = true; }
-            s_Objects.Clear(); s_Behaviours.Clear(); s_Coroutines.Clear(); s_PendingDestroy.Clear(); s_TimedDestroy.Clear();
+            foreach (GameObject g in Snapshot(s_Objects)) { g.m_Destroyed = true; foreach (Component c in g.m_Components) c.m_Destroyed = true; }
+            lock (s_Objects) s_Objects.Clear(); lock (s_Behaviours) s_Behaviours.Clear(); s_Coroutines.Clear(); s_PendingDestroy.Clear(); s_TimedDestroy.Clear();
             s_Invokes.Clear(); s_EndOfFrame.Clear(); s_Building = 0; s_InFrame = false;
         }
 
@@ -165,9 +165,11 @@ namespace UnityEngine
         internal static void Register(GameObject go)
         {
             if (s_Building > 0) go.m_Asset = true;
-            else s_Objects.Add(go);
+            else lock (s_Objects) s_Objects.Add(go);
         }
-        internal static IEnumerable<GameObject> LiveObjects() => s_Objects.Where(g => !g.m_Destroyed).ToList();
+        internal static IEnumerable<GameObject> LiveObjects() => Snapshot(s_Objects).Where(g => !g.m_Destroyed).ToList();
+        // net threads (the game's http answers) may add objects while a frame runs: the lists are read as snapshots
+        static List<T> Snapshot<T>(List<T> list) { lock (list) return list.ToList(); }
         internal static IEnumerable<GameObject> Tree(GameObject root)
         {
             yield return root;
@@ -273,7 +275,7 @@ namespace UnityEngine
         }
         internal static void Broadcast(string name, object arg)
         {
-            foreach (MonoBehaviour b in s_Behaviours.ToList())
+            foreach (MonoBehaviour b in Snapshot(s_Behaviours))
                 if (!b.m_Destroyed && Live(b.m_GameObject) && b.m_GameObject.activeInHierarchy) Call(b, name, arg, arg != null);
         }
 
@@ -289,7 +291,7 @@ namespace UnityEngine
             Serializer.ApplyDefaults(c, false);
             if (awake && Live(go))
             {
-                if (c is MonoBehaviour mb) s_Behaviours.Add(mb);
+                if (c is MonoBehaviour mb) lock (s_Behaviours) s_Behaviours.Add(mb);
                 if (go.activeInHierarchy) Activate(c);
             }
             return c;
@@ -369,8 +371,8 @@ namespace UnityEngine
                 foreach (GameObject g in Tree(root))
                 {
                     g.m_Asset = false;
-                    s_Objects.Add(g);
-                    foreach (Component c in g.m_Components) if (c is MonoBehaviour mb) s_Behaviours.Add(mb);
+                    lock (s_Objects) s_Objects.Add(g);
+                    foreach (Component c in g.m_Components) if (c is MonoBehaviour mb) lock (s_Behaviours) s_Behaviours.Add(mb);
                 }
             foreach (GameObject root in roots)
                 if (root.activeInHierarchy) ActivateTree(root);
@@ -446,7 +448,7 @@ namespace UnityEngine
                     foreach (Component c in g.m_Components.ToList()) DestroyComponent(c, false);
                 foreach (GameObject g in Tree(go).ToList()) g.m_Destroyed = true;
                 go.m_Transform.m_Parent?.m_Children.RemoveAll(t => ReferenceEquals(t, go.m_Transform));
-                s_Objects.RemoveAll(g => g.m_Destroyed);
+                lock (s_Objects) s_Objects.RemoveAll(g => g.m_Destroyed);
             }
             else if (obj is Transform tr) DestroyNow(tr.m_GameObject);
             else if (obj is Component comp)
@@ -478,7 +480,7 @@ namespace UnityEngine
                 s_PendingDestroy.Clear();
                 foreach (Object o in list) DestroyNow(o);
             }
-            s_Behaviours.RemoveAll(b => b.m_Destroyed);
+            lock (s_Behaviours) s_Behaviours.RemoveAll(b => b.m_Destroyed);
         }
         /// <summary>Scene change: every root object not marked DontDestroyOnLoad goes.</summary>
         internal static void DestroySceneObjects()
@@ -587,7 +589,7 @@ namespace UnityEngine
                 for (int pass = 0; pass < 10; pass++)
                 {
                     bool any = false;
-                    foreach (MonoBehaviour b in s_Behaviours.ToList())
+                    foreach (MonoBehaviour b in Snapshot(s_Behaviours))
                         if (!b.m_Started && !b.m_Destroyed && b.isActiveAndEnabled) { b.m_Started = true; any = true; Message(b, "Start"); }
                     if (!any) break;
                 }
@@ -611,7 +613,7 @@ namespace UnityEngine
         }
         static void Each(string message)
         {
-            foreach (MonoBehaviour b in s_Behaviours.ToList())
+            foreach (MonoBehaviour b in Snapshot(s_Behaviours))
                 if (b.m_Started && !b.m_Destroyed && b.isActiveAndEnabled && FindMethod(b.GetType(), message, 0) != null) Message(b, message);
         }
     }
