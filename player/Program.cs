@@ -33,9 +33,9 @@ static class Program
                 case "press":
                     if (Touch(arg, go => go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver)))
                     {
-                        SetMousePressed(Find(arg));
+                        UICamera.GetMouse(0).pressed = Find(arg);    // NGUI's mouse holds the pressed object while the press lasts (read by the QTE jump target)
                         EngineHost.Step();
-                        SetMousePressed(null);
+                        UICamera.GetMouse(0).pressed = null;
                         EngineHost.SetTouches(new Touch { phase = TouchPhase.Ended }); // the finger lifts (read by the QTE jump target)
                         EngineHost.Step();
                         Touch(arg, go => go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver));
@@ -142,12 +142,6 @@ static class Program
         return found.Count > 0 ? found[0].gameObject : null;
     }
     static IEnumerable<Transform> Tree(Transform t) => new[] { t }.Concat(t.Cast<Transform>().SelectMany(Tree));
-    /// <summary>NGUI's mouse keeps the pressed object while the press lasts (read by the QTE jump target).</summary>
-    static void SetMousePressed(GameObject go)
-    {
-        object mouse = NguiType("UICamera")?.GetMethod("GetMouse")?.Invoke(null, new object[] { 0 });
-        mouse?.GetType().GetField("pressed")?.SetValue(mouse, go);
-    }
     static void SetStatic(Type t, MemberInfo m, object v)
     {
         if (m is FieldInfo f) f.SetValue(null, v);
