@@ -9,12 +9,11 @@ public class BattleModeTests : GameHarness
         return UIPanelManager.Instance.IsUIOpened(ui);
     }
 
-    // A normal level lost: the hp runs out, the revive is closed, the hero dies and the fail settlement shows the result
+    // A normal level with no input is lost: the hp runs out, the revive is closed, the hero dies and the fail settlement shows the result
     [Fact]
     public void LostLevelEndsInFailSettlement()
     {
         EnterLevel(1003);
-        BattleController.GetSingleton().HandOfGod = false;
         int gold = ProxyManager.playerDataProxy.mPlayer.gold;
         Assert.True(RunUntil(() => Opened("UIRevive_popup"), 60f), "revive popup");
 
@@ -30,7 +29,7 @@ public class BattleModeTests : GameHarness
         Assert.Equal(EnumActorState.Dead, OperateManager.GetSingleton().GetHero().mState.State);
     }
 
-    // The New Year event level (99993, festival stage): won by auto-play, it gives its music and the endless-style settlement,
+    // The New Year event level (99993, festival stage): won by taps on the beats, it gives its music and the endless-style settlement,
     // whose Replay brings the event's popup back
     [Fact]
     public void FestivalLevelWinGivesItsMusic()
@@ -41,7 +40,7 @@ public class BattleModeTests : GameHarness
         Assert.Equal(BattleState.Festival, BattleManager.GetSingleton().GetBattleState());
         Assert.False(PlayerDataPrefs.GetSingleton().GetPlayerData().HasMusic(GameDefine.NEWYEARS_COTTAGE_ID));
 
-        Assert.True(RunUntil(() => Opened("UISettlement_endless_mode"), 60f), "festival settlement");
+        Assert.True(Fight(() => Opened("UISettlement_endless_mode"), 60f), "festival settlement");
 
         Assert.True(BattleManager.GetSingleton().GameResult);
         Assert.True(PlayerDataPrefs.GetSingleton().GetPlayerData().HasMusic(GameDefine.NEWYEARS_COTTAGE_ID));
@@ -109,10 +108,10 @@ public class BattleModeTests : GameHarness
         UIBattleMain hud = UIBattleMain.GetSingleton();
         Hero hero = OperateManager.GetSingleton().GetHero();
         Assert.Equal(0, ProxyManager.bagDataProxy.GetItemCount(1));
-        Assert.True(RunUntil(() => hero.GetBattleData().combo == 6, 30f), "combo");
+        Assert.True(Fight(() => hero.GetBattleData().combo == 6, 30f), "combo");
         Assert.True(hud.PanelCombo.activeSelf);
         Assert.Equal("6", hud.LabelComboNumber.text);
-        Assert.True(RunUntil(() => BattleManager.GetSingleton().GetBattleState() == BattleState.End, 60f), "end");
+        Assert.True(Fight(() => BattleManager.GetSingleton().GetBattleState() == BattleState.End, 60f), "end");
         Assert.Equal((BattleManager.GetSingleton().GoldCountInGame / 100).ToString(), hud.mGold.text);
         int gold = ProxyManager.playerDataProxy.mPlayer.gold, picked = 0;
         // coins still flying to the leaving hero count, up to the settlement
@@ -168,10 +167,8 @@ public class BattleModeTests : GameHarness
         Assert.Equal(GameDefine.HERO_NORMAL_LEVEL_DEFAULT_POSITION_X, hero.transform.position.x, 1);
         int hp = hero.GetHP();
 
-        BattleController.GetSingleton().HandOfGod = false;
         Assert.True(RunUntil(() => gramophone.mActorInfor.mHp == 4, 20f), "monster in the gramophone");
-        BattleController.GetSingleton().HandOfGod = true;
-        Assert.True(RunUntil(() => Opened("UISettlement"), 60f), "win settlement");
+        Assert.True(Fight(() => Opened("UISettlement"), 60f), "win settlement");
 
         Assert.True(BattleManager.GetSingleton().GameResult);
         Assert.Equal(4, gramophone.mActorInfor.mHp);
@@ -189,9 +186,8 @@ public class BattleModeTests : GameHarness
         Hero hero = OperateManager.GetSingleton().GetHero();
         Logic.BattleData data = hero.GetBattleData();
         Assert.True(RunUntil(() => hero.transform.position.x == GameDefine.HERO_NORMAL_LEVEL_DEFAULT_POSITION_X, 5f), "hero in");
-        Assert.True(RunUntil(() => data.perfect == 1, 10f), "first monster");
+        Assert.True(Fight(() => data.perfect == 1, 10f), "first monster");
 
-        BattleController.GetSingleton().HandOfGod = false;
         QTEJumpUp qte = null;
         Assert.True(RunUntil(() => (qte = UnityEngine.Object.FindObjectOfType<QTEJumpUp>()) != null
             && qte.GetComponent<Soldier>().CanBeAttacked() && qte.GetComponent<Soldier>().IsInDetectionTime(), 10f), "QTE window");
@@ -203,17 +199,14 @@ public class BattleModeTests : GameHarness
         Assert.Equal(EnumActorState.Jump, hero.mState.State);
         Assert.Equal(0, BattleManager.GetSingleton().MissTimes);
 
-        BattleController.GetSingleton().HandOfGod = true;
-        Assert.True(RunUntil(() => data.perfect + data.good == 3, 10f), "third monster");
-        BattleController.GetSingleton().HandOfGod = false;
+        Assert.True(Fight(() => data.perfect + data.good == 3, 10f), "third monster");
         int hp = hero.GetHP();
         Assert.True(RunUntil(() => BattleManager.GetSingleton().MissTimes == 1, 10f), "QTE timeout");
         Assert.Equal(hp - 1, hero.GetHP());
         Assert.True(hero.NoDamageStatus);
         Assert.Equal(3, data.perfect + data.good);
 
-        BattleController.GetSingleton().HandOfGod = true;
-        Assert.True(RunUntil(() => Opened("UISettlement"), 30f), "win settlement");
+        Assert.True(Fight(() => Opened("UISettlement"), 30f), "win settlement");
         Assert.True(BattleManager.GetSingleton().GameResult);
     }
 
@@ -231,12 +224,12 @@ public class BattleModeTests : GameHarness
         Hero hero = OperateManager.GetSingleton().GetHero();
         Logic.BattleData data = hero.GetBattleData();
         int items = ProxyManager.bagDataProxy.GetItemCount(4);
-        Assert.True(RunUntil(() => boss.gameObject.activeSelf, 10f), "boss appears");
+        Assert.True(Fight(() => boss.gameObject.activeSelf, 10f), "boss appears");
         Assert.Equal(2, data.perfect);    // the minions
 
         int seeks = 0;
         float last = 0;
-        Assert.True(RunUntil(() =>
+        Assert.True(Fight(() =>
         {
             if (BattleManager.GetSingleton().GetBattleState() == BattleState.End) return true;
             float time = BeatManager.GetSingleton().GetTimeLinePosition();

@@ -11,10 +11,10 @@ public class BattleTests : GameHarness
     const int LEVEL = 1003;
     const int LEVEL_MONSTERS = 16;
 
-    // Auto-play (BattleController.HandOfGod) hits every monster in its perfect window: the level is won with all
+    // The player taps each monster's button in its perfect window: the level is won with all
     // perfects, a full combo, the monsters' gold and points, and the gold goes to the player at the settlement.
     [Fact]
-    public void AutoPlayWinsShippedLevelWithAllPerfects()
+    public void TapsOnTheBeatsWinShippedLevelWithAllPerfects()
     {
         EnterLevel(LEVEL);
         BattleManager battle = BattleManager.GetSingleton();
@@ -31,7 +31,7 @@ public class BattleTests : GameHarness
         }
         Assert.Equal(LEVEL_MONSTERS, monsters);
 
-        Assert.True(RunUntil(() => UIPanelManager.Instance.IsUIOpened("UISettlement"), 90f), "win settlement");
+        Assert.True(Fight(() => UIPanelManager.Instance.IsUIOpened("UISettlement"), 90f), "win settlement");
 
         BattleData data = hero.GetBattleData();
         Assert.True(battle.GameResult);
@@ -55,8 +55,7 @@ public class BattleTests : GameHarness
         EnterLevel(LEVEL);
         Hero hero = OperateManager.GetSingleton().GetHero();
         int hp = hero.GetHP();
-        Assert.True(RunUntil(() => hero.GetBattleData().combo == 1, 20f), "first hit");
-        BattleController.GetSingleton().HandOfGod = false;
+        Assert.True(Fight(() => hero.GetBattleData().combo == 1, 20f), "first hit");
 
         Assert.True(RunUntil(() => BattleManager.GetSingleton().MissTimes == 1, 20f), "first miss");
 
@@ -71,7 +70,6 @@ public class BattleTests : GameHarness
     public void HeroOutOfHpRequestsRevive()
     {
         EnterLevel(LEVEL);
-        BattleController.GetSingleton().HandOfGod = false;
         Hero hero = OperateManager.GetSingleton().GetHero();
         ProxyManager.playerDataProxy.GoldChange(-100);
         int gold = ProxyManager.playerDataProxy.mPlayer.gold;
@@ -101,8 +99,7 @@ public class BattleTests : GameHarness
         Assert.Equal(BattleState.Infinite, BattleManager.GetSingleton().GetBattleState());
         BattleData data = OperateManager.GetSingleton().GetHero().GetBattleData();
 
-        Assert.True(RunUntil(() => data.perfect >= 6, 40f), "monsters of two segments");
-        BattleController.GetSingleton().HandOfGod = false;
+        Assert.True(Fight(() => data.perfect >= 6, 40f), "monsters of two segments");
         Assert.True(RunUntil(() => UIPanelManager.Instance.IsUIOpened("UIRevive_popup"), 60f), "revive popup");
         UnityEngine.Object.FindObjectOfType<UIRevivePop>().OnClickBack();
 
@@ -112,8 +109,8 @@ public class BattleTests : GameHarness
     }
 
     // The guide level as a new player plays it: each talk is read and tapped on; in a practice (its counter showing)
-    // the player taps the button the talk named (ATTACK, then DEFEND) when a monster is on its beat, otherwise the
-    // monster's own button. Each hit lowers the counter; no monster hits the hero; the guide ends in the town.
+    // the player taps the button the talk named (ATTACK, then DEFEND) when a monster is on its beat, otherwise (while the
+    // guide does not play for him) the monster's own button. Each hit lowers the counter; no monster hits the hero; the guide ends in the town.
     [Fact]
     public void GuidePracticesPassWithTheButtonsTheGuideNames()
     {
@@ -142,7 +139,7 @@ public class BattleTests : GameHarness
             }
             if (guide.PanelLeftMonster.activeSelf && counts.LastOrDefault() != guide.LabelCount.text) counts.Add(guide.LabelCount.text);
             foreach (Soldier monster in Object.FindObjectsOfType<Soldier>())
-                if (control.GuideOfGod && monster.isActiveAndEnabled && monster.mState.State == EnumActorState.Attack && monster.GetCheckBeatPoint() == PopType.Perfect)
+                if ((!control.HandOfGod || control.GuideOfGod) && monster.isActiveAndEnabled && monster.mState.State == EnumActorState.Attack && monster.GetCheckBeatPoint() == PopType.Perfect)
                 {
                     bool defend = guide.PanelLeftMonster.activeSelf ? told.Contains("DEFEND") : monster.BeatType == BeatType.Defence;
                     Click(defend ? control.btnDefence : control.btnAttack);
@@ -158,10 +155,10 @@ public class BattleTests : GameHarness
         PlayerGuideManager.LockScrollView = false;
     }
 
-    // A tap never keeps auto-play from hitting: a new action replaces the hero's running one (only a hurt holds him),
-    // so with ATTACK tapped every 0.15 s all through the level every monster is still hit and the level is won
+    // A tap never keeps the next one from hitting: a new action replaces the hero's running one (only a hurt holds him),
+    // so with ATTACK also tapped every 0.15 s all through the level every monster is still hit and the level is won
     [Fact]
-    public void TapsDoNotKeepAutoPlayFromHitting()
+    public void TapsDoNotKeepTheNextTapFromHitting()
     {
         EnterLevel(LEVEL);
         BattleController control = BattleController.GetSingleton();
@@ -173,6 +170,7 @@ public class BattleTests : GameHarness
                 next = Time.time + 0.15f;
                 Click(control.btnAttack);
             }
+            TapOnTheBeats();
             return UIPanelManager.Instance.IsUIOpened("UISettlement");
         }, 90f), "win settlement");
 
@@ -198,7 +196,7 @@ public class BattleTests : GameHarness
             int monsterGold = BeatManager.GetSingleton().mCottageBeats.Where(b => b.Data.Type == BEAT_TYPE.C)
                 .Sum(b => ProxyManager.monsterDataProxy.GetTemplateById(b.Data.mMonsterIndex).Gold);
             string icon = null;
-            Assert.True(RunUntil(() =>
+            Assert.True(Fight(() =>
             {
                 TalentActiveItem item = UIBattleMain.GetSingleton().TalentActiveItems.FirstOrDefault(i => i.isActiveAndEnabled);
                 if (item != null) icon = item.SpriteTalentIcon.spriteName;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The boss levels of chapters 2-5: each boss fought to its end with taps in its windows (the minions are auto-played)
+// The boss levels of chapters 2-5: each boss fought to its end with taps in its windows (the minions on their beats)
 public class BossTests : GameHarness
 {
     static bool Opened(string ui)
@@ -18,7 +18,7 @@ public class BossTests : GameHarness
         Monster boss = EnemyManager.GetSingleton().GetBoss();
         BattleController control = BattleController.GetSingleton();
         UIButton button = boss.BeatType == BeatType.Attack ? control.btnAttack : control.btnDefence;
-        Assert.True(RunUntil(() =>
+        Assert.True(Fight(() =>
         {
             if (check != null) check(boss);
             if (control.IceFreezeVisible || boss.CanBeAttacked() && BeatManager.GetSingleton().GetTimeLinePosition() > boss.GetPerfectStartTime())

@@ -66,6 +66,22 @@ public abstract class GameHarness : IDisposable
         Click(go);
     }
 
+    // The player's taps: a monster in its perfect window gets its button (ATTACK or DEFEND, by its beat type)
+    protected static void TapOnTheBeats()
+    {
+        BattleController control = BattleController.GetSingleton();
+        foreach (Soldier monster in UnityEngine.Object.FindObjectsOfType<Soldier>())
+            if (monster.isActiveAndEnabled && monster.mState.State == EnumActorState.Attack && monster.GetCheckBeatPoint() == PopType.Perfect
+                && (monster.BeatType == BeatType.Attack || monster.BeatType == BeatType.Defence))
+                Click(monster.BeatType == BeatType.Attack ? control.btnAttack : control.btnDefence);
+    }
+
+    // Frames of the battle with the player tapping on the beats, until done
+    protected static bool Fight(Func<bool> done, float seconds)
+    {
+        return RunUntil(() => { TapOnTheBeats(); return done(); }, seconds);
+    }
+
     // Starts the game as the player does, until the tables are loaded and the player record is made or read
     protected static void StartGame()
     {

@@ -117,7 +117,7 @@ public class MapTests : GameHarness
         Assert.Equal(gold, ProxyManager.playerDataProxy.mPlayer.gold);
     }
 
-    // Level 1-1 won by auto-play: back from the settlement the town opens the map on the chapter, level 1-2 is
+    // Level 1-1 won by taps on the beats: back from the settlement the town opens the map on the chapter, level 1-2 is
     // unlocked with its unlock animation; the gold and the stars won are in the record the next start loads
     [Fact]
     public void WonLevelUnlocksTheNextOnTheMapAndIsSaved()
@@ -129,7 +129,7 @@ public class MapTests : GameHarness
         // level 1-1 opens paused on its attack hint; a tap goes on once the hint's arrow shows
         Assert.True(RunUntil(() => UIBattleMain.IsInitialized() && Time.timeScale == 0f && UIBattleMain.GetSingleton().PanelArrowHint.activeInHierarchy, 30f), "attack hint");
         Click(UIBattleMain.GetSingleton().GuideBg);
-        Assert.True(RunUntil(() => UIPanelManager.Instance.IsUIOpened("UISettlement"), 120f), "win settlement");
+        Assert.True(Fight(() => UIPanelManager.Instance.IsUIOpened("UISettlement"), 120f), "win settlement");
         int gold = ProxyManager.playerDataProxy.mPlayer.gold;
         int stars = ProxyManager.cottageGameDataProxy.GetCottageData(DIFFICULTY_MODE.EASY, GameDefine.FIRST_COTTAGE_ID).count;
         Assert.True(gold > 0);
@@ -156,7 +156,7 @@ public class MapTests : GameHarness
     {
         StartPastGuide(0);
         EnterLevel(1006, false);
-        Assert.True(RunUntil(() => UIPanelManager.Instance.IsUIOpened("UISettlement"), 120f), "win settlement");
+        Assert.True(Fight(() => UIPanelManager.Instance.IsUIOpened("UISettlement"), 120f), "win settlement");
         Click(Object.FindObjectOfType<UISettlement>().btn_back);
         Assert.True(RunUntil(() => UIMap.IsInitialized() && UIMap.GetSingleton().IsAnyStageOpen(), 30f), "map");
         EngineHost.Step(2);
@@ -214,7 +214,7 @@ public class MapTests : GameHarness
 
     // A new record starts the tutorial in the town: the welcome text, then the guide's arrows lead through
     // steps 1 to 4 (town building, chapter, guide cottage); the guide level is played with the guide's talks and
-    // auto-play, and the town comes back with the guide step advanced and level 1-1 unlocked
+    // the player's taps, and the town comes back with the guide step advanced and level 1-1 unlocked
     [Fact]
     public void TutorialGuideLeadsToTheGuideLevelAndBack()
     {
@@ -242,7 +242,7 @@ public class MapTests : GameHarness
         Assert.True(RunUntil(() => UIGuideGamePlay.IsInitialized() && UINpcTalking.IsInitialized() && UINpcTalking.GetSingleton().ArrowHint.activeInHierarchy, 30f), "guide level");
 
         // the player taps each talk on once its arrow shows, and ATTACK / DEFEND when a monster is on the beat
-        // while the guide hands the play over (otherwise it auto-plays)
+        // while the guide does not play for him
         BattleController control = BattleController.GetSingleton();
         Assert.True(RunUntil(() =>
         {
