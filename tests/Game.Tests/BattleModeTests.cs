@@ -148,7 +148,11 @@ public class BattleModeTests : GameHarness
         Assert.False(Opened("UICapture"));
         Assert.True(settlement.MainPanel.activeSelf);
 
-        Click(settlement.btn_back);
+        // no ad is ever available: the ad button says so and adds no gold; OK leaves as back does
+        Click(settlement.ButtonAd);
+        Assert.Equal(Utility.GetString(TEXT_DEFINES.ID.describe_02), UIPopMessage.GetSingleton().desc.text);
+        Assert.Equal(gold + bonus, ProxyManager.playerDataProxy.mPlayer.gold);
+        Click(settlement.ButtonOK);
         Assert.True(RunUntil(() => Opened("UIMap"), 30f), "map");
         Assert.Equal(GAMESTATE.GAME_STATE_TOWN, StateManager.GetSingleton().GetCurrentGAMESTATE());
     }

@@ -302,6 +302,17 @@ public class TownTests : GameHarness
         Assert.True(EngineHost.QuitRequested);
     }
 
+    // The title's head icon opens the player info dialog; its cancel button closes it
+    [Fact]
+    public void HeadIconOpensPlayerInfoAndCancelCloses()
+    {
+        StartAfterGuide();
+        Click(UITitle.GetSingleton().heanicon);
+        Assert.True(Opened(UIPlayerInfo.UIName));
+        Click(UnityEngine.Object.FindObjectOfType<UIPlayerInfo>().cancel);
+        Assert.False(Opened(UIPlayerInfo.UIName));
+    }
+
     // Pause and focus: back from the background, the hearts due while away come back and the daily-reward countdown
     // catches up; when its 300 s are over it stops and the town's roulette is offered again
     [Fact]
