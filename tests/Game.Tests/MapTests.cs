@@ -242,17 +242,13 @@ public class MapTests : GameHarness
         Assert.True(RunUntil(() => UIGuideGamePlay.IsInitialized() && UINpcTalking.IsInitialized() && UINpcTalking.GetSingleton().ArrowHint.activeInHierarchy, 30f), "guide level");
 
         // the player taps each talk on once its arrow shows, and ATTACK / DEFEND when a monster is on the beat
-        // while the guide does not play for him
-        BattleController control = BattleController.GetSingleton();
-        Assert.True(RunUntil(() =>
+        // (the guide takes no taps while it plays for him)
+        Assert.True(Fight(() =>
         {
             if (StateManager.GetSingleton().CurrentState.State != GAMESTATE.GAME_STATE_BATTLE)
                 return true;
             if (UINpcTalking.IsInitialized() && UINpcTalking.GetSingleton().ArrowHint.activeInHierarchy)
                 Click(UINpcTalking.GetSingleton().DialogPanel);
-            foreach (Soldier monster in Object.FindObjectsOfType<Soldier>())
-                if ((!control.HandOfGod || control.GuideOfGod) && monster.isActiveAndEnabled && monster.mState.State == EnumActorState.Attack && monster.GetCheckBeatPoint() == PopType.Perfect)
-                    Click(monster.BeatType == BeatType.Defence ? control.btnDefence : control.btnAttack);
             return false;
         }, 300f), "guide level played");
         Assert.True(RunUntil(() => StateManager.GetSingleton().CurrentState.State == GAMESTATE.GAME_STATE_TOWN && UIPanelManager.Instance.IsUIOpened("UIMap"), 30f), "map in the town");
