@@ -58,7 +58,9 @@ public class DataTests : GameHarness
         int version = record.RecordVersion;
         string save = Path.Combine(Application.persistentDataPath, "RunMics");
         Assert.True(Ionic.Zip.ZipFile.IsZipFile(save));
-        Assert.Throws<Ionic.Zip.BadPasswordException>(() => ZipHelper.UnZipFile(save, "wrong"));
+        // ZipCrypto checks a password by one byte: a wrong one passing it (1 in 256) fails in the inflater instead
+        Exception wrong = Record.Exception(() => ZipHelper.UnZipFile(save, "wrong"));
+        Assert.True(wrong is Ionic.Zip.BadPasswordException || wrong is Ionic.Zlib.ZlibException, wrong?.ToString());
 
         EngineHost.Reset();
         StartGame();
