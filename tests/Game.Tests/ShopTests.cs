@@ -187,13 +187,14 @@ public class ShopTests : GameHarness
     }
 
     // The map's first stage holds the newcomer gift bag (open once the guide is done): its claim gives the bag's
-    // gold and first item, kept in the record; the bag is claimed once only, its button then refuses
+    // gold and each item it lists, kept in the record; the bag is claimed once only, its button then refuses
     [Fact]
     public void NewcomerGiftBagIsClaimedOnceFromTheMap()
     {
         StartToOpenTown();
         GiftData bag = ProxyManager.dataConfigDataProxy.GetNewcommerGiftData();
-        int items = ProxyManager.bagDataProxy.GetItemCount(bag.items[0].id);
+        var listed = bag.items.Where(i => i.id != 0 || i.count != 0).ToList();
+        var before = listed.Select(i => ProxyManager.bagDataProxy.GetItemCount(i.id)).ToList();
         Tap(TownElementType.CommonMode);
         Assert.True(RunUntil(() => UIPanelManager.Instance.IsUIOpened("UIMap"), 5f), "map");
         UIStage stage = Find<UIStage>(s => s.mStageID == 0);
@@ -205,7 +206,8 @@ public class ShopTests : GameHarness
         EngineHost.Step();
         Click(UINewCommerGiftBag.GetSingleton().GetGiftBtn);
         Assert.Equal(bag.coinCount, Gold);
-        Assert.Equal(items + bag.items[0].count, ProxyManager.bagDataProxy.GetItemCount(bag.items[0].id));
+        for (int i = 0; i < listed.Count; i++)
+            Assert.Equal(before[i] + listed[i].count, ProxyManager.bagDataProxy.GetItemCount(listed[i].id));
         Assert.False(stage.ChapterGiftBagTip.activeSelf);
 
         Click(stage.ChapterGiftBagBtn);
