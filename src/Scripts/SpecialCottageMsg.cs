@@ -14,6 +14,7 @@ public class SpecialCottageMsg : BaseHttpMsg
     public override void SendMessage(bool showConnectingUI, params string[] args)
     {
         base.SendMessage(showConnectingUI, args);
+        HttpNetManager.Instance.EventAsked = showConnectingUI;
         RT10003 message = new RT10003();
         MsgPost = new HttpMsgPost(Type, message, ReponseCallBack);
     }

@@ -9,7 +9,6 @@ public abstract class BaseHttpMsg {
     public virtual void SendMessage(bool ShowConnectingUI, params string[] args)
     {
         if (ShowConnectingUI) Utility.ShowConnecting();
-        if (this is SpecialCottageMsg) HttpNetManager.Instance.EventAsked = ShowConnectingUI;
     }
     public virtual void SendMessageObjects(bool ShowConnectingUI, params object[] args)
     {
