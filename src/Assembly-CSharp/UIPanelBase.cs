@@ -127,7 +127,7 @@ public abstract class UIPanelBase : MonoBehaviour
 
     public UIPanelBase GetTopUI()
     {
-        if (mSubPanels != null)
+        if (mSubPanels != null && mSubPanels.Count > 0)
         {
             if (mSubPanels.Peek().isActiveAndEnabled)
             {
