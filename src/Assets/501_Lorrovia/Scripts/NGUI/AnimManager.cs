@@ -64,7 +64,7 @@ public class AnimManager : MonoBehaviour {
         for (int i = 0; i < ui_animAnchorTrans.childCount; i++)
         {
             ui_animAnchorTrans.GetChild(i).gameObject.SetActive(false);
-            mAnims.Add(ui_animAnchorTrans.GetChild(i).name, ui_animAnchorTrans.GetChild(i).gameObject);
+            mAnims[ui_animAnchorTrans.GetChild(i).name] = ui_animAnchorTrans.GetChild(i).gameObject;
         }
     }
 
@@ -309,7 +309,7 @@ public class AnimManager : MonoBehaviour {
 
             mAnimPlayerCounter.Remove(name);
             mAnims[name].SetActive(false);
-            Destroy(mAnims[name]);
+            Destroy(AnimRoot(name));
             mAnims.Remove(name);
             ui_anim.LockAnimation(false);
         }
@@ -318,15 +318,15 @@ public class AnimManager : MonoBehaviour {
 
     public void StopAnimationNow(string name)
     {
-        if (mAnimPlayerCounter.ContainsKey(name) && mAnimCallBack.ContainsKey(name))
+        if (mAnimPlayerCounter.ContainsKey(name))
         {
             mAnimPlayerCounter.Remove(name);
             mAnims[name].SetActive(false);
-            Destroy(mAnims[name]);
+            Destroy(AnimRoot(name));
             mAnims.Remove(name);
             ui_anim.LockAnimation(false);
 
-            if (mAnimCallBack[name] != null)
+            if (mAnimCallBack.ContainsKey(name) && mAnimCallBack[name] != null)
             {
                 mAnimCallBack[name]();
             }
@@ -342,15 +342,29 @@ public class AnimManager : MonoBehaviour {
 
         if (mAnimCallBack.ContainsKey(animName))
         {
-            mAnimCallBack[animName]();
+            if (mAnimCallBack[animName] != null)
+            {
+                mAnimCallBack[animName]();
+            }
             mAnimCallBack.Remove(animName);
         }
 
         mAnimPlayerCounter.Remove(animName);
         mAnims[animName].SetActive(false);
-        Destroy(mAnims[animName]);
+        Destroy(AnimRoot(animName));
         mAnims.Remove(animName);
+        ui_anim.LockAnimation(false);
 	}
+
+    private GameObject AnimRoot(string name)
+    {
+        Transform t = mAnims[name].transform;
+        if (name.Contains("/") && t.parent != null && t.parent != ui_animAnchorTrans)
+        {
+            return t.parent.gameObject;
+        }
+        return mAnims[name];
+    }
 
     public static AnimManager GetSingleton()
     {
