@@ -78,7 +78,7 @@ namespace UNetPkg
 				}
 				if (nodeList[i].Name == "Time")
 				{
-					Time = float.Parse(nodeList[i].InnerXml);
+					Time = float.Parse(nodeList[i].InnerXml, System.Globalization.CultureInfo.InvariantCulture);
 				}
             }
         }
