@@ -196,7 +196,7 @@ public class UIShopItem : MonoBehaviour
                 }
 
                 ItemType = 0;
-                ItemId = herotemplete.Type;
+                if (herotemplete != null) ItemId = herotemplete.Type;
                 var exit = ProxyManager.brineVanDataProxy.Exist(item.Itemsid, true);
                 buttonBuy.gameObject.SetActive(!exit);
                 hasBuy.SetActive(exit);
