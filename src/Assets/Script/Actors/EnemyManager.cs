@@ -264,7 +264,6 @@ public class EnemyManager : MonoBehaviour
 
     public void SetiTweenPause(bool pause)
     {
-        if (pause)
         {
             for (int i = 0; i < mMonsters.Count; i++)
             {
@@ -291,7 +290,7 @@ public class EnemyManager : MonoBehaviour
 
     public void RemoveMonsterByLastOneHit()
     {
-        for (int i = 0; i < mMonsters.Count; i++)
+        for (int i = mMonsters.Count - 1; i >= 0; i--)
         {
             var s = mMonsters[i] as Soldier;
 
@@ -625,7 +624,7 @@ public class EnemyManager : MonoBehaviour
     /// </summary>
     public void ReStart()
     {
-        for (int i = 0; i < mMonsters.Count; i++)
+        for (int i = mMonsters.Count - 1; i >= 0; i--)
         {
             mMonsters[i].SetState(EnumActorState.None);
             if (mMonsters[i].isActiveAndEnabled)
