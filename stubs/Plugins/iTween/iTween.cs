@@ -52,6 +52,12 @@ public class iTween : MonoBehaviour
         Launch(target, Kind.Move, args, points);
     }
 
+    public static void MoveBy(GameObject target, Hashtable args)
+    {
+        Vector3 from = target.transform.position;
+        Launch(target, Kind.Move, args, new[] { from, from + (Vector3)args["amount"] });
+    }
+
     public static void ScaleTo(GameObject target, Hashtable args)
     {
         Launch(target, Kind.Scale, args, new[] { target.transform.localScale, (Vector3)args["scale"] });

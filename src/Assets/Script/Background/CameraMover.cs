@@ -158,7 +158,7 @@ public class CameraMover : MonoBehaviour
         if(duration == 0)
             mCachedTransform.Translate(mMoveDistance);
         else
-            iTween.MoveTo(mCachedTransform.gameObject, iTween.Hash("position", mMoveDistance, "time", duration, "EaseType", "linear"));
+            iTween.MoveBy(mCachedTransform.gameObject, iTween.Hash("amount", mMoveDistance, "time", duration, "EaseType", "linear"));
     }
 
     void UpdateCameraMove()
@@ -359,7 +359,7 @@ public class CameraMover : MonoBehaviour
             case CameraMoveStyle.Vertical:
                 mMoveDistance.y = -1f * mHoriSpeed * Time.deltaTime;
                 mCachedTransform.Translate(mMoveDistance);
-                if (mCachedTransform.position.y >= mMoverMax.position.y)
+                if (mCachedTransform.position.y <= mMoverMax.position.y)
                 {
                     SetState(CameraMoverState.PreMove);
                 }
