@@ -382,6 +382,11 @@ public class UIPanelManager : MonoBehaviour
 	{
 		if (mUIList.ContainsKey(uiname))
 		{
+			if (mUIList[uiname].DisableMoveable && mUIList[uiname].DisableFlag)
+			{
+				DisableMoveableCount--;
+				mUIList[uiname].DisableFlag = false;
+			}
 			mUIList[uiname].Destroy();
 			mUIList.Remove(uiname);
 			return true;
