@@ -96,7 +96,7 @@ public class HeyZapManager : MonoBehaviour
                 Heyzap.HZVideoAd.Fetch();
                 break;
             case AD_TYPE.Incentivized:
-                Heyzap.HZVideoAd.Fetch();
+                Heyzap.HZIncentivizedAd.Fetch();
                 break;
             default:
                 break;

@@ -39,6 +39,10 @@ namespace Heyzap
 
     public class HZIncentivizedAd
     {
+        public static void Fetch()
+        {
+        }
+
         public static void ShowWithOptions(HZIncentivizedShowOptions showOptions)
         {
         }
