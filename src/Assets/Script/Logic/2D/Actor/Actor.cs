@@ -119,6 +119,9 @@ public class Actor : MonoBehaviour {
         if (mActorInfor.mHp + hp <= mActorInfor.OriginalHp) {
             mActorInfor.mHp += hp;
         }
+        else {
+            mActorInfor.mHp = mActorInfor.OriginalHp;
+        }
     }
 
     public void ResetHp() {
@@ -323,6 +326,7 @@ public class Actor : MonoBehaviour {
                 AnimationCounter = 0;
                 NoDamageStatus = false;
                 ShowAnimation();
+                FMODAudioPlayer.SharedInstance().StopAudioEffect("event:/SFX/immortality");
                 yield break;
             }
         }
