@@ -95,7 +95,7 @@ public class BossHunter : Monster
                     if (this.GetAnimationName(this.ActionId) == ACTION_SCREAM)
                     {
                         IsScream = true;
-                        MuteDuration = float.Parse(beatInfo.Data.ExtraData);
+                        MuteDuration = float.Parse(beatInfo.Data.ExtraData, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     this.mAnimation.SetAnimation(this.GetAnimationName(this.ActionId), false, false);
                 }
