@@ -139,7 +139,7 @@ public class UIConfirm : UIDialogBase
             CallBack = null;
         }
 
-        UIPanelManager.Instance.CloseUI(UIName);
+        UIPanelManager.Instance.CloseUI(GetUIName());
     }
 
     private void OnRateUs()
