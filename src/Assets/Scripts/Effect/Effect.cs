@@ -28,6 +28,10 @@ public class Effect : MonoBehaviour {
 		{
 			mTimeCounter = mTime;
 		}
+		else
+		{
+			mTimeCounter = time;
+		}
 	}
 	
 	public bool ReduceEffectTime(float timeDelta)
