@@ -14,7 +14,10 @@ public class DES {
     public static string GenerateKey() {
 		DESCryptoServiceProvider  des = (DESCryptoServiceProvider )System.Security.Cryptography.DES.Create();
 		Debug.Log("create code key is======= ");
-        SetKey(Encoding.ASCII.GetString(des.Key));
+        byte[] key = des.Key;
+        for (int i = 0; i < key.Length; i++)
+            key[i] &= 0x7F;
+        SetKey(Encoding.ASCII.GetString(key));
         return m_Key;
     }
 
