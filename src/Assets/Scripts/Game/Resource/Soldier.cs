@@ -3,6 +3,7 @@ using UnityEngine;
 
 public class Soldier : Monster
 {
+    private bool mDeadDelayStarted;
     
     void Awake()
     {
@@ -234,6 +235,7 @@ public class Soldier : Monster
 
                 break;
             case EnumActorState.Dead:
+                mDeadDelayStarted = false;
 				if (mMonsterType == MonsterType.QTE_JumpUp)
 				{
 					QteJumpup.SetState(EnumActorState.ReSet);
@@ -389,7 +391,11 @@ public class Soldier : Monster
                 switch (mMonsterType)
                 {
                     case MonsterType.QTE_JumpUp:
-                        StartCoroutine(DeadDelay(QteJumpup.Duration));
+                        if (!mDeadDelayStarted)
+                        {
+                            mDeadDelayStarted = true;
+                            StartCoroutine(DeadDelay(QteJumpup.Duration));
+                        }
                         break;
                 }
                 break;
