@@ -53,9 +53,6 @@ public class EncryptData : MonoBehaviour
 		Encryption(ref src);
 		file.Close();
 		file = null;
-
-		//delete origin
-		File.Delete(path);
 		
 		string newpath = path.Substring(0,path.LastIndexOf('.')) + suffix;
 		int index = path.LastIndexOf(Path.DirectorySeparatorChar);
@@ -69,6 +66,8 @@ public class EncryptData : MonoBehaviour
 		src = null;
 		outfile.Close();
 		outfile = null;
+		//delete origin
+		File.Delete(path);
 		
 		return (newpath);
 	}
@@ -84,7 +83,6 @@ public class EncryptData : MonoBehaviour
 		Decryption(ref src);
 		file.Close();
 		file = null;
-		File.Delete(path);
 		
 		string newpath = Path.GetDirectoryName(path) + Path.DirectorySeparatorChar + destpath; 
 		
@@ -93,6 +91,10 @@ public class EncryptData : MonoBehaviour
 		src = null;
 		outfile.Close();
 		outfile = null;
+		if (!string.Equals(Path.GetFullPath(newpath), Path.GetFullPath(path), StringComparison.OrdinalIgnoreCase))
+		{
+			File.Delete(path);
+		}
 	}
 	
 	public static void Encryption(ref byte[] data)
