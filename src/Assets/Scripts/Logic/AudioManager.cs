@@ -11,9 +11,9 @@ public class AudioManager : MonoBehaviour
 
     //wav音效池
     public GameObject mAudioPrefab;
-    private List<GameAudioSingle> mAudioSingleList;
+    private List<GameAudioSingle> mAudioSingleList = new List<GameAudioSingle>();
     public GameObject mAudioLoop;
-    private List<GameAudioLoop> mAuidoLoopList;
+    private List<GameAudioLoop> mAuidoLoopList = new List<GameAudioLoop>();
 
     public AudioClip[] mAudioClips;
 
