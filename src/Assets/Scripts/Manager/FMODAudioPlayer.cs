@@ -352,6 +352,12 @@ public class FMODAudioPlayer : MonoBehaviour
             return;
         }
 
+        if (MusicLibEvent != null)
+        {
+            MusicLibEvent.stop(FMOD.Studio.STOP_MODE.IMMEDIATE);
+            MusicLibEvent.release();
+        }
+
         CreateEvent(out MusicLibEvent, name);
         MusicLibEvent.setVolume(ProxyManager.playerDataProxy.MusicVolume);
         MusicLibEvent.start();
