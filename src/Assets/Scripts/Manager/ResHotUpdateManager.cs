@@ -42,6 +42,7 @@ public class ResHotUpdateManager : MonoBehaviour
     // byte data
     private byte[] localVersionData;
     private byte[] onlineVersionData;
+    private bool downloadFailed;
 
     // 统计相关
     private string ff1;
@@ -165,8 +166,9 @@ public class ResHotUpdateManager : MonoBehaviour
 
         // 获取线上版本数据（文件列表）
         List<string> OnlineVersionLists = new List<string>();
+        onlineVersionData = null;
         yield return StartCoroutine(LoadOnlineVersionFiles(CDN_URL, VERSION_FILE));
-        string data = Encoding.Default.GetString(onlineVersionData);
+        string data = onlineVersionData == null ? string.Empty : Encoding.Default.GetString(onlineVersionData);
         string[] str = data.Split('@');
         OnlineVersionLists.AddRange(str);
 
@@ -197,6 +199,7 @@ public class ResHotUpdateManager : MonoBehaviour
 
 
         //执行下载
+        downloadFailed = false;
         for (int i = 0; i < length; i++)
         {
             Debug.Log("更新:" + DownLoadFileLists[i]);
@@ -206,8 +209,11 @@ public class ResHotUpdateManager : MonoBehaviour
         if (length > 0)
         {
             Debug.Log("下载完成");
-            OverrideVersionFile(onlineVersionData);
-            Debug.Log("同步版本文件OK");
+            if (!downloadFailed)
+            {
+                OverrideVersionFile(onlineVersionData);
+                Debug.Log("同步版本文件OK");
+            }
         }
         else
         {
@@ -328,6 +334,7 @@ public class ResHotUpdateManager : MonoBehaviour
             if (!string.IsNullOrEmpty(www.error))
             {
                 Debug.LogError("url:" + url + ",name:" + filename + "," + www.error);
+                downloadFailed = true;
             }
             else
             {
