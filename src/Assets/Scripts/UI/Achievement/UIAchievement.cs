@@ -10,7 +10,7 @@ public class UIAchievement : UIDialogBase {
 	public UIGrid grid;
 	public UIScrollView scrollView;
 	public UILabel uigold;
-	List<UIAchievementItem> achievements;
+	List<UIAchievementItem> achievements = new List<UIAchievementItem>();
 	
 	
 	public override string GetUIName() 
@@ -20,7 +20,7 @@ public class UIAchievement : UIDialogBase {
 	
 	// Use this for initialization
 	void Start () {
-		achievements = new System.Collections.Generic.List<UIAchievementItem>();
+		if (achievements == null) achievements = new System.Collections.Generic.List<UIAchievementItem>();
 		EventDelegate.Add(cancel.onClick, OnCancel);
 		Refresh();
         MessageDispatcher.AddObserver(Refresh, RSMessageType.AchievementGot);
@@ -42,6 +42,12 @@ public class UIAchievement : UIDialogBase {
 	}
 	void Refresh(){
 		UpdateCost();
+		foreach (UIAchievementItem old in achievements)
+		{
+			if (old == null) continue;
+			old.transform.parent = null;
+			Destroy(old.gameObject);
+		}
 		achievements.Clear();
 		int errorCode;
 		for (int i = 0; i < ProxyManager.achivementProxy.GetAchivementTemplateCount();i++)
