@@ -280,7 +280,7 @@ public class UIEnergyPop : UIPanelBase
         int itemId = (int) param;
 
         var itemTemplate = ProxyManager.itemProxy.GetTemplateById(itemId);
-        if (itemTemplate != null)
+        if (itemTemplate != null && itemId == 2)
         {
             int itemCount = ProxyManager.bagDataProxy.GetItemCount(itemId);
 
