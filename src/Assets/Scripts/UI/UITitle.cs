@@ -90,7 +90,7 @@ public class UITitle : UIPanelBase
         if (sec >= data.ConsumeEnergyTime)
         {
             time = sec - data.ConsumeEnergyTime;
-            data.RecoverEnergyTime = Math.Abs(ProxyManager.dataConfigDataProxy.PowerReveal - time);
+            data.RecoverEnergyTime = ProxyManager.dataConfigDataProxy.PowerReveal - time;
         }
         else
         {
@@ -101,7 +101,7 @@ public class UITitle : UIPanelBase
         if (data.RecoverEnergyTime <= 0)
         {
             
-            ProxyManager.playerDataProxy.PowerChange(-1, false);
+            TimeManager.GetSingleton().ResumeRecoverEnergyTime();
         }
         if (ProxyManager.playerDataProxy.PowerFull())
         {
