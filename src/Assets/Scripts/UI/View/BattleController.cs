@@ -102,6 +102,13 @@ public class BattleController : UIPanelBase
                         {
                             OnClickDefence();
                         }
+
+                        if (mDelayTime <= 0)
+                        {
+                            mDelayTime = mDelayTimeCouter;
+                            isAttackPressed = false;
+                            isDefencePressed = false;
+                        }
                     }
                 }
             }
