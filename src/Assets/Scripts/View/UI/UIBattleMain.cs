@@ -725,7 +725,7 @@ public class UIBattleMain : UIPanelBase
         if (!PanelArrowHint.activeInHierarchy)
             return;
         int cottageID = ProxyManager.cottageGameDataProxy.CottageID;
-		if (cottageID == 1003 && CottageGuideIndex== 0)
+		if (cottageID == 1004 && CottageGuideIndex== 0)
         {
             PanelArrowHint.SetActive(false);
             PanelGuideDefneceNewRhythm.SetActive(true);
