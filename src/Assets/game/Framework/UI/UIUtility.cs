@@ -213,6 +213,11 @@ public class UIUtility
 
             for (int i = 0; i < widgetChildArray.Length; i++)
             {
+                if (widgetChildArray[i].gameObject == target)
+                {
+                    continue;
+                }
+
                 widgetChildArray[i].depth += depth;
             }
         }
