@@ -106,7 +106,7 @@ public class TimeCountDown : MonoBehaviour
                     consumeTime += recoverValue * MaxTime;
                     ConsumeTime = consumeTime;
                     if (ChangeValue != null)
-                        ChangeValue(-recoverValue);
+                        ChangeValue(recoverValue);
                     if (tempStop && StopUpdate)
                     {
                         ConsumeTime = 0;
@@ -149,7 +149,7 @@ public class TimeCountDown : MonoBehaviour
         if (cTime >= ConsumeTime)
         {
             time = cTime - ConsumeTime;
-            RecoverTime = Math.Abs(MaxTime - time);
+            RecoverTime = Math.Max(0, MaxTime - time);
         }
         else
         {
