@@ -381,7 +381,7 @@ public class UISettlement : UIPanelBase
 
     public bool PopupBindFb()
     {
-        if(ProxyManager.playerDataProxy.IsBindedFB()
+        if(false == ProxyManager.playerDataProxy.IsBindedFB()
             && SettlementType == SETTLEMENT_TYPE.SUCCEED
             && false == DriverManager.RateUsCancel
             && false == DriverManager.BindFbCancel
