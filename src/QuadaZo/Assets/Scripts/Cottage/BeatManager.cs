@@ -286,6 +286,10 @@ public class BeatManager:MonoBehaviour
 			if (Utility.CompareFloatGreater(MusicTimeLinePosition,currentSection.SectionEndTime,0.0001f) && !currentSection.LoopComplete())
 			{
 				GroupBeat groupItem = currentSection.GetRandomItem();
+				if (groupItem == null)
+				{
+					return;
+				}
 				mCottageBeats = groupItem.GetBeatsList();
 				mCottageLength = groupItem.BeatLength;
 				CalcMonsterAmount();
