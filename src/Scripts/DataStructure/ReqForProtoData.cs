@@ -201,7 +201,7 @@ namespace UNetPkg
 					if( nodeList[i].Name == "Probability" )
 						Probability = int.Parse(nodeList[i].InnerXml );
 					if( nodeList[i].Name == "multiple" )
-						multiple = float.Parse(nodeList[i].InnerXml );
+						multiple = float.Parse(nodeList[i].InnerXml, System.Globalization.CultureInfo.InvariantCulture );
 					if( nodeList[i].Name == "trigger" )
 						trigger = int.Parse(nodeList[i].InnerXml );
 					if( nodeList[i].Name == "Effect" )
