@@ -65,7 +65,7 @@ public class HttpMsgPost
         catch (Exception e)
         {
             HttpNetManager.Instance.NetConnectionFailed = true;
-            Utility.CloseConnecting(MsgType.OnlineSystemInfo);
+            Utility.CloseConnecting(Type);
             request.Abort();
             if (requestStream != null) requestStream.Close();
             HttpNetManager.NetworkConnectionError = true;
@@ -80,7 +80,20 @@ public class HttpMsgPost
     {
         HttpWebRequest request = ar.AsyncState as HttpWebRequest;
         if (request == null) return;
-        HttpWebResponse response = request.EndGetResponse(ar) as HttpWebResponse;
+        HttpWebResponse response;
+        try
+        {
+            response = request.EndGetResponse(ar) as HttpWebResponse;
+        }
+        catch (Exception e)
+        {
+            HttpNetManager.Instance.NetConnectionFailed = true;
+            Utility.CloseConnecting(Type);
+            request.Abort();
+            HttpNetManager.NetworkConnectionError = true;
+            Debug.LogError("Http Exception:::::" + e.Message);
+            return;
+        }
         if ((int) response.StatusCode != 200)
         {
             response.Close();
