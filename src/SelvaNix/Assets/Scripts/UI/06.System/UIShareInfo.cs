@@ -55,6 +55,7 @@ public class UIShareInfo : UIDialogBase
     public void GetLevelString(int cottageId) {
         TextStr.Remove(0, TextStr.Length);
         SpriteFestival.gameObject.SetActive(false);
+        SpriteInfiniteIcon.gameObject.SetActive(false);
 
         if (cottageId == 9998)
         {
