@@ -25,7 +25,7 @@ public class CameraAdapter : MonoBehaviour
 
     public static void ChangeUIScale(float width)
     {
-        _mUIAdjustor *= width / standard_width;
+        _mUIAdjustor = width / standard_width;
     }
 
     public static void AdjustUIPanelSize(UIPanel panel)
