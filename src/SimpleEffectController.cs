@@ -50,7 +50,7 @@ public class SimpleEffectController : MonoBehaviour
             if (se.tag == tag)
             {
                 SimpleEffectContainer.Remove(se);
-                Destroy(se);
+                Destroy(se.gameObject);
                 i--;
             }
         }
