@@ -188,6 +188,7 @@ public class UIChooseElement : MonoBehaviour
         if (template == null)
         {
             Debug.Log("error:" + mTemplate.Id);
+            return;
         }
 
         int finalDiscount = ProxyManager.playerDataProxy.GetFinalDiscountByItemId(this.templateid);
