@@ -43,6 +43,7 @@ public class UIRankHero : MonoBehaviour
                 Destroy(go);
             }
         );
+        items.Clear();
         if (SingletonMonoBehaviour<AccountManager>.Instance.GetMyAccountInfo() == null)
         {
             SingletonMonoBehaviour<RankManager>.Instance.RankRangeType = ERankRangeType.Global;
