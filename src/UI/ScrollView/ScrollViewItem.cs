@@ -43,7 +43,7 @@ public class ScrollViewItem : MonoBehaviour
         _index = index;
         if (_moveType == UIScrollView.Movement.Horizontal)
         {
-            transform.localPosition = new Vector3(- _grid.cellWidth * index, 0, 0);
+            transform.localPosition = new Vector3(_grid.cellWidth * index, 0, 0);
         }
         else if (_moveType == UIScrollView.Movement.Vertical)
         {
