@@ -34,6 +34,8 @@ public class ScrollViewTool
             num = Mathf.RoundToInt(panel.width / grid.cellWidth);
         }
 
+        scrollView.onMomentumMove = null;
+        panel.onClipMove = null;
         if (!scrollView.disableDragIfFits && childCount <= num)
         {
             lastPos = panel.transform.localPosition;
@@ -62,6 +64,10 @@ public class ScrollViewTool
                 }
                 else
                 {
+                    if (val < 0)
+                    {
+                        return;
+                    }
                 }
 
                 int index;
