@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 public class DataConfigGameDataProxy
 {
@@ -85,8 +86,8 @@ public class DataConfigGameDataProxy
 
         InitGifts();
         StarValue = int.Parse(ProxyManager.dataConfigProxy.GetDataConfigByID(DATA_CONFIG_DEFINES.ID.StarValue));
-        StarScoreWeight = float.Parse(ProxyManager.dataConfigProxy.GetDataConfigByID(DATA_CONFIG_DEFINES.ID.StarScoreWeight));
-        EndlessScoreWeight = float.Parse(ProxyManager.dataConfigProxy.GetDataConfigByID(DATA_CONFIG_DEFINES.ID.EndlessScoreWeight));
+        StarScoreWeight = float.Parse(ProxyManager.dataConfigProxy.GetDataConfigByID(DATA_CONFIG_DEFINES.ID.StarScoreWeight), CultureInfo.InvariantCulture);
+        EndlessScoreWeight = float.Parse(ProxyManager.dataConfigProxy.GetDataConfigByID(DATA_CONFIG_DEFINES.ID.EndlessScoreWeight), CultureInfo.InvariantCulture);
         EndlessHightestScore = int.Parse(ProxyManager.dataConfigProxy.GetDataConfigByID(DATA_CONFIG_DEFINES.ID.EndlessHightestScore));
         GrandScore_D = int.Parse(ProxyManager.dataConfigProxy.GetDataConfigByID(DATA_CONFIG_DEFINES.ID.GrandScore_D));
         GrandScore_C = int.Parse(ProxyManager.dataConfigProxy.GetDataConfigByID(DATA_CONFIG_DEFINES.ID.GrandScore_C));
@@ -208,7 +209,7 @@ public class DataConfigGameDataProxy
                     id = int.Parse(items3Str[0]),
                     count = int.Parse(items3Str[1])
                 });
-                gift_b.discount = float.Parse(buff[6]);
+                gift_b.discount = float.Parse(buff[6], CultureInfo.InvariantCulture);
                 gift_b.type = (GiftBagType)config.Type;
                 if (gift_b.type == GiftBagType.Buy_Coin)
                 {
