@@ -334,7 +334,7 @@ public class TaskGameDataProxy {
 	private void AddGuideDailyTask(ref List<int> subTypes) {
 		UNetPkg.TaskTemplate temp1 = GetDailyMissionBySubType((int)Task_SubType.Check_In);
 		if(temp1 != null) {
-			subTypes.Add(temp1.Subtype);
+			subTypes.Add(temp1.Id);
 			AddDailyTask(temp1);
 		}
 	}
@@ -378,7 +378,7 @@ public class TaskGameDataProxy {
 				else {
 					achivements[i].taskVal += taskval;
 				}
-				if(TaskDataFinish(TaskType.Achievement, subtype, tasktarget)) {
+				if(TaskDataFinish(new List<TaskData> { achivements[i] }, subtype, tasktarget)) {
 					achivements[i].status = TaskStatus.ACHIEVE;				
 				}
 			}
@@ -395,7 +395,7 @@ public class TaskGameDataProxy {
 			if (facebookLikeTasks [i].taskTarget == tasktarget) {
 				facebookLikeTasks [i].taskVal += taskval;
 
-				if (TaskDataFinish (TaskType.Achievement, Task_SubType.FacebookLike, tasktarget)) {
+				if (facebookLikeTasks [i].IsFinished ()) {
 					facebookLikeTasks [i].status = TaskStatus.ACHIEVE;				
 				}
 			}
