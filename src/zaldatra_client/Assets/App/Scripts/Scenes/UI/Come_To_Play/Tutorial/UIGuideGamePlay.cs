@@ -296,7 +296,7 @@ public class UIGuideGamePlay : UIPanelBase {
 		{
 			AttackGuideFlag = true;
 			DefenceGuideFlag = false;
-			TweenerRight.gameObject.SetActive(false);
+			TweenerRight.gameObject.SetActive(true);
 			MaskRightPanel.SetActive(true);
 			TweenerRight.ResetToBeginning();
 			TweenerRight.PlayForward();
