@@ -52,8 +52,10 @@ public class MailContentPanel : UIPanelBase {
 				
 				ProxyManager.bagDataProxy.AddItem(mailData.item[i].id, mailData.item[i].count);
 			}
+			mailData.item.Clear();
 			
 		}
+		Close();
 
 	}
 
