@@ -13,7 +13,7 @@ public class TDActor : Actor
         mActorInfor.mHp = template.hp;
         ParseEventAfx(template.EventAfx);
         string[] vals = template.offset.Split(',');
-        Offset = new Vector3(float.Parse(vals[0]), float.Parse(vals[1]), 0);
+        Offset = new Vector3(float.Parse(vals[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(vals[1], System.Globalization.CultureInfo.InvariantCulture), 0);
     }
 
     public void UpdateTimeLine()

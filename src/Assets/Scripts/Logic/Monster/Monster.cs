@@ -270,8 +270,8 @@ public class Monster : Actor
         ParseAnimations(template.animations);
         ParseRunAwayContinueAction(template.RunAwayContinueAction);
         string[] vals = template.TargetOffset.Split(new char[] { ',' });
-        TargetOffset = float.Parse(vals[0]);
-        TDActorAttackOffset = float.Parse(vals[1]);
+        TargetOffset = float.Parse(vals[0], System.Globalization.CultureInfo.InvariantCulture);
+        TDActorAttackOffset = float.Parse(vals[1], System.Globalization.CultureInfo.InvariantCulture);
         TDActorPlayHurtAniOffset = 1;
         SpringBack = new SpringBackData(template.springback);
         ParseDropLoot(template.loot);

@@ -334,7 +334,7 @@ public class BeatManager:MonoBehaviour
 		int index = str.IndexOf(",");
 		if(index>=0)
 		{
-			return float.Parse(str.Substring(0,index));
+			return float.Parse(str.Substring(0,index), System.Globalization.CultureInfo.InvariantCulture);
 		}
 		else
 			return 0;
@@ -498,7 +498,7 @@ public class BeatManager:MonoBehaviour
 			return ;
 		}
 		
-		float bpm = float.Parse(strarr[1]);
+		float bpm = float.Parse(strarr[1], System.Globalization.CultureInfo.InvariantCulture);
 
 		InfiniteBPM = (int)bpm;
 		BeatManager.GetSingleton().UpdateActorTimeLine(bpm);	//修改动画播放速率
@@ -780,7 +780,7 @@ public class BeatManager:MonoBehaviour
 			case EXTRA_TYPE.SCENE_EFFECT:
 				//name + Time
 				int sceneEffectId = int.Parse(splits[1]);
-				float sceneDuration = float.Parse(splits[2]);
+				float sceneDuration = float.Parse(splits[2], System.Globalization.CultureInfo.InvariantCulture);
 				
 				EffectManager.GetSingleton().CreateScenseEffect(GetSceneEffectNameById(sceneEffectId));
 				FMODAudioPlayer.SharedInstance().PlaySoundEffect( GameDefine.AUDIO_EVENT_ATMOSPHERE[sceneEffectId] , true , false , false , 120f);
@@ -801,7 +801,7 @@ public class BeatManager:MonoBehaviour
 			case EXTRA_TYPE.SHAKE_CAMERA:
 				//splits[1] intensity
 				//splits[2] duration
-				CameraManager.GetSingleton().ShakeCameras(float.Parse(splits[1]),float.Parse(splits[2]));
+				CameraManager.GetSingleton().ShakeCameras(float.Parse(splits[1], System.Globalization.CultureInfo.InvariantCulture),float.Parse(splits[2], System.Globalization.CultureInfo.InvariantCulture));
 				break;
 
 			case EXTRA_TYPE.FIREWORKS:

@@ -193,7 +193,7 @@ public class Actor : MonoBehaviour {
         for (int T = 0; T < list.Length; T ++) {
 
             string[] item = list[T].Split(',');
-            RelativeParentPos.Add(item[0], new Vector2(float.Parse(item[1]), float.Parse(item[2])));
+            RelativeParentPos.Add(item[0], new Vector2(float.Parse(item[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(item[2], System.Globalization.CultureInfo.InvariantCulture)));
         }
     }
 
