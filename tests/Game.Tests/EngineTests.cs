@@ -25,7 +25,8 @@ public class EngineTests
         TimeCountDown countDown = new GameObject("DriverManager").AddComponent<TimeCountDown>();
         countDown.Init(300, 1, "DAILY_REWARD_CONSUME", "DAILY_REWARD_STOP_UPDATE");
         List<long> shown = new List<long>();
-        countDown.SetDelegate(v => { }, t => shown.Add(t));
+        int finished = 0;
+        countDown.SetDelegate(v => finished++, t => shown.Add(t));
         countDown.StartCountDown();
 
         EngineHost.RunSeconds(0.9f);
@@ -35,6 +36,11 @@ public class EngineTests
         Assert.InRange(shown[0], 298, 300);
         Assert.Equal(countDown.ConsumeTime.ToString(), PlayerPrefs.GetString("DAILY_REWARD_CONSUME", ""));
         Assert.Equal(0, PlayerPrefs.GetInt("DAILY_REWARD_STOP_UPDATE", 1));
+
+        // a second of frames that misses the last second still ends the countdown
+        countDown.ConsumeTime = Utility.GetCurrentLocalSecTime() - 302;
+        EngineHost.RunSeconds(1.1f);
+        Assert.Equal(1, finished);
     }
 
     // The guide's scroll arrow shows once: its line and arrow appear after half a second of game time
@@ -114,6 +120,16 @@ public class EngineTests
             Assert.Equal(1, update.DownloadFileCount);
             Assert.Equal("b", File.ReadAllText(ResHotUpdateManager.SD_ROOT + "xml/b.xml"));
             Assert.False(File.Exists(ResHotUpdateManager.SD_ROOT + "xml/a.xml"));
+
+            // without the CDN's list (offline) the update still ends, with nothing to download
+            File.Delete(Path.Combine(cdn, "AssetBundleVersion.txt"));
+            done = false;
+            update = new GameObject("DriverManager").AddComponent<ResHotUpdateManager>();
+            update.Init(() => { }, () => done = true, () => { }, (p, t) => { });
+            update.StartCoroutine(update.Launch());
+            for (int i = 0; i < 300 && !done; i++) { EngineHost.Step(); Thread.Sleep(1); }
+            Assert.True(done);
+            Assert.Equal(0, update.DownloadFileCount);
         }
         finally
         {

@@ -65,6 +65,11 @@ public class TownTests : GameHarness
         Assert.Matches(@"^00:(09:5\d|10:00)$", UITitle.GetSingleton().timeLeft.text);
         Assert.False(Opened(UIPopMessage.UIName));
         Assert.Equal(GAMESTATE.GAME_STATE_TOWN, StateManager.GetSingleton().CurrentState.State);
+
+        // a tick that lands past the heart's second still gives it
+        Data.ConsumeEnergyTime = Utility.GetCurrentLocalSecTime() - ProxyManager.dataConfigDataProxy.PowerReveal - 2;
+        EngineHost.RunSeconds(1.1f);
+        Assert.Equal(5, ProxyManager.playerDataProxy.mPlayer.power);
     }
 
     // J4: the town's dialogs: "coming soon", a text alert, a pop message running its callback, the not-enough-gold box
@@ -144,6 +149,8 @@ public class TownTests : GameHarness
         Click(item.ButtonReward);
         Assert.Equal(gold + item.RewardCount, Gold);
         Assert.True(Opened(UIConfirm.UIItemName));
+        Click(GameObject.Find(UIConfirm.UIItemName).GetComponent<UIConfirm>().btnOk);
+        Assert.False(Opened(UIConfirm.UIItemName));
         Assert.True(Data.CompleteDailyTask(first.taskId));
         Click(item.ButtonReward);
         Assert.Equal(gold + item.RewardCount, Gold);
