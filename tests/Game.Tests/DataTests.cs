@@ -51,7 +51,7 @@ public class DataTests : GameHarness
         StartGame();
         PlayerData record = PlayerDataPrefs.GetSingleton().GetPlayerData();
         Assert.Equal(0, ProxyManager.playerDataProxy.mPlayer.gold);
-        Assert.Equal(101, ProxyManager.brineVanDataProxy.GetMainHero().templateid);
+        Assert.Equal(101, ProxyManager.heroGameDataProxy.GetMainHero().templateid);
         ProxyManager.playerDataProxy.GoldChange(-250);
         ProxyManager.bagDataProxy.AddItem(2, 3);
         Utility.SaveData();
@@ -68,7 +68,7 @@ public class DataTests : GameHarness
         Assert.NotSame(record, read);
         Assert.Equal(250, ProxyManager.playerDataProxy.mPlayer.gold);
         Assert.Equal(3, ProxyManager.bagDataProxy.GetItemCount(2));
-        Assert.Equal(101, ProxyManager.brineVanDataProxy.GetMainHero().templateid);
+        Assert.Equal(101, ProxyManager.heroGameDataProxy.GetMainHero().templateid);
         Assert.True(read.RecordVersion >= version);
     }
 

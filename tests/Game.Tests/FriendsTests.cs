@@ -147,7 +147,7 @@ public class FriendsTests : GameHarness
         Click(hero.buttonBuy);
         Click(UIShopItemDetail.GetSingleton().btnBuy);
         Click(UISecondConfirm.GetSingleton().btnConfirm);
-        Assert.True(ProxyManager.brineVanDataProxy.Exist(102));
+        Assert.True(ProxyManager.heroGameDataProxy.Exist(102));
         ProxyManager.taskGameDataProxy.CheckBattleTask();
         RunUntil(() => false, 0.5f);
         UIPanelManager.Instance.CloseUI(UIShop.UIName);

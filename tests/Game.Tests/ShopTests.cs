@@ -64,7 +64,7 @@ public class ShopTests : GameHarness
         Click(UISecondConfirm.GetSingleton().btnConfirm);
 
         Assert.Equal(100, Gold);
-        Assert.True(ProxyManager.brineVanDataProxy.Exist(102, true));
+        Assert.True(ProxyManager.heroGameDataProxy.Exist(102, true));
         StartToTown();
         Assert.Equal(100, Gold);
         Assert.Contains(Record.heroes, h => h.templateid == 102);
@@ -79,7 +79,7 @@ public class ShopTests : GameHarness
         StartToOpenTown();
         UNetPkg.ShopTemplate row = ProxyManager.shopDataProxy.GetTemplateByItemid(102);
         ProxyManager.playerDataProxy.GoldChange(-row.Price);
-        Assert.Equal(101, ProxyManager.brineVanDataProxy.GetMainHero().templateid);
+        Assert.Equal(101, ProxyManager.heroGameDataProxy.GetMainHero().templateid);
         Tap(TownElementType.Altar);
         Tap(TownElementType.Altar);
         Assert.True(RunUntil(() => UIPanelManager.Instance.IsUIOpened(UIHeroAltar.UIName), 5f), "altar");
@@ -94,7 +94,7 @@ public class ShopTests : GameHarness
         EngineHost.Step();
         Click(UITextPop.GetSingleton().btnBack);
         Assert.Equal(0, Gold);
-        Assert.Equal(102, ProxyManager.brineVanDataProxy.GetMainHero().templateid);
+        Assert.Equal(102, ProxyManager.heroGameDataProxy.GetMainHero().templateid);
 
         UIHeroItem first = Find<UIHeroItem>(h => h.HeroId == 101);
         Assert.True(first.AlterItem.gameObject.activeInHierarchy);
@@ -102,15 +102,15 @@ public class ShopTests : GameHarness
         Assert.True(RunUntil(() => UIPanelManager.Instance.IsUIOpened(UIAltarPop.UIName), 2f), "hero view");
         EngineHost.Step();
         Click(UIAltarPop.GetSingleton().useBtn);
-        Assert.Equal(101, ProxyManager.brineVanDataProxy.GetMainHero().templateid);
+        Assert.Equal(101, ProxyManager.heroGameDataProxy.GetMainHero().templateid);
 
         Click(UIHeroAltar.GetSingleton().ShopItemFreeAd.ButonAdFreeCoin);
         RunUntil(() => false, 1f);
         Assert.False(Record.TrailHero);
-        Assert.False(ProxyManager.brineVanDataProxy.Exist(103));
+        Assert.False(ProxyManager.heroGameDataProxy.Exist(103));
 
         StartToTown();
-        Assert.Equal(101, ProxyManager.brineVanDataProxy.GetMainHero().templateid);
+        Assert.Equal(101, ProxyManager.heroGameDataProxy.GetMainHero().templateid);
         Assert.Contains(Record.heroes, h => h.templateid == 102);
     }
 
@@ -163,7 +163,7 @@ public class ShopTests : GameHarness
         AdNetworksManager.GetSingleton().Show(AD_TYPE.Incentivized, WAY_OF_WATCH.RewardGold);
         FyberManager.GetSingleton().SendMessage("OnAdFinished", "FINISHED");
         Assert.True(wheel.RouletteRuning);
-        Func<bool> rewarded = () => Gold != 0 || ProxyManager.brineVanDataProxy.Exist(103)
+        Func<bool> rewarded = () => Gold != 0 || ProxyManager.heroGameDataProxy.Exist(103)
             || items[0] != ProxyManager.bagDataProxy.GetItemCount(1) || items[1] != ProxyManager.bagDataProxy.GetItemCount(2) || items[2] != ProxyManager.bagDataProxy.GetItemCount(3);
         RunUntil(() => false, 1f);
         Assert.False(rewarded());
@@ -181,7 +181,7 @@ public class ShopTests : GameHarness
                 Assert.Equal(items[slot.RewardId - 1] + slot.RewardCount, ProxyManager.bagDataProxy.GetItemCount(slot.RewardId));
                 break;
             default:
-                Assert.True(ProxyManager.brineVanDataProxy.Exist(slot.RewardId));
+                Assert.True(ProxyManager.heroGameDataProxy.Exist(slot.RewardId));
                 break;
         }
     }

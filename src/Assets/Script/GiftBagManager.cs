@@ -270,7 +270,7 @@ public class GiftBagManager : SingletonMonoBehaviour<GiftBagManager>
             ProxyManager.bagDataProxy.AddItem(_giftData.items[i].id, _giftData.items[i].count);
         }
 
-        ProxyManager.brineVanDataProxy.AddHero(_giftData.heroId, true, true);
+        ProxyManager.heroGameDataProxy.AddHero(_giftData.heroId, true, true);
     }
 
     /// <summary>
@@ -296,7 +296,7 @@ public class GiftBagManager : SingletonMonoBehaviour<GiftBagManager>
     {
         if (IsHero(_id))
         {
-            ProxyManager.brineVanDataProxy.AddHero(_id, true, true);
+            ProxyManager.heroGameDataProxy.AddHero(_id, true, true);
         }
         else if (IsCoin(_id))
         {
@@ -489,7 +489,7 @@ public class GiftBagManager : SingletonMonoBehaviour<GiftBagManager>
             if (temp.Subtype == 11 && temp.Condition != OperateManager.GetSingleton().GetHero().mData.templateid.ToString())
             {
                 taskHeroId = int.Parse(temp.Condition);
-                if (!ProxyManager.brineVanDataProxy.Exist(taskHeroId, true) && !IsGivenHero(taskHeroId))
+                if (!ProxyManager.heroGameDataProxy.Exist(taskHeroId, true) && !IsGivenHero(taskHeroId))
                 {
                     return true;
                 }

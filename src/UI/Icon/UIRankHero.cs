@@ -79,11 +79,11 @@ public class UIRankHero : MonoBehaviour
         {
             if (userRankingNumData == -1)
             {
-                userRanking.text = string.Format(Utility.GetString(TEXT_DEFINES.ID.GUI_text_321), ProxyManager.brineVanDataProxy.GetUserOwnHeroCount());
+                userRanking.text = string.Format(Utility.GetString(TEXT_DEFINES.ID.GUI_text_321), ProxyManager.heroGameDataProxy.GetUserOwnHeroCount());
             }
             else
             {
-                userRanking.text = string.Format(Utility.GetString(TEXT_DEFINES.ID.GUI_text_309), userRankingNumData, ProxyManager.brineVanDataProxy.GetUserOwnHeroCount());
+                userRanking.text = string.Format(Utility.GetString(TEXT_DEFINES.ID.GUI_text_309), userRankingNumData, ProxyManager.heroGameDataProxy.GetUserOwnHeroCount());
             }
         }
 

@@ -52,7 +52,7 @@ public class OperateManager : MonoBehaviour
 
     public void SetHero()
     {
-        var heroData = ProxyManager.brineVanDataProxy.GetMainHero();
+        var heroData = ProxyManager.heroGameDataProxy.GetMainHero();
         var heroTemplate = ProxyManager.heroDataProxy.GetTemplateById(heroData.templateid);
 
         GameObject prefabs = UnityEngine.Object.Instantiate(Resources.Load("Actor/Player/" + heroTemplate.Resources)) as GameObject;

@@ -24,7 +24,7 @@ public class ProxyManager
     public static VIPSubscriptionProxy VipConfigProxy;
 
 
-    public static BrineVanDataProxy brineVanDataProxy;
+    public static HeroGameDataProxy heroGameDataProxy;
     public static PetGameDataProxy petGameDataProxy;
     public static PlayerDataProxy playerDataProxy;
     public static CottageGameDataProxy cottageGameDataProxy;
@@ -63,7 +63,7 @@ public class ProxyManager
 
    public static void InitGameDataProxy()
    {
-       brineVanDataProxy = new BrineVanDataProxy();
+       heroGameDataProxy = new HeroGameDataProxy();
        petGameDataProxy = new PetGameDataProxy();
        playerDataProxy = new PlayerDataProxy();
        cottageGameDataProxy = new CottageGameDataProxy();
@@ -80,7 +80,7 @@ public class ProxyManager
 
    public static void InitDataProxy()
    {
-       brineVanDataProxy.Init();
+       heroGameDataProxy.Init();
        playerDataProxy.Init();
        cottageGameDataProxy.Init();
        bagDataProxy.Init();

@@ -73,7 +73,7 @@ public class UIAltarItem : MonoBehaviour
         
         FMODAudioPlayer.SharedInstance().PlaySoundEffect("event:/SFX/UI/UI_Click");
         
-        ProxyManager.brineVanDataProxy.SetMainHero(this.mData);
+        ProxyManager.heroGameDataProxy.SetMainHero(this.mData);
         var hero = ProxyManager.heroDataProxy.GetTemplateById(mData.templateid);
         GameAnalyticsManager.GetSingleton().OnHeroAltar("上阵", hero.Name);
 

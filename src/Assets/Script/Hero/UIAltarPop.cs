@@ -111,7 +111,7 @@ public class UIAltarPop : UIPanelBase {
 
     private void OnClickUse()
     {
-        ProxyManager.brineVanDataProxy.SetMainHero(herodata);
+        ProxyManager.heroGameDataProxy.SetMainHero(herodata);
         UIHeroAltar.GetSingleton().SetUsedHero();
         var hero = ProxyManager.heroDataProxy.GetTemplateById(herodata.templateid);
         GameAnalyticsManager.GetSingleton().OnHeroAltar("上阵", hero.Name);

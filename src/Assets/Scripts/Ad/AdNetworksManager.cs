@@ -86,7 +86,7 @@ public class AdNetworksManager : MonoBehaviour
                 Utility.SaveData();
                 break;
             case WAY_OF_WATCH.HeroTrail:
-                ProxyManager.brineVanDataProxy.OnTrailHero();
+                ProxyManager.heroGameDataProxy.OnTrailHero();
                 break;
 			case WAY_OF_WATCH.Revive:
 				break;

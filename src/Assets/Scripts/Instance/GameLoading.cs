@@ -149,9 +149,9 @@ public class GameLoading : BasicLoading
 			if (PlayerDataPrefs.GetSingleton().GetPlayerData().TrailHero == true)
 			{
 				var duration = PlayerDataPrefs.GetSingleton().GetPlayerData().TrailHeroDuration - Utility.GetCurrentLocalTime();
-				if(duration <= 0 && ProxyManager.brineVanDataProxy.GetTrailHero() != null)
+				if(duration <= 0 && ProxyManager.heroGameDataProxy.GetTrailHero() != null)
 				{
-					ProxyManager.brineVanDataProxy.TrailOver();
+					ProxyManager.heroGameDataProxy.TrailOver();
 				}
 			}
 			ProxyManager.playerDataProxy.RequestCheckVIPMsg(false);

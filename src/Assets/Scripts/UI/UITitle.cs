@@ -196,7 +196,7 @@ public class UITitle : UIPanelBase
 
     void UpdateHero()
     { 
-        var hero = ProxyManager.brineVanDataProxy.GetMainHero();
+        var hero = ProxyManager.heroGameDataProxy.GetMainHero();
         var heroTemplate = ProxyManager.heroDataProxy.GetTemplateById(hero.templateid);
         heanicon.GetComponent<UISprite>().spriteName = heroTemplate.NameIcon;
 

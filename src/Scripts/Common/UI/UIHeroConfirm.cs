@@ -98,7 +98,7 @@ public class UIHeroConfirm : UIDialogBase
         }
         else
         {
-            ProxyManager.brineVanDataProxy.ShowHeroExistTip();
+            ProxyManager.heroGameDataProxy.ShowHeroExistTip();
         }
     }
 }

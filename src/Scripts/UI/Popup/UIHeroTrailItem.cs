@@ -117,7 +117,7 @@ public class UIHeroTrailItem : MonoBehaviour
         int duration = ProxyManager.dataConfigDataProxy.TrailHeroConfig[1];
         HeroId = heroId;
 
-        HeroData tryHero = ProxyManager.brineVanDataProxy.SearchHero(heroId);
+        HeroData tryHero = ProxyManager.heroGameDataProxy.SearchHero(heroId);
         if (tryHero != null)
         {
             if (tryHero.Trail == 0)
@@ -131,7 +131,7 @@ public class UIHeroTrailItem : MonoBehaviour
 
         if (PlayerDataPrefs.GetSingleton().GetPlayerData().TrailHero)
         {
-            HeroData mainHero = ProxyManager.brineVanDataProxy.GetMainHero();
+            HeroData mainHero = ProxyManager.heroGameDataProxy.GetMainHero();
             SwitchState(TRAIL_ITEM_STATE.HERO, heroId);
             if (mainHero.templateid != heroId)
             {
@@ -144,7 +144,7 @@ public class UIHeroTrailItem : MonoBehaviour
         }
         else
         {
-            if (ProxyManager.brineVanDataProxy.Exist(heroId, true))
+            if (ProxyManager.heroGameDataProxy.Exist(heroId, true))
             {
                 SwitchState(TRAIL_ITEM_STATE.ITEM, heroId);
             }
@@ -173,7 +173,7 @@ public class UIHeroTrailItem : MonoBehaviour
 
             if (remainTime <= 0)
             {
-                ProxyManager.brineVanDataProxy.TrailOver();
+                ProxyManager.heroGameDataProxy.TrailOver();
                 Refresh();
             }
         }
@@ -188,8 +188,8 @@ public class UIHeroTrailItem : MonoBehaviour
     void OnClickUse()
     {
         FMODAudioPlayer.SharedInstance().PlaySoundEffect("event:/SFX/UI/UI_Click", false, false, false, 120f);
-        HeroData heroData = ProxyManager.brineVanDataProxy.SearchHero(HeroId);
-        ProxyManager.brineVanDataProxy.SetMainHero(heroData);
+        HeroData heroData = ProxyManager.heroGameDataProxy.SearchHero(HeroId);
+        ProxyManager.heroGameDataProxy.SetMainHero(heroData);
         SwitchState(TRAIL_ITEM_STATE.HERO, HeroId);
         SwitchState(TRAIL_ITEM_STATE.USING, HeroId);
         UIHeroAltar.GetSingleton().SetUsedHero();

@@ -197,7 +197,7 @@ public class UIShopItem : MonoBehaviour
 
                 ItemType = 0;
                 if (herotemplete != null) ItemId = herotemplete.Type;
-                var exit = ProxyManager.brineVanDataProxy.Exist(item.Itemsid, true);
+                var exit = ProxyManager.heroGameDataProxy.Exist(item.Itemsid, true);
                 buttonBuy.gameObject.SetActive(!exit);
                 hasBuy.SetActive(exit);
                 break;

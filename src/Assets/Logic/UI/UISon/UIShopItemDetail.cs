@@ -73,7 +73,7 @@ public class UIShopItemDetail : UIPanelBase
         {
             case ShopitemType.Hero:
 
-                var exist = ProxyManager.brineVanDataProxy.Exist(shop.Itemsid, true);
+                var exist = ProxyManager.heroGameDataProxy.Exist(shop.Itemsid, true);
                 btnBuy.gameObject.SetActive(!exist);
                 ButtonBuyIAP.gameObject.SetActive(!exist);
                 info.gameObject.SetActive(true);
@@ -123,7 +123,7 @@ public class UIShopItemDetail : UIPanelBase
     }
     public void Refresh()
     {
-        var exist = ProxyManager.brineVanDataProxy.Exist(template.Itemsid, true);
+        var exist = ProxyManager.heroGameDataProxy.Exist(template.Itemsid, true);
         btnBuy.gameObject.SetActive(!exist);
         ButtonBuyIAP.gameObject.SetActive(!exist);
     }

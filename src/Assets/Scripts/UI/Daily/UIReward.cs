@@ -110,12 +110,12 @@ public class UIReward : MonoBehaviour
     public void SetUpNewHeroDirectly(object data)
     {
         int herotemplateid = (int)data;
-        List<HeroData> heroes = ProxyManager.brineVanDataProxy.heroes;
+        List<HeroData> heroes = ProxyManager.heroGameDataProxy.heroes;
         for (int i = 0; i < heroes.Count; i++)
         {
             if (heroes[i].templateid == herotemplateid)
             {
-                ProxyManager.brineVanDataProxy.SetMainHero(heroes[i]);
+                ProxyManager.heroGameDataProxy.SetMainHero(heroes[i]);
                 break;
             }
         }

@@ -138,12 +138,12 @@ public class UIHeroAltar : UIPanelBase
     {
         List<HeroData> list = new List<HeroData>();
 
-        list.AddRange(ProxyManager.brineVanDataProxy.heroes);
+        list.AddRange(ProxyManager.heroGameDataProxy.heroes);
 
         for (int i = 0; i < HeroItemList.Count; ++i)
         {
             UIHeroItem item = HeroItemList[i];
-            bool exist = ProxyManager.brineVanDataProxy.Exist(item.HeroId, true);
+            bool exist = ProxyManager.heroGameDataProxy.Exist(item.HeroId, true);
             if (item.HeroId == 101)
             {
                 Debug.Log("A");
@@ -155,7 +155,7 @@ public class UIHeroAltar : UIPanelBase
             if(exist)
             {
                 item.gameObject.SetActive(true);
-                item.AlterItem.Init(ProxyManager.brineVanDataProxy.SearchHero(item.HeroId));
+                item.AlterItem.Init(ProxyManager.heroGameDataProxy.SearchHero(item.HeroId));
             }
         }
 
@@ -175,7 +175,7 @@ public class UIHeroAltar : UIPanelBase
     {
         List<HeroData> list = new List<HeroData>();
 
-        list.AddRange(ProxyManager.brineVanDataProxy.heroes);
+        list.AddRange(ProxyManager.heroGameDataProxy.heroes);
 
         for (int i=0; i< ProxyManager.shopDataProxy.mData.Count; ++i)
         {
@@ -193,14 +193,14 @@ public class UIHeroAltar : UIPanelBase
 
             item.ShopHeroItem.Init(data, ShopitemType.Hero);
             
-            bool exist = ProxyManager.brineVanDataProxy.Exist(item.HeroId, true);
+            bool exist = ProxyManager.heroGameDataProxy.Exist(item.HeroId, true);
 
             item.SetHeroSaleState(exist ? HERO_SALE_STATE.PURCHASED : HERO_SALE_STATE.SALE_CAN_BUY);
 
             if (exist)
             {
                 Debug.Log("HeroId:" + item.HeroId + "exist:" + exist);
-                item.AlterItem.Init(ProxyManager.brineVanDataProxy.SearchHero(item.HeroId));
+                item.AlterItem.Init(ProxyManager.heroGameDataProxy.SearchHero(item.HeroId));
             }
 
             HeroItemList.Add(item);
@@ -221,7 +221,7 @@ public class UIHeroAltar : UIPanelBase
         item.Refresh();
         for (int i = 0; i < HeroItemList.Count; ++i)
         {
-            bool exist = ProxyManager.brineVanDataProxy.Exist(HeroItemList[i].HeroId, true);
+            bool exist = ProxyManager.heroGameDataProxy.Exist(HeroItemList[i].HeroId, true);
 
             if (exist)
             {
@@ -230,7 +230,7 @@ public class UIHeroAltar : UIPanelBase
                 HeroItemList[i].name = "3";
                 ++sortVal;
             
-                if(HeroItemList[i].AlterItem.GetHero() != null && HeroItemList[i].AlterItem.GetHero().templateid == ProxyManager.brineVanDataProxy.GetMainHero().templateid)
+                if(HeroItemList[i].AlterItem.GetHero() != null && HeroItemList[i].AlterItem.GetHero().templateid == ProxyManager.heroGameDataProxy.GetMainHero().templateid)
                 {
                     HeroItemList[i].name = "2";
                     
@@ -282,8 +282,8 @@ public class UIHeroAltar : UIPanelBase
 
     public void SetUsedHero()
     {
-        int templateid = ProxyManager.brineVanDataProxy.GetMainHero().templateid;
-        HeroData heroData = ProxyManager.brineVanDataProxy.SearchHero(templateid);
+        int templateid = ProxyManager.heroGameDataProxy.GetMainHero().templateid;
+        HeroData heroData = ProxyManager.heroGameDataProxy.SearchHero(templateid);
         bool isTryOn = heroData.Trail == 1;
         for (int i = 0; i < HeroItemList.Count; ++i)
         {

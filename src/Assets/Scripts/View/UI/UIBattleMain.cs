@@ -462,7 +462,7 @@ public class UIBattleMain : UIPanelBase
         }
         else
         {
-            HeroData heroData = ProxyManager.brineVanDataProxy.GetMainHero();
+            HeroData heroData = ProxyManager.heroGameDataProxy.GetMainHero();
             UNetPkg.HeroTemplate template = ProxyManager.heroDataProxy.GetTemplateById(heroData.templateid);
             icon.spriteName = template.NameIcon;
             switch (heroData.star)

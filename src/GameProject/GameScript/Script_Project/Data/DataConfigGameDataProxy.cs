@@ -323,7 +323,7 @@ public class DataConfigGameDataProxy
         {
             int id = _ids[ids[i]];
             GiftData giftData = ProxyManager.dataConfigDataProxy.GetBuyGiftDataById(id);
-            if (!ProxyManager.brineVanDataProxy.Exist(giftData.heroId, true))
+            if (!ProxyManager.heroGameDataProxy.Exist(giftData.heroId, true))
                 return id;
             UnityEngine.Debug.LogError("GiftBag::buyId:" + id + "————heroid__" + giftData.heroId);
         }

@@ -71,7 +71,7 @@ public class BagGameDataProxy
 	}
 
 	public void AddHeroByReward(int heroid) {
-		ProxyManager.brineVanDataProxy.AddHero(heroid, true, true);
+		ProxyManager.heroGameDataProxy.AddHero(heroid, true, true);
 		Utility.SaveData();
 	}
 

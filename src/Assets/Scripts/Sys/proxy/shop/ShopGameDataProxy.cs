@@ -130,9 +130,9 @@ public class ShopGameDataProxy {
 	}
 
 	public void AddNewHeroById(int _heroId, PAYMENT_TYPE type = PAYMENT_TYPE.MONEY){
-		bool isExist = ProxyManager.brineVanDataProxy.Exist(_heroId);
+		bool isExist = ProxyManager.heroGameDataProxy.Exist(_heroId);
 		if(isExist) {
-			HeroData h = ProxyManager.brineVanDataProxy.SearchHero(_heroId);
+			HeroData h = ProxyManager.heroGameDataProxy.SearchHero(_heroId);
 			if(h.Trail == 0) {
 				return; // already own this hero
 			}
@@ -140,7 +140,7 @@ public class ShopGameDataProxy {
 			MessageDispatcher.PostMessage(RSMessageType.HeroChange);
 		}
 		else {
-			ProxyManager.brineVanDataProxy.AddHero(_heroId, true);
+			ProxyManager.heroGameDataProxy.AddHero(_heroId, true);
 		}
 		Debug.Log(PlayerDataPrefs.GetSingleton().GetPlayerData().heroes.Count);
 		
@@ -151,10 +151,10 @@ public class ShopGameDataProxy {
 	}
 	//领取免费三天试用卡连，将试用卡连直接装备
 	public void AddNewHeroByTrail(int heroId) {
-		if(ProxyManager.brineVanDataProxy.Exist(heroId)) {
+		if(ProxyManager.heroGameDataProxy.Exist(heroId)) {
 			return;
 		}
-		ProxyManager.brineVanDataProxy.AddHeroByTrail(heroId);
+		ProxyManager.heroGameDataProxy.AddHeroByTrail(heroId);
 		SetUpNewHeroDirectly(heroId);
 
 		PlayerDataPrefs.GetSingleton().GetPlayerData().TrailHero = true;
@@ -167,11 +167,11 @@ public class ShopGameDataProxy {
 	public void SetUpNewHeroDirectly(System.Object data) {
 		int heroId = (int)data;
 		List<HeroData> heroes = new List<HeroData>();
-		heroes.AddRange(ProxyManager.brineVanDataProxy.heroes);
+		heroes.AddRange(ProxyManager.heroGameDataProxy.heroes);
 		for(int i = 0; i < heroes.Count; i++) {
 		
 				if(heroes[i].templateid == heroId) {
-						ProxyManager.brineVanDataProxy.SetMainHero(heroes[i]);
+						ProxyManager.heroGameDataProxy.SetMainHero(heroes[i]);
 							break;
 				}
 			

@@ -42,7 +42,7 @@ public class UIChapterGiftBag : UIPanelBase
 
     ChapterGiftBagLevel level;
     List<GameObject> ItemGameObjects = new List<GameObject>();
-    List<GameObject> BrineVanObjects = new List<GameObject>();
+    List<GameObject> HeroObjects = new List<GameObject>();
 
     public UIScrollView Root;
 
@@ -153,7 +153,7 @@ public class UIChapterGiftBag : UIPanelBase
         yield return 0;
         UIPanelManager.Instance.CloseUI(UIName);
 
-		BrineVanObjects.ForEach(g =>
+		HeroObjects.ForEach(g =>
 		{
 			Destroy(g);
 		});
@@ -216,7 +216,7 @@ public class UIChapterGiftBag : UIPanelBase
         if (SingletonMonoBehaviour<GiftBagManager>.Instance.IsHero(_id))
         {
             item = Instantiate(HeroPrefab) as GameObject;
-            BrineVanObjects.Add(item);
+            HeroObjects.Add(item);
         }
         else
         {

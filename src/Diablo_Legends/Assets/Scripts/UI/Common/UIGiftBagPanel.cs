@@ -37,7 +37,7 @@ public class UIGiftBagPanel : UIPanelBase
     public UIScrollView Root;
 
     private List<GameObject> ItemGameObjects = new List<GameObject>();
-    private List<GameObject> BrineVanObjects = new List<GameObject>();
+    private List<GameObject> HeroObjects = new List<GameObject>();
 
     private bool isTaskFinished;
     private bool isGotReward;
@@ -171,7 +171,7 @@ public class UIGiftBagPanel : UIPanelBase
         if (_id != 0 && _count == 0)
         {
             item = Instantiate(HeroPrefab) as GameObject;
-            BrineVanObjects.Add(item);
+            HeroObjects.Add(item);
         }
         else
         {
@@ -184,7 +184,7 @@ public class UIGiftBagPanel : UIPanelBase
 
     void OnCloseBtnClick()
     {
-        BrineVanObjects.ForEach(g =>
+        HeroObjects.ForEach(g =>
         {
             Destroy(g);
         });

@@ -46,7 +46,7 @@ public class BDCLogUserData : BaseHttpMsg {
 			itemid = template.Itemsid;
 			if (template.Type == 1)
 			{
-				bool isExits = ProxyManager.brineVanDataProxy.Exist(itemid, true);
+				bool isExits = ProxyManager.heroGameDataProxy.Exist(itemid, true);
 				if (isExits)
 				{
 					sb.Append("2-").Append(itemid.ToString()).Append(":").Append(1).Append(";");

@@ -1,14 +1,14 @@
 using System.Collections.Generic;
 
 //游戏里英雄数据代理
-public class BrineVanDataProxy
+public class HeroGameDataProxy
 {
 
     //主体相关
     public List<HeroData> heroes;    //英雄列表
 
     //构造方法
-    public BrineVanDataProxy()
+    public HeroGameDataProxy()
     {
         Init();
     }
@@ -51,12 +51,12 @@ public class BrineVanDataProxy
         PlayerDataPrefs.GetSingleton().GetPlayerData().TrailHero = false;
         PlayerDataPrefs.GetSingleton().GetPlayerData().TrailHeroDuration = 0;
 
-        HeroData trailData = ProxyManager.brineVanDataProxy.GetTrailHero();
+        HeroData trailData = ProxyManager.heroGameDataProxy.GetTrailHero();
         if (trailData != null)
         {
-            HeroData originData = ProxyManager.brineVanDataProxy.SearchHero(101);
-            ProxyManager.brineVanDataProxy.SetMainHero(originData);
-            ProxyManager.brineVanDataProxy.DeleteHero(trailData.templateid);
+            HeroData originData = ProxyManager.heroGameDataProxy.SearchHero(101);
+            ProxyManager.heroGameDataProxy.SetMainHero(originData);
+            ProxyManager.heroGameDataProxy.DeleteHero(trailData.templateid);
             if (UIHeroAltar.IsInitialized())
             {
                 UIHeroAltar.GetSingleton().SetUsedHero();
