@@ -27,7 +27,7 @@ public class StateManager : MonoBehaviour
             mInstance = this;
             SetNextState(GAMESTATE.GAME_STATE_LOGO);
         }
-        Application.targetFrameRate = 60;
+        Application.targetFrameRate = GAME_DEFINES.FRAME_CC;
     }
 
     IEnumerator Start()

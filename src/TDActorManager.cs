@@ -105,11 +105,11 @@ public class TDActorManager : MonoBehaviour
         actor.transform.position = new Vector3(camPos.x + 20, ScenseManager.GetSingleton().mHeroStartPoint.position.y, ScenseManager.GetSingleton().mHeroStartPoint.position.z);
 
         //main td actor
-        TDStory.AddActor("grandpa", ActorGrandPa);
-        TDStory.AddActor("chick", ActorChick);
-        TDStory.AddActor("commander", ActorCommander);
-        TDStory.AddActor("shilaimu", ActorShilaimu);
-        TDStory.AddActor("liushengji", MainTDActor);
+        TDStory.AddActor(GameDefine.TD_ACTOR_GRNADPA, ActorGrandPa);
+        TDStory.AddActor(GameDefine.TD_ACTOR_CHICK, ActorChick);
+        TDStory.AddActor(GameDefine.TD_ACTOR_COMMANDER, ActorCommander);
+        TDStory.AddActor(GameDefine.TD_ACTOR_MONSTER, ActorShilaimu);
+        TDStory.AddActor(GameDefine.TD_ACTOR_TOWER, MainTDActor);
 
         StartTDStory();
     }

@@ -21,7 +21,7 @@ public class SignUp : BaseHttpMsg
         message.recordVersion = DriverManager.GetSingleton().RecordVersion;
         message.ip = DriverManager.GetSingleton().DeviceIP;
         message.channel = DriverManager.GetSingleton().Channel();
-        message.versionID = "1.0.8";
+        message.versionID = GameDefine.VERSION_BUNDLE;
         MsgPost = new HttpMsgPost(Type, message, ReponseCallBack);
     }
 

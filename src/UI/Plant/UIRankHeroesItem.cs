@@ -15,7 +15,7 @@ public class UIRankHeroesItem : UIRankItemBase
     public override void Init<T>(int _ranking, T _data)
     {
         base.Init<T>(_ranking, _data);
-        PBMessage.HeroScore heroScore = (object)_data as PBMessage.HeroScore; 
+        PBMessage.HeroScore heroScore = _data as PBMessage.HeroScore; 
         if (!string.IsNullOrEmpty(heroScore.name) && heroScore.name.Length > 4)
         {
             lbl_name.text = heroScore.name.Substring(0, 4) + "…";

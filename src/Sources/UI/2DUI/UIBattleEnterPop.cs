@@ -251,13 +251,13 @@ public class UIBattleEnterPop : UIDialogBase
 
         if (expend != 0)
         {
-            int guidePower = int.Parse(PlayerPrefs.GetString("guidePower", "0"));
+            int guidePower = int.Parse(PlayerPrefs.GetString(GameDefine.PREFS_KEY_GUIDE_POWER, "0"));
             if (guidePower == 0)
             {
                 FMODAudioPlayer.SharedInstance().PlaySoundEffect("event:/SFX/UI/UI_Click");
                 UIPanelManager.Instance.OpenUI("UIGuidePower");
                 guidePower = 1;
-                PlayerPrefs.SetString("guidePower", guidePower.ToString());
+                PlayerPrefs.SetString(GameDefine.PREFS_KEY_GUIDE_POWER, guidePower.ToString());
                 return;
             }
         }
@@ -276,7 +276,7 @@ public class UIBattleEnterPop : UIDialogBase
 
         
 
-        if (ProxyManager.cottageGameDataProxy.CottageID != 9998)
+        if (ProxyManager.cottageGameDataProxy.CottageID != GameDefine.GUIDE_COTTAGE_ID)
         {
             string difficulty = BattleManager.DifficultyMode == DIFFICULTY_MODE.HARD ? "困难" : "简单";
             GameAnalyticsManager.GetSingleton().OnPlayGameTimes("ID", ProxyManager.cottageGameDataProxy.CottageID.ToString(), "难度", difficulty);
@@ -365,7 +365,7 @@ public class UIBattleEnterPop : UIDialogBase
         }
 
         bool isFreeAd = false;
-        if ((int)BattleManager.DifficultyMode == (int)(DIFFICULTY_MODE.EASY) && cottageInfo.cottageID <= 1004)
+        if (BattleManager.DifficultyMode == DIFFICULTY_MODE.EASY && cottageInfo.cottageID <= 1004)
         {
             isFreeAd = true;
         }

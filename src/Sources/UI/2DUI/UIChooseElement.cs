@@ -177,7 +177,7 @@ public class UIChooseElement : MonoBehaviour
         {
             buy.gameObject.SetActive(true);
             avaliable.SetActive(false);
-            countOrPrice.text = (mTemplate.PriceType == 1 ? "[#002]" : "[#012]") + this.Price;
+            countOrPrice.text = (mTemplate.PriceType == (int)PriceType.Gold ? "[#002]" : "[#012]") + this.Price;
         }
     }
 

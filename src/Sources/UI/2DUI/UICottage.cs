@@ -69,12 +69,12 @@ public class UICottage : MonoBehaviour
         isBoss = mCottageID % 1000 == 5;
 
         //exception
-        if (mCottageID == 6006)
+        if (mCottageID == GameDefine.COTTAGE_ID_6006)
         {
             isBoss = true;
         }
 
-        if (mCottageID == 6005)
+        if (mCottageID == GameDefine.COTTAGE_ID_6005)
         {
             isBoss = false;
         }

@@ -91,9 +91,9 @@ public class UIReward : MonoBehaviour
         PlayerData data = PlayerDataPrefs.GetSingleton().GetPlayerData();
         data.GetDailyReward = false;
         data.DailyRewardItemId = ItemIndex;
-        SetState(2);
+        SetState((int)RewardStatus.ALREADY_GOT);
         PlayerData playerData = PlayerDataPrefs.GetSingleton().GetPlayerData();        
-        playerData.loginReward[index] = 2;
+        playerData.loginReward[index] = (int)RewardStatus.ALREADY_GOT;
         playerData.WatchedDailyRewardAd = 0;
         Utility.SaveData();
 

@@ -57,13 +57,13 @@ public class UIShareInfo : UIDialogBase
         SpriteFestival.gameObject.SetActive(false);
         SpriteInfiniteIcon.gameObject.SetActive(false);
 
-        if (cottageId == 9998)
+        if (cottageId == GameDefine.GUIDE_COTTAGE_ID)
         {
             labelText.gameObject.SetActive(true);
             TextStr.Append("START");
             return;
         }
-        else if (cottageId == 99992 || cottageId == 99991 || cottageId == 99993)
+        else if (cottageId == GameDefine.CHRISTMAS_COTTAGE_ID || cottageId == GameDefine.THINKSGIVING_COTTAGE_ID || cottageId == GameDefine.NEWYEARS_COTTAGE_ID)
         {
             labelText.gameObject.SetActive(false);
             SpriteInfiniteIcon.gameObject.SetActive(false);
@@ -75,7 +75,7 @@ public class UIShareInfo : UIDialogBase
         int secondLevel = cottageId % 1000;
         TextStr.Append(firstLevel).Append("-");
 
-        if (cottageId == 9999)
+        if (cottageId == GameDefine.INFINITE_COTTAGE_ID)
         {
             SpriteInfiniteIcon.gameObject.SetActive(true);
         }

@@ -250,7 +250,7 @@ public class DataConfigGameDataProxy
     public GiftData GetChapterGiftDataById(int id)
     {
         int chapterGiftBagDataId;
-        if ((int)ProxyManager.cottageGameDataProxy.Difficulty == 0)
+        if (ProxyManager.cottageGameDataProxy.Difficulty == DIFFICULTY_MODE.EASY)
         {
             chapterGiftBagDataId = id + 2000;
         }

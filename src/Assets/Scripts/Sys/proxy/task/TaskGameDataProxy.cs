@@ -297,14 +297,14 @@ public class TaskGameDataProxy {
 		if(flowStep < GUIDE_STEP.PLAYER_COLLECT_FIVE_COIN) {
 			AddGuideDailyTask(ref ids);
 			
-			PlayerPrefs.SetInt("PREFS_KEY_GUIDE_NEW_DAILY_MISSION", 1);
+			PlayerPrefs.SetInt(GameDefine.PREFS_KEY_GUIDE_NEW_DAILY_MISSION, 1);
 		}
 		else {
-			int isFirstGot =  PlayerPrefs.GetInt("PREFS_KEY_GUIDE_NEW_DAILY_MISSION", 0);
+			int isFirstGot =  PlayerPrefs.GetInt(GameDefine.PREFS_KEY_GUIDE_NEW_DAILY_MISSION, 0);
 			if(isFirstGot == 0 ) {
 				AddGuideDailyTask(ref ids);
 				PlayerDataPrefs.GetSingleton().GetPlayerData().tasks[0].Finish();
-				PlayerPrefs.SetInt("PREFS_KEY_GUIDE_NEW_DAILY_MISSION", 1);
+				PlayerPrefs.SetInt(GameDefine.PREFS_KEY_GUIDE_NEW_DAILY_MISSION, 1);
 			}
 		}
 

@@ -102,10 +102,10 @@ public class UnlockGameDataProxy
 		switch((UnlockCondition)template.Condition) {
 		case UnlockCondition.PreCottage:
 			CottageData d = p.GetCottageData(BattleManager.DifficultyMode, template.Val);
-			return 	template.Val == 9998 || (d != null && d.highScore > 0);	
+			return 	template.Val == GameDefine.GUIDE_COTTAGE_ID || (d != null && d.highScore > 0);	
 		case UnlockCondition.StarCurChapter:
 				int chapter = 0;
-				if (template.Type == 1 || template.Type == 3) { //cottage
+				if (template.Type == (int)UnlockType.Chapter || template.Type == (int)UnlockType.HardMode) { //cottage
 					chapter = template.Target;
 				} else {//chapter 
 					chapter = template.Target / 1000;
@@ -113,7 +113,7 @@ public class UnlockGameDataProxy
 				return p.GetStarCountOfChapter(BattleManager.DifficultyMode, chapter) >= template.Val;
 		case UnlockCondition.StarPreChapter:
 			int chapter2 = 0;
-			if (template.Type == 1 || template.Type == 3) { //cottage
+			if (template.Type == (int)UnlockType.Chapter || template.Type == (int)UnlockType.HardMode) { //cottage
 				chapter2 = template.Target;
 			} else {//chapter 
 				chapter2 = template.Target / 1000;

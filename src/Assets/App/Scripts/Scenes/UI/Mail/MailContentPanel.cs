@@ -40,7 +40,7 @@ public class MailContentPanel : UIPanelBase {
 
 	public void InitMialContent()
     {
-		lbl_title.text = Utility.GetString((TEXT_DEFINES.ID)(mailData.type == 0?1084:1085));
+		lbl_title.text = Utility.GetString(mailData.type == 0?TEXT_DEFINES.ID.GUI_text_265:TEXT_DEFINES.ID.GUI_text_266);
 
     }
 

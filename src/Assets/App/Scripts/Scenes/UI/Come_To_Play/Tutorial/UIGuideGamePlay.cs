@@ -132,15 +132,15 @@ public class UIGuideGamePlay : UIPanelBase {
 				BattleManager.GetSingleton().PlayBeatPointFlag = true;
 				UINpcTalking.GetSingleton().SetCallBack(OnClickNPCTalk);
 				
-				TutorialGuideAtk = SimpleEffectContr.Add("tutorial_guide");
-				TutorialGuideDefence = SimpleEffectContr.Add("tutorial_guide");
+				TutorialGuideAtk = SimpleEffectContr.Add(GameDefine.EFFECT_NAME_TUTORIAL_GUIDE);
+				TutorialGuideDefence = SimpleEffectContr.Add(GameDefine.EFFECT_NAME_TUTORIAL_GUIDE);
 				
 				TutorialGuideAtk.SetScale(2.0f);
 				TutorialGuideDefence.SetScale(2.0f);
 				
 				
-				TutorialGuideAtk.SetState(EnumActorState.DefaultAction, EnumActorSubState.None, false, "attack", true);
-				TutorialGuideDefence.SetState(EnumActorState.DefaultAction, EnumActorSubState.None, false, "defense", true);
+				TutorialGuideAtk.SetState(EnumActorState.DefaultAction, EnumActorSubState.None, false, GameDefine.ACTION_ATTACK_NAME, true);
+				TutorialGuideDefence.SetState(EnumActorState.DefaultAction, EnumActorSubState.None, false, GameDefine.ACTION_DEFENCE_NAME, true);
 				
 				
 				TutorialGuideAtk.transform.localPosition = new Vector3(51, 20, 0);
@@ -358,7 +358,7 @@ public class UIGuideGamePlay : UIPanelBase {
 				TutorialGuideDefence.gameObject.SetActive(true);
 				TutorialGuideAtk.gameObject.SetActive(false);
 				
-				TutorialGuideAtk.SetState(EnumActorState.DefaultAction, EnumActorSubState.None, false, "defense", true);
+				TutorialGuideAtk.SetState(EnumActorState.DefaultAction, EnumActorSubState.None, false, GameDefine.ACTION_DEFENCE_NAME, true);
 				
 				ShowMask(dir);
 				
@@ -378,7 +378,7 @@ public class UIGuideGamePlay : UIPanelBase {
 				
 				ShowFingerTip(dir);
 				
-				TutorialGuideAtk.SetState(EnumActorState.DefaultAction, EnumActorSubState.None, false, "attack", true);
+				TutorialGuideAtk.SetState(EnumActorState.DefaultAction, EnumActorSubState.None, false, GameDefine.ACTION_ATTACK_NAME, true);
 				StartCoroutine(CloseGuideAnimation(dir));
 			}
 		}
@@ -476,7 +476,7 @@ public class UIGuideGamePlay : UIPanelBase {
 			BattleController.GetSingleton().GuideOfGod = true;
 			
 			ResetKilledMonster();
-			LeftMonster = 3;
+			LeftMonster = ATTACK_MONSTER_COUNT_BY_NPC_NEED;
 			DefenceGuideFlag = true;	
 			CompleteDefenceGuide = false;
 			
