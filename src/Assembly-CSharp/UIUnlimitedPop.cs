@@ -281,7 +281,7 @@ public class UIUnlimitedPop : UIDialogBase
         {
            
             temp = itemDataProxy.GetTemplateByIndex(i);
-            if (temp.Type == 1 || temp.Type == 99)
+            if (temp.Type == 1 || temp.Type == GameDefine.ITEM_TYPE_AD)
             {
                 GameObject item = UIUtility.CreateObject(tempObj, grid.transform);
                 item.gameObject.SetActive(true);
@@ -309,7 +309,7 @@ public class UIUnlimitedPop : UIDialogBase
                     }
                 }
 
-                if (temp.Type == 99)
+                if (temp.Type == GameDefine.ITEM_TYPE_AD)
                 {
                     tEle.InitAd();
                     tEle.CloseItemDiscount();
@@ -357,7 +357,7 @@ public class UIUnlimitedPop : UIDialogBase
         }
 
         int count = chooseList.Count;
-        if (count >= 3 && ele != null)
+        if (count >= GameDefine.MAX_USE_ITEM_COUNT && ele != null)
         {
             ele.LockUse();
         }
@@ -382,7 +382,7 @@ public class UIUnlimitedPop : UIDialogBase
         int count = chooseList.Count;
 
 
-        if (!chooseList.Contains(ele) && count<3)
+        if (!chooseList.Contains(ele) && count<GameDefine.MAX_USE_ITEM_COUNT)
         {
             chooseList.Add(ele);
             ele.SetChoose(true);
@@ -399,7 +399,7 @@ public class UIUnlimitedPop : UIDialogBase
             }
         }
         count = chooseList.Count;
-        if (count >= 3)
+        if (count >= GameDefine.MAX_USE_ITEM_COUNT)
         {
             for (int i = 0; i < items.Count; i++)
             {

@@ -25,7 +25,7 @@ public class UIUnlockCottage : MonoBehaviour
         }
         else
         {
-            isboss = cottage.mCottageID % 1000 == 5;
+            isboss = cottage.mCottageID % 1000 == GameDefine.CHPATER_BOSS;
         }
 
         string backSpr = isboss ? "btn_map_boss" : "btn_map_flag02";

@@ -251,7 +251,7 @@ public class GiftBagManager : SingletonMonoBehaviour<GiftBagManager>
             }
         }
 
-        if (_taskTemplate.Subtype == 16)
+        if (_taskTemplate.Subtype == (int)Task_SubType.FacebookShare)
         {
             giftData.type = GiftBagType.FbShare;
         }
@@ -407,7 +407,7 @@ public class GiftBagManager : SingletonMonoBehaviour<GiftBagManager>
     /// </summary>
     public bool IsChapterGiftBagGot(int _chapter, ChapterGiftBagLevel _level)
     {
-        int chapter = ProxyManager.cottageGameDataProxy.Difficulty == 0 ? _chapter + 10000 : _chapter + 20000;
+        int chapter = ProxyManager.cottageGameDataProxy.Difficulty == DIFFICULTY_MODE.EASY ? _chapter + 10000 : _chapter + 20000;
         if (_level == ChapterGiftBagLevel.Middle)
         {
             chapter += 100;
@@ -426,7 +426,7 @@ public class GiftBagManager : SingletonMonoBehaviour<GiftBagManager>
     /// <param name="_chapter"></param>
     public void SaveChapterGiftBagGotData(int _chapter, ChapterGiftBagLevel _level)
     {
-        int chapter = ProxyManager.cottageGameDataProxy.Difficulty == 0 ? _chapter + 10000 : _chapter + 20000;
+        int chapter = ProxyManager.cottageGameDataProxy.Difficulty == DIFFICULTY_MODE.EASY ? _chapter + 10000 : _chapter + 20000;
         if (_level == ChapterGiftBagLevel.Middle)
         {
             chapter += 100;
@@ -486,7 +486,7 @@ public class GiftBagManager : SingletonMonoBehaviour<GiftBagManager>
         for (int i = 0; i < taskIds.Count; i++)
         {
             UNetPkg.TaskTemplate temp = ProxyManager.taskProxy.GetTemplateById(taskIds[i]);
-            if (temp.Subtype == 11 && temp.Condition != OperateManager.GetSingleton().GetHero().mData.templateid.ToString())
+            if (temp.Subtype == (int)Task_SubType.HeroSpecify && temp.Condition != OperateManager.GetSingleton().GetHero().mData.templateid.ToString())
             {
                 taskHeroId = int.Parse(temp.Condition);
                 if (!ProxyManager.heroGameDataProxy.Exist(taskHeroId, true) && !IsGivenHero(taskHeroId))

@@ -113,7 +113,7 @@ public class BossKingOfSkull : Monster
                 switch(BossState)
                 {
                 case IDLE_STATE.DEFAULT:
-                if(monsterIndex==609)
+                if(monsterIndex==GameDefine.MONSTER_ID_SWORD_SPRINGBACK)
                 {
                     Debug.Log("weapon_back");
                     mAnimation.SetAnimation("weapon_back",false,false);
@@ -551,13 +551,13 @@ public class BossKingOfSkull : Monster
         switch (monsterId)
         {
             //鐮刀逃走
-            case 609:
+            case GameDefine.MONSTER_ID_SWORD_SPRINGBACK:
                 BossState = IDLE_STATE.DEFAULT;
                 SetIdleState(BossState);
                 break;
             
             //斗笠逃走    
-            case 610:
+            case GameDefine.MONSTER_ID_SHIELD_SPRINGBACK:
                 BossState = IDLE_STATE.DEFAULT;
                 SetIdleState(BossState);
                 break;    
@@ -569,14 +569,14 @@ public class BossKingOfSkull : Monster
         switch (mMonsterType)
         {
             //鎧甲死掉
-            case 613:
+            case GameDefine.MONSTER_ID_SWORD:
                 EnemyManager.GetSingleton().NextSectionWithBoss();
                 BossState = IDLE_STATE.NO_SWORD;
                 SetIdleState(BossState);
                 break;
 
                 //斗笠拍子對上
-            case 614:
+            case GameDefine.MONSTER_ID_SHIELD:
                 EnemyManager.GetSingleton().NextSectionWithBoss();
                 BossState = IDLE_STATE.NOTHING;
                 SetIdleState(BossState);
@@ -585,13 +585,13 @@ public class BossKingOfSkull : Monster
                 break;
 
                 //鐮刀死掉
-            case 609:
+            case GameDefine.MONSTER_ID_SWORD_SPRINGBACK:
                 BossState = IDLE_STATE.DEFAULT;
                 SetIdleState(BossState);
                 break;
 
                 //斗笠死掉
-            case 610:
+            case GameDefine.MONSTER_ID_SHIELD_SPRINGBACK:
                 BossState = IDLE_STATE.DEFAULT;
                 SetIdleState(BossState);
                 break;

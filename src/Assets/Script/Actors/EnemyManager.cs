@@ -433,7 +433,7 @@ public class EnemyManager : MonoBehaviour
 
     public void InitGoldPool()
     {
-        for (int i = 0; i < 50; i++)
+        for (int i = 0; i < GameDefine.MAX_GOLD_POOL_COUNT; i++)
         {
 
             GameObject go = Instantiate(Resources.Load("Actor/Other/Gold")) as GameObject;
@@ -447,7 +447,7 @@ public class EnemyManager : MonoBehaviour
 
     public void CalcLeftGoldImmediatly()
     {
-        for (int i = 0; i < 50; i++)
+        for (int i = 0; i < GameDefine.MAX_GOLD_POOL_COUNT; i++)
         {
             var gold = GoldPool[i];
             if (gold.isActiveAndEnabled && gold.goldFlag)
@@ -460,7 +460,7 @@ public class EnemyManager : MonoBehaviour
 
     public Gold GetGoldFromPool()
     {
-        for (int i = 0; i < 50; i++)
+        for (int i = 0; i < GameDefine.MAX_GOLD_POOL_COUNT; i++)
         {
             var gold = GoldPool[i];
             if (gold != null && !gold.isActiveAndEnabled)
@@ -558,7 +558,7 @@ public class EnemyManager : MonoBehaviour
         go.SetActive(true);
 
         // monster type
-        if (monsterResource.MonsterType != 6)
+        if (monsterResource.MonsterType != (int)MonsterType.QTE_JumpUp)
         {
             monster.SetAlpha(1.0f);
             monster.SetScale(createZoomFactor);

@@ -84,7 +84,7 @@ public class PlayerData
     public void Init()
     {
         MainPlayer = new Player();
-        MainPlayer.power = 5;
+        MainPlayer.power = GameDefine.DEFAULT_POWER_COUNTS;
         heroes = new List<HeroData>();
         HeroData hero = new HeroData(101, 1);
         hero.status = 1;
@@ -159,7 +159,7 @@ public class PlayerData
         for (int i = 0; i < templates.Count; i++)
         {
             int id = templates[i].Id;
-            if ((templates[i].Type == 5 || templates[i].Type == 6) && !facebookTasks.Exists((x) => { return x.taskId == id; }))
+            if ((templates[i].Type == (int)TaskType.FacebookLike || templates[i].Type == (int)TaskType.FacebookInvite) && !facebookTasks.Exists((x) => { return x.taskId == id; }))
             {
                 facebookTasks.Add(new TaskData(templates[i]));
             }

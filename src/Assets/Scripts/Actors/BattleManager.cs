@@ -136,7 +136,7 @@ public class BattleManager : MonoBehaviour
 
     public bool IsAllowCheckLastOneMonster()
     {
-        if (ProxyManager.cottageGameDataProxy.IsGuideLevel() && BeatManager.GetSingleton().SectionIndex < 3) 
+        if (ProxyManager.cottageGameDataProxy.IsGuideLevel() && BeatManager.GetSingleton().SectionIndex < GameDefine.GUIDE_LAST_SECTION_INDEX) 
         {
             return false;
         }
@@ -145,7 +145,7 @@ public class BattleManager : MonoBehaviour
 
     public bool GuideEnd()
     {
-        if (BeatManager.GetSingleton().SectionIndex > 3)
+        if (BeatManager.GetSingleton().SectionIndex > GameDefine.GUIDE_LAST_SECTION_INDEX)
         {
             return true;
         }
@@ -155,7 +155,7 @@ public class BattleManager : MonoBehaviour
     {
         CheckAttackResult(PopType.Combo);
         Hero nHero = OperateManager.GetSingleton().GetHero();
-        if (nHero.GetBattleData().combo >= 5)            
+        if (nHero.GetBattleData().combo >= GameDefine.SHOW_COMBO_COUNT_NEED)            
         {
             UIBattleMain.GetSingleton().ShowComboAnimation(nHero.GetBattleData().combo);
         }
@@ -172,7 +172,7 @@ public class BattleManager : MonoBehaviour
         CameraManager.GetSingleton().Start();
         if (CottageBattleState == BattleState.TD)
         {
-            Vector2 offset = (Vector2)TDActorManager.GetSingleton().GetMainTDActor().Offset;
+            Vector2 offset = TDActorManager.GetSingleton().GetMainTDActor().Offset;
             CameraManager.GetSingleton().SetCameraFixedPosition(offset.x, offset.y, 0);                    
         }
 
@@ -183,13 +183,13 @@ public class BattleManager : MonoBehaviour
             if(nHero.mData != null)
             {
 
-                if ((int)nHero.GetStar() < 4)
+                if (nHero.GetStar() < (int)STAR.PURPLE)
                 {
-                    nHero.MoveInScreen(2.5f);
+                    nHero.MoveInScreen(GameDefine.DURATION_NORMAL_HERO);
                 }
                 else
                 {
-                    nHero.MoveInScreen(2.0f);
+                    nHero.MoveInScreen(GameDefine.DURATION_PURPLE_HERO);
                 }
                 
             }
@@ -283,7 +283,7 @@ public class BattleManager : MonoBehaviour
             GameAnalyticsManager.GetSingleton().OnPlayGameInfiniteLevelTimes("杀敌数量", GetKillMonsterLevel());
         }
 
-        if (ProxyManager.cottageGameDataProxy.CottageID == 9998)
+        if (ProxyManager.cottageGameDataProxy.CottageID == GameDefine.GUIDE_COTTAGE_ID)
         {
             GameAnalyticsManager.GetSingleton().OnGuideCottage("结果", GetCheckAttackLevel(), "Perfect", PerfectTimes.ToString (), "Good", GoodTimes.ToString (), "Miss", MissTimes.ToString ());
         }
@@ -549,7 +549,7 @@ public class BattleManager : MonoBehaviour
         {
             if (GameResult)
             {
-                PlayerDataPrefs.GetSingleton().GetPlayerData().AddMusic(99993);
+                PlayerDataPrefs.GetSingleton().GetPlayerData().AddMusic(GameDefine.CURRENT_EVENT_ACTIVITY);
             }
 			UIPanelManager.Instance.OpenUI(GameResult ? @"UISettlement_endless_mode" : @"UISettlement_fail");
         }
@@ -707,7 +707,7 @@ public class BattleManager : MonoBehaviour
                 
                 if (state != BattleState.Infinite && state != BattleState.TD && !ProxyManager.cottageGameDataProxy.IsGuideLevel() && state != BattleState.Festival)
                 {
-                    StartCoroutine(ShowClapperBoard(2.0f, 3.5f));
+                    StartCoroutine(ShowClapperBoard(GameDefine.CLAPPER_BOARD_READY_TIME, GameDefine.CLAPPER_BOARD_DURATION_TIME));
                 }
 
                 if (state == BattleState.Guide)
@@ -941,7 +941,7 @@ public class BattleManager : MonoBehaviour
     }
     public IEnumerator LoadBattleCottage(int cottageid)
     {
-        ProxyManager.guideDataProxy.isGuide = (cottageid==1001);
+        ProxyManager.guideDataProxy.isGuide = (cottageid==GameDefine.FIRST_COTTAGE_ID);
         UNetPkg.CottageTemplate template = ProxyManager.cottageDataProxy.GetTemplateById(cottageid);
         yield return StartCoroutine(BeatManager.GetSingleton().LoadCottageBeats(template.musicbeat));
 
@@ -1108,13 +1108,13 @@ public class BattleManager : MonoBehaviour
             BattleData bd = OperateManager.GetSingleton().GetHero().GetBattleData();
             bd.InsertBagItem(loot);
         }
-        if (loot!=7)
+        if (loot!=GameDefine.ITEM_ID_HE_RECOVER)
         {
 		    PopCenter.GetSingleton().PopText(PopType.Item, null, target, 0, 0, loot);
         }
         else
         {//宝箱特殊处理
-            UIBattleMain.GetSingleton().TalentActive("buff_04"); 
+            UIBattleMain.GetSingleton().TalentActive(GameDefine.TALENT_NAME_RECOVERY); 
         }
     }
 }

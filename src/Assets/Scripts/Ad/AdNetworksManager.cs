@@ -56,7 +56,7 @@ public class AdNetworksManager : MonoBehaviour
                 UIDailyMission.GetSingleton().RefreshMission();
                 break;
             case WAY_OF_WATCH.FreeCoinWithSettlement:
-                AddGoldByAd(UnityEngine.Random.Range(300, 500), 1);
+                AddGoldByAd(UnityEngine.Random.Range(GameDefine.RANDOM_GOLD_BEGIN_COUNT, GameDefine.RANDOM_GOLD_END_COUNT), 1);
                 break;
             case WAY_OF_WATCH.DoubleDailyReward:
                 PlayerDataPrefs.GetSingleton().GetPlayerData().WatchedDailyRewardAd = 1;

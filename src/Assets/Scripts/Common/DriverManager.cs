@@ -91,7 +91,7 @@ public class DriverManager : MonoBehaviour
         advertisementIDFA = IDFAListener;
         Application.RequestAdvertisingIdentifierAsync(advertisementIDFA);
 
-        this.CountDown.Init(300, 1, "DAILY_REWARD_CONSUME", "DAILY_REWARD_STOP_UPDATE");
+        this.CountDown.Init(GameDefine.DAILY_REWARD_AD_TIME_LIMIT, 1, GameDefine.KEY_DAILY_REWARD_CONSUME, GameDefine.KEY_DAILY_REWARD_STOP_UPDATE);
         this.CountDown.SetDelegate(this.TimeCountDownComplete, this.UpdateDailyRewardTime);
 
         if (this.DebugConsoleVisible)
@@ -221,7 +221,7 @@ public class DriverManager : MonoBehaviour
     void Update()
     {
 
-        if (ProxyManager.playerDataProxy != null && ((int)PlayerDataPrefs.GetSingleton().GetPlayerData().GuideFlowStep > 4) && Input.GetKeyUp(KeyCode.Escape))
+        if (ProxyManager.playerDataProxy != null && (PlayerDataPrefs.GetSingleton().GetPlayerData().GuideFlowStep > GUIDE_STEP.STEP_4) && Input.GetKeyUp(KeyCode.Escape))
         {
             string topUIName = UIPanelManager.Instance.GetCurTopUIName();
 
@@ -325,7 +325,7 @@ public class DriverManager : MonoBehaviour
         Utility.GetLocal24HR(lBaseData, out th, out tm, out ts);
         if (th == 0 && tm == 0 && ts == 0)
         {
-            Utility.GetLocal24HR(300, out th, out tm, out ts);
+            Utility.GetLocal24HR(GameDefine.DAILY_REWARD_AD_TIME_LIMIT, out th, out tm, out ts);
         }
 
         if (tm < 10)
@@ -428,7 +428,7 @@ public class DriverManager : MonoBehaviour
                 PlayerData playerData = PlayerDataPrefs.GetSingleton().GetPlayerData();
                 if (playerData.RateUsState == 0)
                 {
-                    ProxyManager.playerDataProxy.AddGoldReard(1000, "event:/SFX/GoldDrop");
+                    ProxyManager.playerDataProxy.AddGoldReard(GameDefine.RATE_US_REWARD_GOLD, "event:/SFX/GoldDrop");
                     playerData.RateUsState = 1;
                     Utility.SaveData();
                 }

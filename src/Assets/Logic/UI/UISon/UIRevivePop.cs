@@ -139,7 +139,7 @@ public class UIRevivePop : UIPanelBase {
     }
     void Init()
     {
-        UNetPkg.ItemTemplate item = ProxyManager.itemProxy.GetTemplateById(3);
+        UNetPkg.ItemTemplate item = ProxyManager.itemProxy.GetTemplateById((int)ITEM_TYPE.REVIVE);
         int icount = ProxyManager.bagDataProxy.GetItemCount(item.Id);
         if (icount>0) //有道具
         {
@@ -180,13 +180,13 @@ public class UIRevivePop : UIPanelBase {
         if (ProxyManager.shopGameDataProxy.ProcessCost(PriceType.Gold, ItemPrice, string.Empty))
         {
             ReviveCount++;
-            ProxyManager.bagDataProxy.ProcessItemUse(3);
+            ProxyManager.bagDataProxy.ProcessItemUse((int)ITEM_TYPE.REVIVE);
             GameAnalyticsManager.GetSingleton().OnRevive(new string[] { "复活方式", "金币购买" });
         }
     }
     void OnPowerUse()
     {
-        ProxyManager.bagDataProxy.UseItem(3);
+        ProxyManager.bagDataProxy.UseItem((int)ITEM_TYPE.REVIVE);
         GameAnalyticsManager.GetSingleton().OnRevive(new string[] { "复活方式", "背包道具" });
     }
     void OnEnable()

@@ -76,7 +76,7 @@ public class UIDailyMission : UIPanelBase
 
     public void UpdateTotalReward()
     {
-        TotalRewardCount = 1000;
+        TotalRewardCount = GameDefine.DAILY_MISSION_REWARD_TOTAL;
 
         LabelRewardText.text = TotalRewardCount.ToString();
 

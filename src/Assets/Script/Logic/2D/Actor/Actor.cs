@@ -283,7 +283,7 @@ public class Actor : MonoBehaviour {
     }
 
     // 无敌
-    public void SetNoDamageStatus(bool status, bool showBlink = true, int duration = 40) {
+    public void SetNoDamageStatus(bool status, bool showBlink = true, int duration = GameDefine.NO_DAMAGE_BLINK_COUNT) {
 
         NoDamageStatus = status;
 
@@ -339,7 +339,7 @@ public class Actor : MonoBehaviour {
         {
             return;
         }
-        AnimationCounter = 40;
+        AnimationCounter = GameDefine.NO_DAMAGE_BLINK_COUNT;
     }
 
     public void HideAnimation() {

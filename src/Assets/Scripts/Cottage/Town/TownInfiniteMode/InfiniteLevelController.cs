@@ -11,7 +11,7 @@ public class InfiniteLevelController : MonoBehaviour
 
     void Start()
     {
-        bool hasUnlock = ProxyManager.cottageGameDataProxy.HasChapterUnlock(DIFFICULTY_MODE.EASY, 9999);
+        bool hasUnlock = ProxyManager.cottageGameDataProxy.HasChapterUnlock(DIFFICULTY_MODE.EASY, GameDefine.INFINITE_COTTAGE_ID);
 
         if (hasUnlock)
         {
