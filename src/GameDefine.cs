@@ -208,9 +208,9 @@ public class GameDefine
 	public const string TD_ACTOR_MONSTER = "shilaimu";
 	public const string TD_ACTOR_TOWER = "liushengji";
 
-	public const string PREFS_KEY＿MUSIC＿VOLUME = "music_volume";
+	public const string PREFS_KEY_MUSIC_VOLUME = "music_volume";
 
-	public const string PREFS_KEY＿SOUNDEFFECT＿VOLUME = "soundeffect_volume";
+	public const string PREFS_KEY_SOUNDEFFECT_VOLUME = "soundeffect_volume";
 
 	public const string PREFS_KEY_GUIDECOTTAGEONCE = "GuideCottageOnce";
 

@@ -98,14 +98,14 @@ public class ScenseManager : MonoBehaviour
         mTransRiver = MainMapInfor.m_UndergroundPoint;
         mMainTileMap = CameraManager.GetSingleton().mForeCamera;
 
-         int cottageId=template.ChapterID/1000;//地图id
+         int chapterId=template.ChapterID/1000;//地图id
 
         if ((template.ChapterID % 1000) == 6 && !Utility.ExceptCottageId(template.ChapterID))//特殊关卡
         {
             //load 共用节奏特效道具element
             SceneManager.LoadScene("MusicLightScene", LoadSceneMode.Additive);
             //load 地图特效element
-            SceneManager.LoadScene(GameDefine.SCENE_MUSIC_LEVEL_ELEMENT[cottageId - 1], LoadSceneMode.Additive);
+            SceneManager.LoadScene(GameDefine.SCENE_MUSIC_LEVEL_ELEMENT[chapterId - 1], LoadSceneMode.Additive);
             
             //设置skybox颜色
             CameraManager.GetSingleton().SetSkyBoxColor(GameDefine.SkyBoxColor);
@@ -116,7 +116,7 @@ public class ScenseManager : MonoBehaviour
         {
             if(template.ChapterID==9998)
             {
-                cottageId=1;
+                chapterId=1;
             }
             switch(template.ChapterID)
             {
@@ -138,7 +138,7 @@ public class ScenseManager : MonoBehaviour
                     break;
                 default:
                      //load 地图特效element
-                    SceneManager.LoadScene(GameDefine.SCENE_NORMAL_LEVEL_ELEMENT[cottageId-1], LoadSceneMode.Additive);
+                    SceneManager.LoadScene(GameDefine.SCENE_NORMAL_LEVEL_ELEMENT[chapterId-1], LoadSceneMode.Additive);
                     break;
             }
            

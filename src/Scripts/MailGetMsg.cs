@@ -28,8 +28,8 @@ public class MailGetMsg : BaseHttpMsg
         message = PBMessageUtility.Instance().DeSerialize<RE20016>(result, length);
         for (int i = 0, len = message.mail.Count; i < len; i++)
         {
-            Mail mation = message.mail[i];
-            Debug.LogError("DBG:: Mail" + i + "____" + mation.mailId + "__" + mation.fromName + "__" + mation.fromAccount.account);
+            Mail mail = message.mail[i];
+            Debug.LogError("DBG:: Mail" + i + "____" + mail.mailId + "__" + mail.fromName + "__" + mail.fromAccount.account);
         }
         MessageDispatcher.PostMessageWithParam(RSMessageType.LoadMailDataFromServerSucess,message.mail);
 

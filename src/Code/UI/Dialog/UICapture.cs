@@ -84,13 +84,13 @@ public class UICapture : UIDialogBase
     {
         _instance = null;
     }
-    public void SetDelegate(CAPTURE_TYPE type, CallBackShowDelegate del1, CallBackHideDelegate del2)
+    public void SetDelegate(CAPTURE_TYPE type, CallBackShowDelegate show, CallBackHideDelegate hide)
     {
         CallBackShow = null;
         CallBackHide = null;
         Type = type; 
-        CallBackShow = del1;
-        CallBackHide = del2;
+        CallBackShow = show;
+        CallBackHide = hide;
     }
     public void CallBackCountDownBegin()
     {

@@ -37,9 +37,9 @@ public class EventLockerManager
     {
         Event = EVENT_ID.NONE;
 
-        foreach (EVENT_ID arr in Enum.GetValues(typeof(EVENT_ID)))
+        foreach (EVENT_ID id in Enum.GetValues(typeof(EVENT_ID)))
         {
-            Open(arr);
+            Open(id);
         }
     }
 
@@ -59,7 +59,7 @@ public class EventLockerManager
     /// <param name="id"></param>
     public void Close(EVENT_ID id)
     {
-        Event = (EVENT_ID)((int)Event & ~(int)id);
+        Event &= ~id;
     }
 
     /// <summary>
@@ -68,7 +68,7 @@ public class EventLockerManager
     /// <param name="id"></param>
     public void Open(EVENT_ID id)
     {
-        Event = (EVENT_ID)((int)Event | (int)id);
+        Event |= id;
     }
 
     #endregion

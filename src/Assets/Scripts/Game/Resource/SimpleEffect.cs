@@ -118,8 +118,7 @@ public class SimpleEffect : Actor
 
     public override bool CustomUpdate(ActorMsg message, params object[] param)
     {
-        ActorMsg msg = message;
-        switch (msg)
+        switch (message)
         {
             case ActorMsg.ActorMsg_StartMove:
                 SetState(EnumActorState.Run);

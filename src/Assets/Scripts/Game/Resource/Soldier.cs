@@ -160,12 +160,12 @@ public class Soldier : Monster
                     EnemyManager.GetSingleton().RemovedMonster();
                     
 
-                     float time2 = GetAverageBeatTime();
+                     float averageBeatTime = GetAverageBeatTime();
 
 
                     if (SpringBack.Type == 0)
                     {
-                        StartCoroutine(StopMove(CurrentPopType == PopType.Perfect ? (time2 / 2) : (time2 + time2 / 2)));
+                        StartCoroutine(StopMove(CurrentPopType == PopType.Perfect ? (averageBeatTime / 2) : (averageBeatTime + averageBeatTime / 2)));
                     }
 
 
@@ -461,8 +461,8 @@ public class Soldier : Monster
                 {
                     TDActor td = TDActorManager.GetSingleton().GetMainTDActor();
 
-                    float mTdActorRangeWrok = Mathf.Abs(mCachedTransform.position.x - td.transform.position.x);
-                    if (mTdActorRangeWrok <= TDActorAttackOffset && td.mActorInfor.mHp > 0 && !td.NoDamageStatus)
+                    float distanceToTDActor = Mathf.Abs(mCachedTransform.position.x - td.transform.position.x);
+                    if (distanceToTDActor <= TDActorAttackOffset && td.mActorInfor.mHp > 0 && !td.NoDamageStatus)
                     {
                         if (!PlayAttackAniFlag)
                         {
@@ -471,7 +471,7 @@ public class Soldier : Monster
                             PlayAttackAniFlag = true;
                         }
                         
-                        if (mTdActorRangeWrok <= TDActorPlayHurtAniOffset)
+                        if (distanceToTDActor <= TDActorPlayHurtAniOffset)
                         {
                             TDActorManager.GetSingleton().PlayTDPartnerAction(false);
                             
@@ -493,11 +493,11 @@ public class Soldier : Monster
 
                     if(hero.GetHP() != 0)
                     {
-                      hero.SetNoDamageStatus(true, true, 40);
+                      hero.SetNoDamageStatus(true, true, GameDefine.NO_DAMAGE_BLINK_COUNT);
 					
                       CameraManager.GetSingleton().SetCameraMove();
 					
-                      hero.DropDown(0.65f);
+                      hero.DropDown(GameDefine.DROP_DOWN_DURATION);
                     }
 
                 }
@@ -629,9 +629,9 @@ public class Soldier : Monster
             if (BattleManager.GetSingleton().CottageBattleState != BattleState.TD)
             {
                 BattleManager.GetSingleton().ClearCombo();
-                Hero td = OperateManager.GetSingleton().GetHero();
-                td.Injure();
-                td.SetNoDamageStatus(true, true, 15);
+                Hero hero = OperateManager.GetSingleton().GetHero();
+                hero.Injure();
+                hero.SetNoDamageStatus(true, true, 15);
             }
         }
     }
@@ -654,8 +654,7 @@ public class Soldier : Monster
 
     public override bool CustomUpdate(ActorMsg message, params object[] param)
     {
-        ActorMsg msg = message;
-        switch (msg)
+        switch (message)
         {
             case ActorMsg.ActorMsg_StartMove:
                 SetState(EnumActorState.Run);

@@ -177,7 +177,7 @@ public class Monster : Actor
             }
         }
 
-        StartCoroutine(CloseAnimationByDelay1(0.3f));
+        StartCoroutine(HideGuideReminderByDelay(0.3f));
     }
 
     /// <summary>
@@ -207,14 +207,14 @@ public class Monster : Actor
     {
         GuideReminder.gameObject.SetActive(true);
         GuideReminder.SetState(EnumActorState.AttackPerfect, EnumActorSubState.None, true, GameDefine.GUIDE_ATTACK_PERFECT);
-        StartCoroutine(CloseAnimationByDelay1(0.3f));
+        StartCoroutine(HideGuideReminderByDelay(0.3f));
     }
 
     public void ShowGuideDefencePerfect()
     {
         GuideReminder.gameObject.SetActive(true);
         GuideReminder.SetState(EnumActorState.DefencePerfect, EnumActorSubState.None, true, GameDefine.GUIDE_DEFENCE_PERFECT);
-        StartCoroutine(CloseAnimationByDelay1(0.3f));
+        StartCoroutine(HideGuideReminderByDelay(0.3f));
     }
 
     public string GetGuideAnimationName(EnumActorState state, int index)
@@ -230,7 +230,7 @@ public class Monster : Actor
         }
     }
 
-    public IEnumerator CloseAnimationByDelay1(float dt)
+    public IEnumerator HideGuideReminderByDelay(float dt)
     {
         yield return new WaitForSeconds(dt);
         GuideReminder.gameObject.SetActive(false);

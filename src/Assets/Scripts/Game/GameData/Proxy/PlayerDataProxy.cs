@@ -492,10 +492,10 @@ public class PlayerDataProxy
 		{
 			if (!string.IsNullOrEmpty(array[i]))
 			{
-				int num = array[i].IndexOf(",");
-				int num2 = int.Parse(array[i].Substring(0, num));
-				int num3 = int.Parse(array[i].Substring(num + 1));
-				ProxyManager.bagDataProxy.AddItem(num2, num3);
+				int commaIndex = array[i].IndexOf(",");
+				int itemId = int.Parse(array[i].Substring(0, commaIndex));
+				int count = int.Parse(array[i].Substring(commaIndex + 1));
+				ProxyManager.bagDataProxy.AddItem(itemId, count);
 			}
 		}
 	}

@@ -33,10 +33,10 @@ public class TimeCountDown : MonoBehaviour
 
         ReadData();
     }
-    public void SetDelegate(ChangeValueDelegate del2, UpdateUIDelegate del3)
+    public void SetDelegate(ChangeValueDelegate changeValue, UpdateUIDelegate updateUI)
     {
-        ChangeValue = del2;
-        UpdateUI = del3;
+        ChangeValue = changeValue;
+        UpdateUI = updateUI;
 
         StartUpdate = true;
     }
