@@ -86,7 +86,7 @@ public class PBMessageUtility
         //bind byte[] to MemoryStream and call deserialize
         int readLength;
         byte[] data = new byte[length];
-        readLength = stream.Read(data, 0, (int)length);
+        readLength = stream.Read(data, 0, length);
 
         using (MemoryStream memStream = new MemoryStream(data))
         {

@@ -46,9 +46,9 @@ public class HttpMsgPost
             request.Headers.Set("playerId", DriverManager.PlayerId);
         }
         if ((DriverManager.PlayerId == null || DriverManager.PlayerId == string.Empty)
-            && (int) Type != (int) MsgType.SignUp
+            && Type != MsgType.SignUp
             && (int) Type != (int) MsgType.ReadRecordWithDeviceId
-            && (int) Type != (int) MsgType.ReadRecordWithFacebook)
+            && Type != MsgType.ReadRecordWithFacebook)
         {
             return;
         }
@@ -94,7 +94,7 @@ public class HttpMsgPost
             Debug.LogError("Http Exception:::::" + e.Message);
             return;
         }
-        if ((int) response.StatusCode != 200)
+        if (response.StatusCode != HttpStatusCode.OK)
         {
             response.Close();
             request.Abort();

@@ -23,7 +23,7 @@ using UnityEngine;
 			if (account != null) {
 				message.accountInfo = account;
 				message.type = type;
-				if(type == 0)
+				if(type == (int)ERankRangeType.Friends)
 				{
 					List<string> userIds = (List<string>)args[1];
 					
@@ -36,7 +36,7 @@ using UnityEngine;
 				}
 				
 				MsgPost = new HttpMsgPost(Type, message, ReponseCallBack);
-			}else if(type == 1)
+			}else if(type == (int)ERankRangeType.Global)
 			{
 				account = SingletonMonoBehaviour<AccountManager>.Instance.InitAccountInfo(string.Empty,GameAccountType.None);
 				message.accountInfo = account;

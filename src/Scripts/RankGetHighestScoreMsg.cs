@@ -25,7 +25,7 @@ using UnityEngine;
 				message.type = type;
 				Debug.LogError("DBG::__RankGetHighestScoreMsg__ type::" + type);
 
-				if(type == 0)
+				if(type == (int)ERankRangeType.Friends)
 				{
 					List<string> userIds = (List<string>)args[1];
 				
@@ -46,7 +46,7 @@ using UnityEngine;
 					Debug.LogError("DBG::___ RankGetHighestScoreMsg _ userIds is null !!!");
 				}
 				MsgPost = new HttpMsgPost(Type, message, ReponseCallBack);
-			}else if(type == 1)
+			}else if(type == (int)ERankRangeType.Global)
 			{
 				account = SingletonMonoBehaviour<AccountManager>.Instance.InitAccountInfo(string.Empty,GameAccountType.None);
 				message.accountInfo = account;

@@ -26,7 +26,7 @@ using UnityEngine;
 				message.type = type;
 
 				Debug.LogError("DBG::__RankGetStarsMsg__ type::" + type);
-				if(type == 0)
+				if(type == (int)ERankRangeType.Friends)
 				{
 					List<string> userIds = (List<string>)args[1];
 					
@@ -43,7 +43,7 @@ using UnityEngine;
 				}
 
 				MsgPost = new HttpMsgPost(Type, message, ReponseCallBack);
-			}else if(type == 1)
+			}else if(type == (int)ERankRangeType.Global)
 			{
 				account = SingletonMonoBehaviour<AccountManager>.Instance.InitAccountInfo(string.Empty,GameAccountType.None);
 				message.accountInfo = account;

@@ -339,7 +339,7 @@ public class BattleManager : MonoBehaviour
 
                     point = (int)(Math.Round(u, MidpointRounding.AwayFromZero));
 
-                    OperateManager.GetSingleton().GetHero().GetBattleData().point = (int)(point * 100);
+                    OperateManager.GetSingleton().GetHero().GetBattleData().point = point * 100;
 
                     break;
 

@@ -650,7 +650,7 @@ public class BeatManager:MonoBehaviour
 					case BEAT_TYPE.C:
 							int monsterId = beatInfo.Data.mMonsterIndex;
 							
-							if(monsterId == 241)
+							if(monsterId == GameDefine.ENEMY_ID_COUNTDOWN)
 							{
 								StartCoroutine(UIGuideGamePlay.GetSingleton().ShowGuideReminder());
 							}

@@ -125,15 +125,15 @@ public class UITitle : UIPanelBase
 
     public void RefreshPower(int power)
     {
-        int temp = power > 5 ? 5 : power;
+        int temp = power > GameDefine.MAX_LIVES ? GameDefine.MAX_LIVES : power;
         mPower.SetDimensions(powerData.width * temp, powerData.height);
-        mPowerBottom.SetDimensions(5 * powerData.width, powerDataBottom.height);
-        if (ProxyManager.playerDataProxy.mPlayer.power > 5)
+        mPowerBottom.SetDimensions(GameDefine.MAX_LIVES * powerData.width, powerDataBottom.height);
+        if (ProxyManager.playerDataProxy.mPlayer.power > GameDefine.MAX_LIVES)
         {
             if (LabelExtraLife != null)
             {
                 LabelExtraLife.gameObject.SetActive(true);
-                LabelExtraLife.text = "+" + (ProxyManager.playerDataProxy.mPlayer.power - 5);
+                LabelExtraLife.text = "+" + (ProxyManager.playerDataProxy.mPlayer.power - GameDefine.MAX_LIVES);
             }
         }
         else
@@ -169,7 +169,7 @@ public class UITitle : UIPanelBase
     public void UpdateEnergy(object time)
     {
         Reset();
-        if (ProxyManager.playerDataProxy.mPlayer.power >= 5)
+        if (ProxyManager.playerDataProxy.mPlayer.power >= GameDefine.MAX_LIVES)
         {
             timeLeft.text = "--:--:--";
             MessageDispatcher.PostMessageWithParam(RSMessageType.UpdateRecoverTime, "--:--:--");

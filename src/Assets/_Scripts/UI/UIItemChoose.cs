@@ -115,7 +115,7 @@ public class UIItemChoose : UIDialogBase
         {
             temp = idp.GetTemplateByIndex(i);
             int value = ProxyManager.bagDataProxy.GetItemCount(temp.Id);
-            if (temp.Type == 1 || temp.Type == 99)
+            if (temp.Type == 1 || temp.Type == GameDefine.ITEM_TYPE_AD)
             {
                 GameObject tmp = UIUtility.CreateObject(tempObj, grid.transform);
                 tmp.SetActive(true);
@@ -142,7 +142,7 @@ public class UIItemChoose : UIDialogBase
                     }
                 }
 
-                if (temp.Type == 99)
+                if (temp.Type == GameDefine.ITEM_TYPE_AD)
                 {
                     ui.InitAd();
                 }

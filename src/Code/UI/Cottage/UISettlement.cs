@@ -109,7 +109,7 @@ public class UISettlement : UIPanelBase
         }
 
         ButtonCaptureScreenshot.onClick.Add(new EventDelegate(OnClickCaptureScreenshot));
-        if(LanguageManager.GetSingleton().GetLanguageIndex() == 0)
+        if(LanguageManager.GetSingleton().GetLanguageIndex() == (int)LANGUAGE.CN)
         {
             ButtonQQGroup.gameObject.SetActive(true);
         }
@@ -369,7 +369,7 @@ public class UISettlement : UIPanelBase
         {
             if(false == DriverManager.RateUsCancel)
             {
-                if(ProxyManager.playerDataProxy.PlayerSuccessCountForRateUs % 3 == 0)
+                if(ProxyManager.playerDataProxy.PlayerSuccessCountForRateUs % GameDefine.RATE_US_POPUP_FREQUENCY == 0)
                 {
                     bool flag = Utility.PopUpRateUs();
                     return flag;
@@ -499,7 +499,7 @@ public class UISettlement : UIPanelBase
         MainPanel.SetActive(true);
       
          UpdateAdAvaliable();
-        if(LanguageManager.GetSingleton().GetLanguageIndex() == 0)
+        if(LanguageManager.GetSingleton().GetLanguageIndex() == (int)LANGUAGE.CN)
         {
             ButtonQQGroup.gameObject.SetActive(true);
             ButtonQQGroup.gameObject.SetActive(DriverManager.ThirdPartyShare);

@@ -50,7 +50,7 @@ public class UICapture : UIDialogBase
     void OnEnable()
     {
         MainPanel.gameObject.SetActive(true);
-        if (LanguageManager.GetSingleton().GetLanguageIndex() == 0)
+        if (LanguageManager.GetSingleton().GetLanguageIndex() == (int)LANGUAGE.CN)
         {
             SpriteNameEn.gameObject.SetActive(false);
             SpriteNameChinese.gameObject.SetActive(true);

@@ -142,7 +142,7 @@ public class UIShopItem : MonoBehaviour
             {
                 LabelDiscount.text = Utility.GetDiscountText(discount);
             }
-            float discountvalue = (float)discount / 100f;
+            float discountvalue = discount / 100f;
 
 
             uiPrice.text = (item.Price * discountvalue).ToString();
@@ -176,7 +176,7 @@ public class UIShopItem : MonoBehaviour
             }
             else
             {
-                float discountvalue = (float)discount / 100f;
+                float discountvalue = discount / 100f;
 
                 uiPrice.text = (item.Price * discountvalue).ToString();
             }
@@ -248,7 +248,7 @@ public class UIShopItem : MonoBehaviour
 
                 Debug.Log("item.Itemsid:" + item.Itemsid);
 
-                ItemType = (int)(item.Itemsid);
+                ItemType = item.Itemsid;
                 float number = mtempalte.CurrencyPrice / 100f;
                 string price = PaymentManager.GetSingleton().GetProductPrice(mtempalte.ProductIdentifier);
                 Debug.Log("coin:" + mtempalte.ProductIdentifier);

@@ -81,7 +81,7 @@ public class UIShopItemDetail : UIPanelBase
 
 
 				int discount = ProxyManager.playerDataProxy.GetFinalDiscountByItemId(template.Itemsid);
-				float discountvalue = (float)discount / 100f;
+				float discountvalue = discount / 100f;
 
 				LabelPriceGold.text = (shop.Price * discountvalue).ToString();
                 if (discount == 100)

@@ -840,12 +840,11 @@ public class Monster : Actor
         int count = slot.Length;
         int val = 1;
         Hero hero = OperateManager.GetSingleton().GetHero();
-        int temp = TalentGold;
-        mGold = temp;
-        if (mGold > 50)
+        mGold = TalentGold;
+        if (mGold > GameDefine.MAX_GOLD_COUNT)
         {
-            val = mGold / 50;
-            mGold = 50;
+            val = mGold / GameDefine.MAX_GOLD_COUNT;
+            mGold = GameDefine.MAX_GOLD_COUNT;
         }
         if (mGold != 0)
         {

@@ -180,7 +180,7 @@ public class UIHeroAltar : UIPanelBase
         for (int i=0; i< ProxyManager.shopDataProxy.mData.Count; ++i)
         {
             ShopTemplate data = ProxyManager.shopDataProxy.mData[i];
-            if (data.Type != 1) continue;
+            if (data.Type != (int)ShopitemType.Hero) continue;
 
             GameObject obj = Object.Instantiate(heroItem);
             obj.transform.parent = altargrid.transform;

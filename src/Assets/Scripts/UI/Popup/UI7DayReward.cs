@@ -136,7 +136,7 @@ public class UI7DayReward : UIPanelBase {
 	public bool IsGetAllReward(){
 		PlayerData pData = PlayerDataPrefs.GetSingleton().GetPlayerData();
 		bool isGetAll = true;
-		for(int i=0;i<3;i++){
+		for(int i=0;i<GameDefine.DAILY_REWARD_COUNT;i++){
 			if(pData.loginReward[i]==(int)RewardStatus.FREE){
 				isGetAll = false;
 				break;

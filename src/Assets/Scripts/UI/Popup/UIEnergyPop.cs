@@ -88,7 +88,7 @@ public class UIEnergyPop : UIPanelBase
 
     private void UpdateItemEnergy()
     {
-        var itemTemplate = ProxyManager.itemProxy.GetTemplateById(2);
+        var itemTemplate = ProxyManager.itemProxy.GetTemplateById((int)ITEM_TYPE.ENERGY);
 
         int itemCount = 0;
         if (itemTemplate == null)
@@ -119,12 +119,12 @@ public class UIEnergyPop : UIPanelBase
             UNetPkg.ShopTemplate template = Utility.GetItemPrice(itemTemplate.Id);
             if(ProxyManager.playerDataProxy.IsActivateVIP())
             {
-                price.text = (itemTemplate.PriceType == 1 ? "[#001]" : "[#011]") + ProxyManager.dataConfigProxy.GetDataConfigByID(DATA_CONFIG_DEFINES.ID.POWER_FULL_GOLD_NEED_VIP);
+                price.text = (itemTemplate.PriceType == (int)PriceType.Gold ? "[#001]" : "[#011]") + ProxyManager.dataConfigProxy.GetDataConfigByID(DATA_CONFIG_DEFINES.ID.POWER_FULL_GOLD_NEED_VIP);
             }
 
             else
             {
-                price.text = (itemTemplate.PriceType == 1 ? "[#001]" : "[#011]") + ProxyManager.dataConfigProxy.GetDataConfigByID(DATA_CONFIG_DEFINES.ID.POWER_FULL_GOLD_NEED);
+                price.text = (itemTemplate.PriceType == (int)PriceType.Gold ? "[#001]" : "[#011]") + ProxyManager.dataConfigProxy.GetDataConfigByID(DATA_CONFIG_DEFINES.ID.POWER_FULL_GOLD_NEED);
             }
 
         }
@@ -238,7 +238,7 @@ public class UIEnergyPop : UIPanelBase
 
     void OnPowerBuy()
     {
-        ProxyManager.shopGameDataProxy.BuyItem(2);
+        ProxyManager.shopGameDataProxy.BuyItem((int)ITEM_TYPE.ENERGY);
     }
 
     void OnClickAd()
@@ -266,7 +266,7 @@ public class UIEnergyPop : UIPanelBase
         }
 
         FMODAudioPlayer.SharedInstance().PlaySoundEffect("event:/SFX/UI/UI_item_use", false, false, false, 120f);
-        ProxyManager.bagDataProxy.UseItem(2);
+        ProxyManager.bagDataProxy.UseItem((int)ITEM_TYPE.ENERGY);
     }
 
     public void PowerFullTip()
@@ -280,7 +280,7 @@ public class UIEnergyPop : UIPanelBase
         int itemId = (int) param;
 
         var itemTemplate = ProxyManager.itemProxy.GetTemplateById(itemId);
-        if (itemTemplate != null && itemId == 2)
+        if (itemTemplate != null && itemId == (int)ITEM_TYPE.ENERGY)
         {
             int itemCount = ProxyManager.bagDataProxy.GetItemCount(itemId);
 
@@ -299,7 +299,7 @@ public class UIEnergyPop : UIPanelBase
                 price.gameObject.SetActive(true);
                 count.gameObject.SetActive(false);
                 UNetPkg.ShopTemplate template = Utility.GetItemPrice(itemTemplate.Id);
-                price.text = (itemTemplate.PriceType == 1 ? "[#001]" : "[#011]") + template.Price;
+                price.text = (itemTemplate.PriceType == (int)PriceType.Gold ? "[#001]" : "[#011]") + template.Price;
             }
         }
     }

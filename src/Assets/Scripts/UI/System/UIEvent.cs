@@ -76,7 +76,7 @@ public class UIEvent : UIDialogBase {
         for (int i = 0; i < count; i++)
         {
             template = ProxyManager.cottageDataProxy.GetTemplateByIndex(i);
-            if (template.StageType == 6 && template.EventActivities == 1)
+            if (template.StageType == (int)BattleState.Festival && template.EventActivities == 1)
             {
                 EventItemLists.Add(CreateEventItem(template));
             }                

@@ -54,7 +54,7 @@ public class UIRateUs : UIDialogBase
             UIEventListener.Get(BackMask).onClick = OnBackMask;
         }
         Desc.text = Utility.GetString(TEXT_DEFINES.ID.describe_09);
-        LabelReward.text = 1000.ToString();
+        LabelReward.text = GameDefine.RATE_US_REWARD_GOLD.ToString();
     }
 
     public void OnBackMask(GameObject obj)

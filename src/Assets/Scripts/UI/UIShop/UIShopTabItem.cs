@@ -105,7 +105,7 @@ public class UIShopTabItem:MonoBehaviour
         {
             if (mshoptype == ShopitemType.Item || mshoptype == ShopitemType.Coin)
             {
-                if (lists[i].Type == 99)
+                if (lists[i].Type == (int)ShopitemType.ADItem)
                 {
                     LoadItems(lists[i]);
                 }

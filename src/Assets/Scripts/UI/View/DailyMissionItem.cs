@@ -65,7 +65,7 @@ public class DailyMissionItem : MonoBehaviour
 
             UpdateTask(data);
             SpriteEnemyIcon.gameObject.SetActive(false);
-            if(template.Subtype == 3)
+            if(template.Subtype == (int)Task_SubType.KillSpecifyEnemy)
             {
                 SpriteEnemyIcon.gameObject.SetActive(true);
                 SpriteEnemyIcon.spriteName = template.Icon;

@@ -511,7 +511,7 @@ public class UIBattleMain : UIPanelBase
 
 	public void RefreshHp(int hp)
 	{
-		mHp.rightAnchor.relative = (float)hp / (float)BattleManager.GetSingleton().GetActorHp();
+		mHp.rightAnchor.relative = (float)hp / BattleManager.GetSingleton().GetActorHp();
         if (hp == 1)
         {
             TweenerHp.style = UITweener.Style.PingPong;

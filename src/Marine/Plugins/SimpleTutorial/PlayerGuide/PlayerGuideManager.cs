@@ -107,7 +107,7 @@ public class PlayerGuideManager : MonoBehaviour
 
     public bool IsGuideFlowEnd()
     {
-        return ((int)(PlayerDataPrefs.GetSingleton().GetPlayerData().GuideFlowStep) >= 5 );
+        return (PlayerDataPrefs.GetSingleton().GetPlayerData().GuideFlowStep >= GUIDE_STEP.STEP_5 );
     }
 
 

@@ -80,7 +80,7 @@ public class UIMusicTemple : UIDialogBase
     public void SetMusicFile(object name)
     {
         string str = (string)name;
-        CurrentPlayMusicFile = (string)name;
+        CurrentPlayMusicFile = str;
         if (str == "event:/Music/hometown")
         {
             MusicLibPlaying = false;

@@ -40,7 +40,7 @@ public class UIAbout : UIDialogBase
         string strAbout = string.Format(Utility.GetString(TEXT_DEFINES.ID.About), strVer);
         LabelContext.text = strAbout;
         LabelDefaultPosition = LabelContext.transform.localPosition;
-        MoveSpeed = 40f;
+        MoveSpeed = GameDefine.MOVE_SPEED_ABOUT_DEFAULT;
     }
 
     private float MoveDelta;
@@ -60,9 +60,9 @@ public class UIAbout : UIDialogBase
     public void OnClickAddSpeed(GameObject obj, bool state)
     {
         if (state)
-            MoveSpeed = 120f;
+            MoveSpeed = GameDefine.MOVE_SPPED_ABOUT_ADDUP;
         else
-            MoveSpeed = 40f;
+            MoveSpeed = GameDefine.MOVE_SPEED_ABOUT_DEFAULT;
     }
 
     public void OnClickBackDark(GameObject obj)

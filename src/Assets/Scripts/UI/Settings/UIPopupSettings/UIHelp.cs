@@ -34,7 +34,7 @@ public class UIHelp : UIDialogBase
         HelpItemCount = HelpItemArray.Length;
         for (int i = 0; i < HelpItemCount; i++)
         {
-            HelpItemArray[i].SetText((TEXT_DEFINES.ID)(36 + i));
+            HelpItemArray[i].SetText(TEXT_DEFINES.ID.HELP_01 + i);
         }
         ScrollView.ResetPosition();
         Debug.Log("length:" + HelpItemArray.Length);

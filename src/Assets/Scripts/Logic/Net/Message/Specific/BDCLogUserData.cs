@@ -44,7 +44,7 @@ public class BDCLogUserData : BaseHttpMsg {
 		{
 			UNetPkg.ShopTemplate template = ProxyManager.shopDataProxy.mData[i];
 			itemid = template.Itemsid;
-			if (template.Type == 1)
+			if (template.Type == (int)ShopitemType.Hero)
 			{
 				bool isExits = ProxyManager.heroGameDataProxy.Exist(itemid, true);
 				if (isExits)
