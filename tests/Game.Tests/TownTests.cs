@@ -37,8 +37,6 @@ public class TownTests : GameHarness
         EngineHost.Step(2);
     }
 
-    // J2: the title bar shows the record's gold and hearts; a heart spent a full recovery period ago comes back on the
-    // title's timer, which then counts the next period; the polled ad check never piles up popups
     // A click, with what the game printed meanwhile (Application.OpenURL only logs here)
     static string ClickLogged(Component c)
     {
@@ -50,6 +48,9 @@ public class TownTests : GameHarness
         return log.ToString();
     }
 
+    // The title bar shows the record's gold and hearts; a heart spent a full recovery period ago comes back on the
+    // title's timer, which then counts the next period (also when a tick lands past its second); the polled ad check
+    // never piles up popups
     [Fact]
     public void TownShowsGoldAndRegainsEnergyOnItsTimer()
     {
@@ -72,7 +73,7 @@ public class TownTests : GameHarness
         Assert.Equal(5, ProxyManager.playerDataProxy.mPlayer.power);
     }
 
-    // J4: the town's dialogs: "coming soon", a text alert, a pop message running its callback, the not-enough-gold box
+    // The town's dialogs: "coming soon", a text alert, a pop message running its callback, the not-enough-gold box
     [Fact]
     public void TownDialogsCloseAndRunTheirCallbacks()
     {
@@ -103,7 +104,7 @@ public class TownTests : GameHarness
         Assert.Equal(0, Gold);
     }
 
-    // J5: the daily boxes open after the double-reward video; no video here, so they stay shut and the player is told
+    // The daily boxes open after the double-reward video; no video here, so they stay shut and the player is told
     // so; once a video is watched (played by the test) a box opens: the item goes to the bag, the box is got for today
     [Fact]
     public void DailyBoxStaysShutWithoutTheVideoAndOpensAfterIt()
@@ -131,7 +132,7 @@ public class TownTests : GameHarness
         Assert.False(box.getBtn.isEnabled);
     }
 
-    // J6: a finished mission lights the town's badge; its reward is paid once (the item-gained box shows it); with all
+    // A finished mission lights the town's badge; its reward is paid once (the item-gained box shows it); with all
     // three finished the 1000 gold bonus is paid once
     [Fact]
     public void DailyMissionRewardsArePaidOnce()
@@ -164,7 +165,7 @@ public class TownTests : GameHarness
         Assert.Equal(gold + 1000, Gold);
     }
 
-    // J7: the energy popup from the title's hearts: a heart bought with gold, then a potion drunk
+    // The energy popup from the title's hearts: a heart bought with gold, then a potion drunk
     [Fact]
     public void EnergyBoughtWithGoldOrFromAPotion()
     {
@@ -188,7 +189,7 @@ public class TownTests : GameHarness
         Assert.Equal(Math.Min(5, 3 + ProxyManager.itemProxy.GetTemplateById(2).multiple), ProxyManager.playerDataProxy.mPlayer.power);
     }
 
-    // J8: settings: the sliders' volumes are kept in PlayerPrefs when the popup closes; about and help open; a redeem
+    // Settings: the sliders' volumes are kept in PlayerPrefs when the popup closes; about and help open; a redeem
     // code goes to the server, whose answer (0 coins) adds nothing; the untouched field asks for a code
     [Fact]
     public void SettingsKeepVolumesAndSendTheRedeemCode()
@@ -225,7 +226,7 @@ public class TownTests : GameHarness
         Assert.False(Opened(UIConfirm.UIItemName));
     }
 
-    // J9: the music bank building lists the unlocked tracks; picking one plays it on the music library's timeline
+    // The music bank building lists the unlocked tracks; picking one plays it on the music library's timeline
     [Fact]
     public void MusicBankPlaysAnUnlockedTrack()
     {
@@ -248,7 +249,7 @@ public class TownTests : GameHarness
         Assert.Equal(Utility.GetString(TEXT_DEFINES.ID.UI_text_81), UIMusicTemple.GetSingleton().LabelAlbumName.text);
     }
 
-    // J9: a level's track unlocks once the level is cleared (the best score a win keeps); a level only reached stays
+    // A level's track unlocks once the level is cleared (the best score a win keeps); a level only reached stays
     // locked and its row refuses a tap
     [Fact]
     public void MusicBankUnlocksTheTracksOfClearedLevels()
@@ -268,7 +269,7 @@ public class TownTests : GameHarness
         Assert.Null(UIMusicTemple.GetSingleton().currentPlay);
     }
 
-    // J21: rate us (every third win): "rate" opens the store page and, back in the game, pays 1000 gold once; the
+    // Rate us (every third win): "rate" opens the store page and, back in the game, pays 1000 gold once; the
     // popup is not offered again
     [Fact]
     public void RateUsOpensTheStoreAndPaysOnce()

@@ -10,7 +10,7 @@ namespace FMODUnity
 {
     public static class RuntimeManager
     {
-        // The banks: StreamingAssets/FMODBanks.txt (format in /work/brief/formats-plugins.md)
+        // The banks: StreamingAssets/FMODBanks.txt (format: LoadBanks)
         public const string BANK_FILE = "FMODBanks.txt";
         public const int DEFAULT_LENGTH = 2000;
 

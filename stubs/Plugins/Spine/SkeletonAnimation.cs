@@ -9,7 +9,7 @@ namespace Spine.Unity
 
     public class SkeletonRenderer : MonoBehaviour
     {
-        // Resources path of the skeleton's data text (format in /work/brief/formats-plugins.md); empty: default durations, one root slot
+        // Resources path of the skeleton's data text (format: SkeletonData.Parse); empty: default durations, one root slot
         public string skeletonDataName;
 
         Skeleton mSkeleton;

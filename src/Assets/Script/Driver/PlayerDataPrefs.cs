@@ -149,7 +149,7 @@ public class PlayerDataPrefs : MonoBehaviour
         
         Debug.LogError("##############:" + DriverManager.GetSingleton().GameRecordData.Length+",version:"+ DriverManager.GetSingleton().RecordVersion);
         HttpNetManager.Instance.GetHttpMessage<ReadRecordWithDeviceIdMsg>(MsgType.ReportReadRecordversionMsg)
-          .SendMessage(true, DriverManager.MobileDeviceId, Data.RecordVersion.ToString(), "1.0.8");
+          .SendMessage(true, DriverManager.MobileDeviceId, Data.RecordVersion.ToString(), GameDefine.VERSION_BUNDLE);
         Data.ReadEnergyData();
     }
 

@@ -562,7 +562,7 @@ public class DriverManager : MonoBehaviour
 	{
 		if (Application.platform == RuntimePlatform.IPhonePlayer) 
 		{
-            RequestUnmengParamOnline("1.0.8");
+            RequestUnmengParamOnline(GameDefine.VERSION_BUNDLE);
 		}
 	}
 

@@ -66,7 +66,7 @@ public class GameStart : UIPanelBase
        SpriteSpLogoEN.gameObject.SetActive(false);
        SpriteSpLogoCN.gameObject.SetActive(false);
 
-       if (0 == LanguageIndex)
+       if ((int)LANGUAGE.CN == LanguageIndex)
        {
            SpriteSpLogoEN.gameObject.SetActive(false);
            SpriteSpLogoCN.gameObject.SetActive(true);

@@ -42,7 +42,7 @@ public class FaceBookManager : SingletonMonoBehaviour<FaceBookManager>
         string accountType = ((int)GameAccountType.Facebook).ToString();
         HttpNetManager.Instance.GetHttpMessage<BindingFacebookMsg>(MsgType.RQST_BINDING_FACEBOOK).SendMessage(false, accountType, result.UserId, result.UserName);
         HttpNetManager.Instance.GetHttpMessage<ReadRecordWithFacebookMsg>(MsgType.ReadRecordWithFacebook)
-            .SendMessage(true, accountType, result.UserId, DriverManager.GetSingleton().GetPlatform().ToString(), DriverManager.MobileDeviceId, "1.0.8");
+            .SendMessage(true, accountType, result.UserId, DriverManager.GetSingleton().GetPlatform().ToString(), DriverManager.MobileDeviceId, GameDefine.VERSION_BUNDLE);
 
         FB.API("me/friends", OnFriends);
         FB.API(LIKE_COUNT_QUERY, OnLikeCount);

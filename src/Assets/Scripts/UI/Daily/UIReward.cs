@@ -92,9 +92,8 @@ public class UIReward : MonoBehaviour
         data.GetDailyReward = false;
         data.DailyRewardItemId = ItemIndex;
         SetState((int)RewardStatus.ALREADY_GOT);
-        PlayerData playerData = PlayerDataPrefs.GetSingleton().GetPlayerData();        
-        playerData.loginReward[index] = (int)RewardStatus.ALREADY_GOT;
-        playerData.WatchedDailyRewardAd = 0;
+        data.loginReward[index] = (int)RewardStatus.ALREADY_GOT;
+        data.WatchedDailyRewardAd = 0;
         Utility.SaveData();
 
         MessageDispatcher.PostMessage(RSMessageType.Update7DaysReward);

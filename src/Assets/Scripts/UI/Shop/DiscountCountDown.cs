@@ -36,7 +36,7 @@ public class DiscountCountDown : MonoBehaviour
 
         Utility.FormatTimeBuilder(TimeBuilder, day, hour, minute, second);
         string format = Utility.GetString(TEXT_DEFINES.ID.GUI_text_234);
-        LabelTime.text = string.Format(Utility.GetString(TEXT_DEFINES.ID.GUI_text_234), TimeBuilder);
+        LabelTime.text = string.Format(format, TimeBuilder);
     }
 
 	// Update is called once per frame

@@ -36,7 +36,7 @@ public class UIAbout : UIDialogBase
         EventDelegate.Add(ButtonClose.onClick, OnClickClose);
         UIEventListener.Get(ObjBackDark).onPress = OnClickAddSpeed;
 
-        string strVer = "1.0.8";
+        string strVer = GameDefine.VERSION_BUNDLE;
         string strAbout = string.Format(Utility.GetString(TEXT_DEFINES.ID.About), strVer);
         LabelContext.text = strAbout;
         LabelDefaultPosition = LabelContext.transform.localPosition;
