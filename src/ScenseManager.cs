@@ -100,7 +100,7 @@ public class ScenseManager : MonoBehaviour
 
          int chapterId=template.ChapterID/1000;//地图id
 
-        if ((template.ChapterID % 1000) == 6 && !Utility.ExceptCottageId(template.ChapterID))//特殊关卡
+        if ((template.ChapterID % 1000) == GameDefine.MUSIC_LEVEL_ID && !Utility.ExceptCottageId(template.ChapterID))//特殊关卡
         {
             //load 共用节奏特效道具element
             SceneManager.LoadScene("MusicLightScene", LoadSceneMode.Additive);

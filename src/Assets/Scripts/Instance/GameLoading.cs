@@ -89,13 +89,13 @@ public class GameLoading : BasicLoading
 			case BACK_TYPE.INFINITE:
 				if(UIPanelManager.Instance.OpenUI("UIPlot_popup"))
 				{
-					UIUnlimitedPop.GetSingleton().SetCottageID(9999);
+					UIUnlimitedPop.GetSingleton().SetCottageID(GameDefine.INFINITE_COTTAGE_ID);
 				}
 				break;
             case BACK_TYPE.EVENT_ACTIVITY:
                 if (UIPanelManager.Instance.OpenUI("UIPlot_popup"))
                 {
-                    UIUnlimitedPop.GetSingleton().SetCottageID(99993);
+                    UIUnlimitedPop.GetSingleton().SetCottageID(GameDefine.CURRENT_EVENT_ACTIVITY);
                 }
                 break;
 			case BACK_TYPE.EVENT_TV_ACTIVITIES:
@@ -168,7 +168,7 @@ public class GameLoading : BasicLoading
 				EventLockerManager.GetSingleton().OpenAll();
 				PlayerDataPrefs.GetSingleton().GetPlayerData().GuidePlayComplete = false;
 
-				if(ProxyManager.dataConfigDataProxy.LatestVersion > 108)
+				if(ProxyManager.dataConfigDataProxy.LatestVersion > GameDefine.VERSION_CODE)
 				{
                     FMODAudioPlayer.SharedInstance().PlaySoundEffect("event:/SFX/UI/UI_Click");
 					if(UIPanelManager.Instance.OpenUI("UISecondConfirm"))

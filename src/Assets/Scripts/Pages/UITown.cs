@@ -335,7 +335,7 @@ public class UITown : UIPanelBase
         if (UIPanelManager.Instance.OpenUI("UIPlot_popup"))
         {
             AdNetworksManager.GetSingleton().Fetch(AD_TYPE.Incentivized, "shopfree");
-            UIUnlimitedPop.GetSingleton().SetCottageID(9999);
+            UIUnlimitedPop.GetSingleton().SetCottageID(GameDefine.INFINITE_COTTAGE_ID);
         }
     }
 
@@ -612,10 +612,10 @@ public class UITown : UIPanelBase
                         return;
                     }
                 }
-                bool unlocked = ProxyManager.cottageGameDataProxy.HasChapterUnlock(DIFFICULTY_MODE.EASY, 9999);
+                bool unlocked = ProxyManager.cottageGameDataProxy.HasChapterUnlock(DIFFICULTY_MODE.EASY, GameDefine.INFINITE_COTTAGE_ID);
                 if (!unlocked)
                 {
-                    UnlockTemplate ut = ProxyManager.unlockTemplateProxy.GetTemplate(UnlockType.Chapter, 9999);
+                    UnlockTemplate ut = ProxyManager.unlockTemplateProxy.GetTemplate(UnlockType.Chapter, GameDefine.INFINITE_COTTAGE_ID);
 					FMODAudioPlayer.SharedInstance().PlaySoundEffect("event:/SFX/UI/UI_Click");
                     UIUtility.PopupConfirm(Utility.GetString((TEXT_DEFINES.ID)(int.Parse(ut.desc))));
                     return;
