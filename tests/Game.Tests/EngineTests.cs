@@ -110,11 +110,17 @@ public class EngineTests
         {
             Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port + "/");
             EngineHost.AssetsPath = root;
-            ResHotUpdateManager update = new GameObject("DriverManager").AddComponent<ResHotUpdateManager>();
             bool done = false;
-            update.Init(() => { }, () => done = true, () => { }, (p, t) => { });
-            update.StartCoroutine(update.Launch());
-            for (int i = 0; i < 300 && !done; i++) { EngineHost.Step(); Thread.Sleep(1); }
+            ResHotUpdateManager Launch()
+            {
+                done = false;
+                ResHotUpdateManager launched = new GameObject("DriverManager").AddComponent<ResHotUpdateManager>();
+                launched.Init(() => { }, () => done = true, () => { }, (p, t) => { });
+                launched.StartCoroutine(launched.Launch());
+                for (int i = 0; i < 300 && !done; i++) { EngineHost.Step(); Thread.Sleep(1); }
+                return launched;
+            }
+            ResHotUpdateManager update = Launch();
 
             Assert.True(done);
             Assert.Equal(1, update.DownloadFileCount);
@@ -123,11 +129,7 @@ public class EngineTests
 
             // without the CDN's list (offline) the update still ends, with nothing to download
             File.Delete(Path.Combine(cdn, "AssetBundleVersion.txt"));
-            done = false;
-            update = new GameObject("DriverManager").AddComponent<ResHotUpdateManager>();
-            update.Init(() => { }, () => done = true, () => { }, (p, t) => { });
-            update.StartCoroutine(update.Launch());
-            for (int i = 0; i < 300 && !done; i++) { EngineHost.Step(); Thread.Sleep(1); }
+            update = Launch();
             Assert.True(done);
             Assert.Equal(0, update.DownloadFileCount);
         }
