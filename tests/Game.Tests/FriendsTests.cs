@@ -238,13 +238,18 @@ public class FriendsTests : GameHarness
         Assert.Empty(Listed<FriendItem>(0));
     }
 
-    // The bind-Facebook guide (as a won level's settlement opens it): binding asks for the login, which fails, so no
-    // account and none of the bind coins it names; closing it keeps it from coming back
+    // The bind-Facebook guide, as a won level's settlement opens it on every fifth win (DataConfig's
+    // ShowBindFBGuideFrequence): binding asks for the login, which fails, so no account and none of the bind coins it
+    // names; closing it keeps it from coming back
     [Fact]
     public void BindFacebookGuideGivesNoCoinsWithoutLogin()
     {
         StartToTownPastGuide(false);
-        UIPanelManager.Instance.OpenUI(UIBindFbGuide.UIName);
+        DriverManager.RateUsCancel = DriverManager.BindFbCancel = false;
+        ProxyManager.playerDataProxy.PlayerSuccessCountForRateUs = 5;
+        UISettlement settlement = new GameObject("UISettlement").AddComponent<UISettlement>();
+        settlement.SettlementType = SETTLEMENT_TYPE.SUCCEED;
+        Assert.True(settlement.PopupBindFb());
         EngineHost.Step();
         UIBindFbGuide guide = UIBindFbGuide.GetSingleton();
         Assert.Equal(ProxyManager.dataConfigDataProxy.BindFBAwardCionCount.ToString(), guide.lbl_coinCount.text);

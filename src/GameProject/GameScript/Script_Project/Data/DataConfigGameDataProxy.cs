@@ -98,7 +98,7 @@ public class DataConfigGameDataProxy
         VipDiamondSKU = ProxyManager.dataConfigProxy.GetDataConfigByID(DATA_CONFIG_DEFINES.ID.VIP_DIAMOND_SKU);
         ShowBuyGiftBagDieCount = int.Parse(ProxyManager.dataConfigProxy.GetDataConfigByID(DATA_CONFIG_DEFINES.ID.BUYGIFTBAG_DIE_COUNT));
         BindFBAwardCionCount = int.Parse(ProxyManager.dataConfigProxy.GetDataConfigByID(DATA_CONFIG_DEFINES.ID.BindFBAwardCionCount));
-        ShowBindFBGuideFrequence = int.Parse(ProxyManager.dataConfigProxy.GetDataConfigByID(DATA_CONFIG_DEFINES.ID.BindFBAwardCionCount));
+        ShowBindFBGuideFrequence = int.Parse(ProxyManager.dataConfigProxy.GetDataConfigByID(DATA_CONFIG_DEFINES.ID.ShowBindFBGuideFrequence));
         ShowInterstitialFrequency= int.Parse(ProxyManager.dataConfigProxy.GetDataConfigByID(DATA_CONFIG_DEFINES.ID.SHOW_INTERSTITIAL_FREQUENCY));
         ShowBuyGiftBagExcludeHeroAndDieCount = int.Parse(ProxyManager.dataConfigProxy.GetDataConfigByID(DATA_CONFIG_DEFINES.ID.ShowBuyGiftBagExcludeHeroAndDieCount));
         LatestVersion = int.Parse(ProxyManager.dataConfigProxy.GetDataConfigByID(DATA_CONFIG_DEFINES.ID.LatestVersion));
