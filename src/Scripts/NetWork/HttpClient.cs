@@ -58,11 +58,6 @@ namespace UNetPkg
 			if((index = hostAndPort.IndexOf(URL_HTTP_TAG)) >= 0)
 				hostAndPort = hostAndPort.Substring(index + URL_HTTP_TAG.Length);
 
-			if((index = hostAndPort.IndexOf(':')) >= 0)
-				host = hostAndPort.Substring(0, index);
-			else
-				host = hostAndPort;
-
 			if((index = hostAndPort.IndexOf('/')) > 0)
 			{
 				mContext = hostAndPort.Substring(index);
@@ -72,6 +67,11 @@ namespace UNetPkg
 			{
 				mContext = "/";
 			}
+
+			if((index = hostAndPort.IndexOf(':')) >= 0)
+				host = hostAndPort.Substring(0, index);
+			else
+				host = hostAndPort;
 
 			if(mSC.Connect(hostAndPort, sendTimeOut, recvTimeOut))
 			{
