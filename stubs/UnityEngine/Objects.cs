@@ -22,7 +22,8 @@ namespace UnityEngine
         public override bool Equals(object other) => other is Object o ? this == o : other == null && !IsAlive(this);
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
-        internal static bool IsAlive(Object o) => (object)o != null && !o.m_Destroyed;
+        // a component goes with its object (also one that a net thread adds while the object is destroyed)
+        internal static bool IsAlive(Object o) => (object)o != null && !o.m_Destroyed && !(o is Component c && c.m_GameObject is GameObject g && g.m_Destroyed);
         public static bool operator ==(Object a, Object b)
         {
             bool la = IsAlive(a), lb = IsAlive(b);

@@ -156,8 +156,13 @@ namespace UnityEngine
         {
             // everything goes as when the player quits: OnDisable, then OnDestroy; the newest objects first
             foreach (GameObject g in LiveObjects().Reverse()) if (g.m_Transform.m_Parent == null) DestroyNow(g);
-            foreach (GameObject g in Snapshot(s_Objects)) { g.m_Destroyed = true; foreach (Component c in g.m_Components) c.m_Destroyed = true; }
-            lock (s_Objects) s_Objects.Clear(); lock (s_Behaviours) s_Behaviours.Clear(); s_Coroutines.Clear(); s_PendingDestroy.Clear(); s_TimedDestroy.Clear();
+            // at once for net threads: an object they make is either gone with the rest or wholly in the new lists
+            lock (s_Objects)
+            {
+                foreach (GameObject g in s_Objects) { g.m_Destroyed = true; foreach (Component c in g.m_Components.ToArray()) c.m_Destroyed = true; }
+                s_Objects.Clear(); lock (s_Behaviours) s_Behaviours.Clear();
+            }
+            s_Coroutines.Clear(); s_PendingDestroy.Clear(); s_TimedDestroy.Clear();
             s_Invokes.Clear(); s_EndOfFrame.Clear(); s_Building = 0; s_InFrame = false;
         }
 
